@@ -1,0 +1,9 @@
+namespace garteNex.PropertiesPageViewModels
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class RGBLightPropertiesPageViewModel
+    {
+    }
+}

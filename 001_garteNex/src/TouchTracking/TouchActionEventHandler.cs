@@ -1,0 +1,7 @@
+namespace TouchTracking
+{
+    /// <summary>
+    /// Signature for handlers of touch action events.
+    /// </summary>
+    public delegate void TouchActionEventHandler(object sender, TouchActionEventArgs args);
+}
