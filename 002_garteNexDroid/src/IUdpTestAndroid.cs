@@ -1,8 +1,6 @@
 using Android.Net;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using Rg.Plugins.Popup.Extensions;
-using garteNex.ModalPages;
 using System.Net.Sockets;
 using System.Timers;
 

@@ -307,7 +307,7 @@ namespace garteNex.Managers
             s.artnet.SendTo(s.artnet, rdmPacket, s.IP);
 
             ArtRdmPacket rdmPacket1 = new ArtRdmPacket(s.devicePH.uid, SourceUID, transaction++, 0x30, (byte)129, (byte)36, Net, SubUni, new[] { (byte)32 });
-            s.artnet.SendTo(s.artnet, rdmPacket, s.IP);
+            s.artnet.SendTo(s.artnet, rdmPacket1, s.IP);
         }
 
         /// <summary> Change static effects
@@ -320,7 +320,7 @@ namespace garteNex.Managers
             currentDriver.artnet.SendTo(currentDriver.artnet, rdmPacket, currentDriver.IP);
 
             ArtRdmPacket rdmPacket1 = new ArtRdmPacket(currentDriver.devicePH.uid, SourceUID, transaction++, 0x30, (byte)129, (byte)36, Net, SubUni, new[] { (byte)32 });
-            currentDriver.artnet.SendTo(currentDriver.artnet, rdmPacket, currentDriver.IP);
+            currentDriver.artnet.SendTo(currentDriver.artnet, rdmPacket1, currentDriver.IP);
         }
 
         public void ChangeSelectedDay(int pickerInteger)
@@ -1521,10 +1521,8 @@ namespace garteNex.Managers
                     else
                     {
                         // When a socket already exists for this address, a fresh TOD request is
-                        // sent on it. The socket is picked from ArtnetList by loop index, not by
-                        // the match found above, so this relies on both lists being in the same
-                        // order.
-                        SendPackeT(new ArtTodRequestPacket(), ArtnetList[i]);
+                        // sent on it.
+                        SendPackeT(new ArtTodRequestPacket(), tempNets);
                         ClosePopup(i);
                     }
                 }
@@ -1693,6 +1691,7 @@ namespace garteNex.Managers
                 driver.mpdPH = packet.mpdPH;
                 driver.mpaPH = packet.mpaPH;
                 driver.devicePH = packet.devicePH;
+                driver.driverType = packet.devicePH.driverType;
 
                 // For each newly seen driver, a label request (PID 0x0082) and a static effect
                 // request are sent, followed by an ArtPoll whose reply fills in the firmware

@@ -1,7 +1,6 @@
 using garteNex.Enums;
 using garteNex.Models;
 using LiteDB;
-using static garteNex.Constants.Conversions;
 
 namespace garteNex.Managers
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using garteNex.Enums;
 using garteNex.Interfaces;
 using garteNex.Models;
-using garteNex.Sharing;
 using garteNex.UIObjects;
 using garteNex.PropertiesViews;
 using garteNex.ViewModels;

@@ -41,6 +41,9 @@ namespace garteNex.Models
         private bool _Commavis;
         public bool CommaVis { get => _Commavis; internal set { if (_Commavis == value) return; _Commavis = value; OnPropertyChanged(); } }
 
+        private bool _SignVis;
+        public bool SignVis { get => _SignVis; internal set { if (_SignVis == value) return; _SignVis = value; OnPropertyChanged(); } }
+
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// CallerMemberName fills in the calling property's name, so setters need not pass it.

@@ -4,7 +4,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using garteNex.Views;
-using garteNex.Controller;
 namespace garteNex.PropertiesViews
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
 
-using garteNex.Rules;
 using garteNex.ViewModels;
 using garteNex.Models;
 

@@ -2,7 +2,6 @@ using garteNex.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
-using garteNex.AppResources;
 
 namespace garteNex.PropertiesViews
 {

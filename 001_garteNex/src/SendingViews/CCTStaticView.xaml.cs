@@ -2,10 +2,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using LiteDB;
-using garteNex.Messages;
 using Xamarin.Essentials;
 using garteNex.Managers;
-using garteNex.VehicleMessages;
 
 using garteNex.SendingViewModels;
 

@@ -1,6 +1,5 @@
 using garteNex.Managers;
 using System.Collections.ObjectModel;
-using garteNex.Popups;
 using garteNex.ViewModels;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;

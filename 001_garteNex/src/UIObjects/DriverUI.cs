@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Net;
 using System.Runtime.CompilerServices;
-using garteNex.Drivers;
 using Xamarin.Forms;
 
 namespace garteNex.UIObjects

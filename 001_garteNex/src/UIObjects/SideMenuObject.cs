@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using garteNex.Drivers;
 using garteNex.Enums;
 using Xamarin.Forms;
 

@@ -1,5 +1,4 @@
 using System;
-using ArtNet.Controllers;
 using garteNex.Enums;
 using garteNex.SkiaRendering;
 using Xamarin.Forms;

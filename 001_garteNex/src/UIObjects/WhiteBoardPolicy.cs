@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using ArtNet.Controllers;
 using garteNex.Enums;
 using garteNex.SkiaRendering;
 using SkiaSharp;

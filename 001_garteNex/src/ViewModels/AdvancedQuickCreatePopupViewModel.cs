@@ -329,14 +329,14 @@ namespace garteNex.ViewModels
                             completeBoard.whiteBoard.nextRowInput += 100;
                             sensor.propertiesTable();
                             sensor.groupNo = SensorList[i].SelectedSensor.ToString();
-                            sensor.properties.intPosition = SensorList[i].SelectedSensor - 1;
+                            (sensor.properties as OCCPropertiesModel).intPosition = SensorList[i].SelectedSensor - 1;
 
                             // SelectedSensor is 1-based; sensors 1 to 8 map to bits 0 to 7 of byte
                             // 6. For example, sensor 3 gives position 2^2 = 4.
                             if (SensorList[i].SelectedSensor < 9) //Ocup Sensors 1-8
                             {
-                                sensor.properties.byteIndex = 6;
-                                sensor.properties.position = (byte)Math.Pow(2, SensorList[i].SelectedSensor - 1);
+                                (sensor.properties as OCCPropertiesModel).byteIndex = 6;
+                                (sensor.properties as OCCPropertiesModel).position = (byte)Math.Pow(2, SensorList[i].SelectedSensor - 1);
                             }
                             else                      //Ocup Sensors 9-16
                             {
@@ -344,8 +344,8 @@ namespace garteNex.ViewModels
                                 // 8. For example, sensor 10 gives position 2^1 = 2. Above 16 the
                                 // shift passes bit 7 and the byte cast no longer holds a single
                                 // bit.
-                                sensor.properties.byteIndex = 7;
-                                sensor.properties.position = (byte)Math.Pow(2, SensorList[i].SelectedSensor - 1 - 8);
+                                (sensor.properties as OCCPropertiesModel).byteIndex = 7;
+                                (sensor.properties as OCCPropertiesModel).position = (byte)Math.Pow(2, SensorList[i].SelectedSensor - 1 - 8);
 
                             }
 
@@ -390,32 +390,32 @@ namespace garteNex.ViewModels
 
                         button.propertiesTable();
                         button.groupNo = SensorList[0].SelectedSensor.ToString();
-                        button.properties.intPosition = SensorList[0].SelectedSensor - 1;
+                        (button.properties as MPDPropertiesModel).intPosition = SensorList[0].SelectedSensor - 1;
 
                         // mpdGroup 0 marks the first switch and mpdGroup 1 the second. Both use
                         // eight buttons with the same activation tables.
-                        button.properties.mpdGroup = 0;
-                        button.properties.buttonCount = 8;
+                        (button.properties as MPDPropertiesModel).mpdGroup = 0;
+                        (button.properties as MPDPropertiesModel).buttonCount = 8;
 
                         //Sensor Btn activation types
-                        button.properties.activationType[0] = 81;
-                        button.properties.activationType[1] = 39;
-                        button.properties.activationType[2] = 185;
-                        button.properties.activationType[3] = 253;
+                        (button.properties as MPDPropertiesModel).activationType[0] = 81;
+                        (button.properties as MPDPropertiesModel).activationType[1] = 39;
+                        (button.properties as MPDPropertiesModel).activationType[2] = 185;
+                        (button.properties as MPDPropertiesModel).activationType[3] = 253;
 
                         //Button Activation Btns
-                        button.properties.activationTypeBtns[0] = 1;
-                        button.properties.activationTypeBtns[1] = 5;
-                        button.properties.activationTypeBtns[2] = 7;
-                        button.properties.activationTypeBtns[3] = 2;
-                        button.properties.activationTypeBtns[4] = 9;
-                        button.properties.activationTypeBtns[5] = 11;
-                        button.properties.activationTypeBtns[6] = 13;
-                        button.properties.activationTypeBtns[7] = 15;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[0] = 1;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[1] = 5;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[2] = 7;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[3] = 2;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[4] = 9;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[5] = 11;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[6] = 13;
+                        (button.properties as MPDPropertiesModel).activationTypeBtns[7] = 15;
 
                         // The switch position is the 1-based switch number, not a bit mask as for
                         // occupancy sensors.
-                        button.properties.position = (byte)(button.properties.intPosition + 1);                     
+                        (button.properties as MPDPropertiesModel).position = (byte)((button.properties as MPDPropertiesModel).intPosition + 1);                     
                         button.confirmationClr = Color.Green;
                         MainThread.BeginInvokeOnMainThread(() =>
                         {
@@ -444,29 +444,29 @@ namespace garteNex.ViewModels
 
                             button2.propertiesTable();
                             button2.groupNo = SensorList[1].SelectedSensor.ToString();
-                            button2.properties.intPosition = SensorList[1].SelectedSensor - 1;
+                            (button2.properties as MPDPropertiesModel).intPosition = SensorList[1].SelectedSensor - 1;
 
-                            button2.properties.mpdGroup = 1;
-                            button2.properties.buttonCount = 8;
+                            (button2.properties as MPDPropertiesModel).mpdGroup = 1;
+                            (button2.properties as MPDPropertiesModel).buttonCount = 8;
 
                             //Sensor Btn activation types
-                            button2.properties.activationType[0] = 81;
-                            button2.properties.activationType[1] = 39;
-                            button2.properties.activationType[2] = 185;
-                            button2.properties.activationType[3] = 253;
+                            (button2.properties as MPDPropertiesModel).activationType[0] = 81;
+                            (button2.properties as MPDPropertiesModel).activationType[1] = 39;
+                            (button2.properties as MPDPropertiesModel).activationType[2] = 185;
+                            (button2.properties as MPDPropertiesModel).activationType[3] = 253;
 
                             //Button Activation Btns
-                            button2.properties.activationTypeBtns[0] = 1;
-                            button2.properties.activationTypeBtns[1] = 5;
-                            button2.properties.activationTypeBtns[2] = 7;
-                            button2.properties.activationTypeBtns[3] = 2;
-                            button2.properties.activationTypeBtns[4] = 9;
-                            button2.properties.activationTypeBtns[5] = 11;
-                            button2.properties.activationTypeBtns[6] = 13;
-                            button2.properties.activationTypeBtns[7] = 15;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[0] = 1;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[1] = 5;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[2] = 7;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[3] = 2;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[4] = 9;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[5] = 11;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[6] = 13;
+                            (button2.properties as MPDPropertiesModel).activationTypeBtns[7] = 15;
 
 
-                            button2.properties.position = (byte)(button2.properties.intPosition + 1);
+                            (button2.properties as MPDPropertiesModel).position = (byte)((button2.properties as MPDPropertiesModel).intPosition + 1);
                             button2.confirmationClr = Color.Green;
 
                             MainThread.BeginInvokeOnMainThread(() =>
@@ -511,9 +511,9 @@ namespace garteNex.ViewModels
                         output.groupNo = LightChannels[i].SelectedChannel1.ToString();
                         // The channel is 1-based and packed eight per byte. For example, channel
                         // 11 gives intPosition 2, position 2^2 = 4 and byteIndex 1.
-                        output.properties.intPosition = (LightChannels[i].SelectedChannel1 - 1) % 8;
-                        output.properties.position = (byte)Math.Pow(2, (LightChannels[i].SelectedChannel1 - 1) % 8);
-                        output.properties.byteIndex = (LightChannels[i].SelectedChannel1 - 1) / 8;
+                        (output.properties as SLightPropertiesModel).intPosition = (LightChannels[i].SelectedChannel1 - 1) % 8;
+                        (output.properties as SLightPropertiesModel).position = (byte)Math.Pow(2, (LightChannels[i].SelectedChannel1 - 1) % 8);
+                        (output.properties as SLightPropertiesModel).byteIndex = (LightChannels[i].SelectedChannel1 - 1) / 8;
                         MainThread.BeginInvokeOnMainThread(() =>
                         {
                             if (completeBoard.whiteBoard.Count > 0)
@@ -547,18 +547,18 @@ namespace garteNex.ViewModels
 
                         output.propertiesTable();
 
-                        output.properties.wIntPosition = LightChannels[i].SelectedChannel1;
-                        output.properties.cIntPosition = LightChannels[i].SelectedChannel2;
+                        (output.properties as CctPropertiesModel).wIntPosition = LightChannels[i].SelectedChannel1;
+                        (output.properties as CctPropertiesModel).cIntPosition = LightChannels[i].SelectedChannel2;
                         // The warm byte is offset by 6 and the cold byte is not. Both divide the
                         // raw 1-based channel by 8, while WPosition and CPosition subtract 1
                         // before taking the remainder. For channel 8 that gives warm byte 7 with
                         // bit 7, and cold byte 1 with bit 7.
-                        output.properties.warmByte = 6 + (LightChannels[i].SelectedChannel1) / 8;
-                        output.properties.coldByte = (LightChannels[i].SelectedChannel2) / 8;
+                        (output.properties as CctPropertiesModel).warmByte = 6 + (LightChannels[i].SelectedChannel1) / 8;
+                        (output.properties as CctPropertiesModel).coldByte = (LightChannels[i].SelectedChannel2) / 8;
                         // Bit positions come from the groupNo strings set above, so those strings
                         // must hold the numeric channels before this point.
-                        output.properties.WPosition = (byte)Math.Pow(2, (Convert.ToInt32(output.groupNo) - 1) % 8);
-                        output.properties.CPosition = (byte)Math.Pow(2, (Convert.ToInt32(output.groupNo2) - 1) % 8);
+                        (output.properties as CctPropertiesModel).WPosition = (byte)Math.Pow(2, (Convert.ToInt32(output.groupNo) - 1) % 8);
+                        (output.properties as CctPropertiesModel).CPosition = (byte)Math.Pow(2, (Convert.ToInt32(output.groupNo2) - 1) % 8);
 
                         output.confirmationClr = Color.Green;
                         MainThread.BeginInvokeOnMainThread(() =>

@@ -13,7 +13,6 @@ using garteNex.UIObjects;
 using garteNex.Views;
 using Xamarin.Forms;
 using garteNex.Managers;
-using garteNex.NativeInterface;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using System.Collections.Specialized;
@@ -127,6 +126,7 @@ namespace garteNex.ViewModels {
 		}
 		public string GroupTitle {
 			get => _GroupTitle;
+			set { if (_GroupTitle == value) return; _GroupTitle = value; RaisePropertyChanged ("GroupTitle"); }
 		}
 		private SideMenuGroupSelect _groupSelectBtn;
 		public SideMenuGroupSelect GroupSelectBtn {
@@ -177,6 +177,7 @@ namespace garteNex.ViewModels {
 		static WhiteBoard _WhiteBoardBtns = new WhiteBoard ();
 		public WhiteBoard WhiteBoardBtns {
 			get { return _WhiteBoardBtns; }
+			set { if (Equals (_WhiteBoardBtns, value)) return; _WhiteBoardBtns = value; RaisePropertyChanged ("WhiteBoardBtns"); }
 		}
 
 
@@ -476,7 +477,7 @@ namespace garteNex.ViewModels {
 						// swallowed, and the history entry stays in place if the removal throws.
 						if (historyManager.Count > 0) {
 							HistoryEnum id = historyManager.Last ().thisObj;
-							if (id == HistoryEnum.connection) {
+							if (id == HistoryEnum.connected) {
 								var connected = DriverOptionPage.GetConnectedWhiteboardBtns ();
 								connected.RemoveAt (connected.Count - 1);
 							} else if (id == HistoryEnum.board) {

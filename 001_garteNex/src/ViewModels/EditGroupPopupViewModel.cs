@@ -43,7 +43,7 @@ namespace garteNex.ViewModels
             get { return _Cboard; }
             internal set
             {
-                if (System.Equals(_Cboard, value))
+                if (Equals(_Cboard, value))
                     return;
                 _Cboard = value;
                 OnPropertyChanged();

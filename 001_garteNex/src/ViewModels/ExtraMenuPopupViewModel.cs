@@ -91,6 +91,7 @@ namespace garteNex.ViewModels
                     // Closes this menu before acting, so any popup opened below sits on the stack
                     // without this menu under it.
                     await PopupNavigation.Instance.PopAsync();
+                    AppViewModel.isExtraMenu = false;
                     switch (_selectedItem)
                     {
                         case "Scan Network":

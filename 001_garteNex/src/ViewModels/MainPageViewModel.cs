@@ -7,7 +7,6 @@ using System.Windows.Input;
 using garteNex.Database;
 using garteNex.Enums;
 using garteNex.Managers;
-using garteNex.MVVM;
 using garteNex.Sockets;
 using garteNex.UIObjects;
 using garteNex.Views;

@@ -3,7 +3,6 @@ using Rg.Plugins.Popup.Enums;
 using Xamarin.Essentials;
 using Rg.Plugins.Popup.Services;
 using garteNex.Managers;
-using garteNex.Popups;
 using garteNex.Enums;
 using garteNex.UIObjects;
 

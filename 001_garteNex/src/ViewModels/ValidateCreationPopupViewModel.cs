@@ -1,5 +1,4 @@
 using garteNex.Managers;
-using garteNex.Popups;
 using garteNex.UIObjects;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Services;

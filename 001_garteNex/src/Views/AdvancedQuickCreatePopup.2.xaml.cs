@@ -1,4 +1,3 @@
-using garteNex.Controls;
 using garteNex.Models;
 using garteNex.Resources;
 using garteNex.ViewModels;

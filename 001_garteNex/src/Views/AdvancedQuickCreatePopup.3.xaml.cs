@@ -6,15 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace garteNex.Views
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class AdvancedQuickCreatePopup : PopupPage
 	{
-		public AdvancedQuickCreatePopup ()
-		{
-			InitializeComponent ();
-
-		}
-
 		/// <summary>
 		/// Builds each sensor row: a two-column grid with the label on the left and the number
 		/// picker on the right. The row's BindingContext is one sensor item.

@@ -5,18 +5,9 @@ using Xamarin.Forms.Xaml;
 
 namespace garteNex.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdvancedQuickCreatePopup : PopupPage
     {
-        public AdvancedQuickCreatePopup()
-        {
-            InitializeComponent();
-            // The template refers to LightListView, so it can only be built after
-            // InitializeComponent has created that field.
-            LightListView.ItemTemplate = CreateLightTemplate();
-        }
-
-        private DataTemplate CreateLightTemplate()
+        private DataTemplate CreateTwoChannelLightTemplate()
         {
             return new DataTemplate(() =>
             {

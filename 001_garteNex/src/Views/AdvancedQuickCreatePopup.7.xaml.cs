@@ -1,4 +1,3 @@
-using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -7,16 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace garteNex.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdvancedQuickCreatePopup : PopupPage
     {
-        public AdvancedQuickCreatePopup()
-        {
-            InitializeComponent();
-
-            LightListView.ItemTemplate = CreateLightTemplate();
-        }
-
         private DataTemplate CreateLightTemplate()
         {
             return new DataTemplate(() =>

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace garteNex.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdvancedQuickCreatePopup : PopupPage
     {
         /// <summary>

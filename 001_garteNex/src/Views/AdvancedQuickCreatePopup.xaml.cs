@@ -1,3 +1,4 @@
+using System;
 using garteNex.Models;
 using garteNex.ViewModels;
 using Rg.Plugins.Popup.Pages;
@@ -20,5 +21,27 @@ namespace garteNex.Views
             var vm = new AdvancedQuickCreatePopupViewModel(inputBtn, policyBtn, outputBtn);
             this.BindingContext = vm;
         }
+
+        private ListView SensorListView;
+        private ListView LightListView;
+
+        /// <summary>
+        /// Loaders of the list templates that InitializeComponent builds: each makes one row from
+        /// the piece that holds it.
+        /// </summary>
+        private class TemplateLoader
+        {
+            internal AdvancedQuickCreatePopup root;
+            internal object[] parentValues;
+            protected Func<AdvancedQuickCreatePopup, object> load;
+
+            internal object LoadDataTemplate() => load(root);
+        }
+
+        private class j : TemplateLoader { public j() { load = p => p.CreateSensorItemTemplate().CreateContent(); } }
+        private class k : TemplateLoader { public k() { load = p => p.LampListViewCell(); } }
+        private class l : TemplateLoader { public l() { load = p => p.CreateTwoChannelLightTemplate().CreateContent(); } }
+        private class m : TemplateLoader { public m() { load = p => p.CreateLightTemplate().CreateContent(); } }
+        private class n : TemplateLoader { public n() { load = p => CreateChannelTemplate().CreateContent(); } }
     }
 }

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using garteNex.ViewModels;
 using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Extensions;
 
 namespace garteNex.Views
 {

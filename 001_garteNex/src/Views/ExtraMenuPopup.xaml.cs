@@ -21,7 +21,7 @@ namespace garteNex.Views
         {
             // Clears the main screen's flag so it knows the menu is gone; returning true lets the
             // popup library close this page.
-            MainPageViewModel.isExtraMenu = false;
+            AppViewModel.isExtraMenu = false;
             return true;
         }
     }

@@ -1,5 +1,4 @@
 using garteNex.Models;
-using garteNex.ResourceText;
 using garteNex.Resources;
 using garteNex.ViewModels;
 using Rg.Plugins.Popup.Animations;
