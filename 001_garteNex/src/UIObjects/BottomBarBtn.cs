@@ -35,7 +35,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf12d",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -50,7 +50,7 @@ namespace garteNex.UIObjects
             ImageSource = new FontImageSource() {
                 Color = Color.White,
                 Glyph = "\ue967",
-                FontFamily = (string)Application.Current.Resources["Icomoon"] };
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["Icomoon"] };
         }
     }
 
@@ -65,7 +65,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf1da",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -82,7 +82,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf055",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -97,7 +97,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf2ed",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -113,7 +113,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf0c1",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -128,7 +128,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf019",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -143,7 +143,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf31e",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }
@@ -158,7 +158,7 @@ namespace garteNex.UIObjects
             {
                 Color = Color.White,
                 Glyph = "\uf127",
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
         }
     }

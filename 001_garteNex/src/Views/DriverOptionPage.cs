@@ -187,6 +187,26 @@ namespace garteNex.Views
 
 			groupButtonGrid.Children.Add(switchButton);
 
+			Grid artOscButtonGrid = (Grid)GetTemplateChild("ArtOscBtn");
+			Button artOscButton = new Button()
+			{
+				ImageSource = new FontImageSource()
+				{
+					Color = Color.White,
+					Glyph = "\uf071",
+					FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"],
+				},
+				BackgroundColor = Color.Transparent,
+				HorizontalOptions = LayoutOptions.FillAndExpand,
+				VerticalOptions = LayoutOptions.FillAndExpand,
+				Command = new Command(async () =>
+				{
+					await PopupNavigation.Instance.PushAsync(new DriverArtOscResponse(driverOptionPageViewModel), true);
+				}),
+			};
+
+			artOscButtonGrid.Children.Add(artOscButton);
+
 		}
 		private void ConnectedButtons_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{

@@ -1,0 +1,7 @@
+// Stand-in for Android.OS.Bundle: an activity's saved state (the launcher starts fresh: null).
+namespace Android.OS
+{
+    public sealed class Bundle
+    {
+    }
+}
