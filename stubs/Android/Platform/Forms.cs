@@ -1,6 +1,6 @@
-// Stand-in for Xamarin.Forms.Forms (Android's Forms.Init): installs the stand-in tablet's platform
-// services, screen and system resources, and registers the renderers and dependencies that the
-// loaded assemblies export, as the Android platform does at start.
+// Stand-in for Xamarin.Forms.Forms (Android's Forms.Init) and ExportRendererAttribute: Init installs
+// the stand-in tablet's platform services and screen, and registers the renderers and dependencies
+// that the loaded assemblies export, as the Android platform does at start.
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 
