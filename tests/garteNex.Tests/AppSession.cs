@@ -10,18 +10,18 @@ using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
-[assembly: TestCaseOrderer("garteNex.Tests.ByClassName", "garteNex.Tests")]
+[assembly: TestCollectionOrderer("garteNex.Tests.ByClassName", "garteNex.Tests")]
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace garteNex.Tests
 {
     /// <summary>
-    /// One app per test process, started as the launcher starts it: MainActivity on the stand-in
-    /// tablet. Tests act on it as a user, on its main thread.
+    /// One app per test process, started as the launcher starts it (MainActivity on the stand-in
+    /// tablet) when a test first needs it. Tests act on it as a user, on its main thread.
     /// </summary>
-    public class AppSession
+    public static class AppSession
     {
-        public AppSession()
+        static AppSession()
         {
             Launcher.Start(typeof(garteNex.Droid.MainActivity).Assembly);
         }
@@ -93,15 +93,10 @@ namespace garteNex.Tests
         }
     }
 
-    [CollectionDefinition("app")]
-    public class AppCollection : ICollectionFixture<AppSession>
+    /// <summary>Runs the test classes, one collection each, in the order of their names (the startup warning first).</summary>
+    public class ByClassName : ITestCollectionOrderer
     {
-    }
-
-    /// <summary>Runs the test classes in the order of their names (the startup warning first).</summary>
-    public class ByClassName : ITestCaseOrderer
-    {
-        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
-            => testCases.OrderBy(t => t.TestMethod.TestClass.Class.Name, StringComparer.Ordinal).ThenBy(t => t.TestMethod.Method.Name, StringComparer.Ordinal);
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+            => testCollections.OrderBy(c => c.DisplayName, StringComparer.Ordinal);
     }
 }

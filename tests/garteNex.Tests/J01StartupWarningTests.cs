@@ -5,7 +5,6 @@ using static garteNex.Tests.AppSession;
 
 namespace garteNex.Tests
 {
-    [Collection("app")]
     public class J01StartupWarningTests
     {
         [Fact]
