@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # The test command: builds, then runs the tests in two network namespaces made for this run and joined by a veth
 # pair: the app side (dotnet test) and the driver side (three stubs/Driver stand-ins). Nothing is sent on this
-# machine's real interfaces. Needs root and iproute2. Arguments go to `dotnet test`.
+# machine's real interfaces. Needs root and iproute2. Arguments go to `dotnet test`; with `start` as the first
+# argument the program itself (stubs/Tablet) runs on the app side instead of the tests, until Ctrl-C.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 
@@ -13,6 +14,9 @@ fi
 tests=tests/garteNex.Tests/garteNex.Tests.csproj
 dotnet build stubs/Driver/Driver.csproj
 dotnet build "$tests"
+if [ "${1:-}" = start ]; then
+    dotnet build stubs/Tablet/Tablet.csproj
+fi
 driver_dll=stubs/Driver/bin/Debug/net10.0/Driver.dll
 
 id=$$
@@ -96,7 +100,11 @@ export GARTENEX_DRIVER_OUTPUTS=$(join "${outputs[@]}")
 export GARTENEX_DRIVER_LOGS=$logs
 
 set +e
-ip netns exec "$app_ns" dotnet test --no-build tests/garteNex.Tests "$@"
+if [ "${1:-}" = start ]; then
+    ip netns exec "$app_ns" dotnet stubs/Tablet/bin/Debug/net10.0/Tablet.dll
+else
+    ip netns exec "$app_ns" dotnet test --no-build tests/garteNex.Tests "$@"
+fi
 status=$?
 set -e
 exit "$status"
