@@ -58,7 +58,7 @@ namespace garteNex.Tests
             TapText(validate, "Validate");
             Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
             CompleteBoard board = Ui(() => DriverOptionPageViewModel.ThisInstance.WhiteBoardBtnList[group]);
-            Assert.True(WaitFor(() => board.whiteBoard.Count == count), "board holds " + Ui(() => board.whiteBoard.Count));
+            Assert.True(count < 0 || WaitFor(() => board.whiteBoard.Count == count), "board holds " + Ui(() => board.whiteBoard.Count));
             return board;
         }
 
@@ -69,6 +69,50 @@ namespace garteNex.Tests
         /// <summary>Outputs that lights on the other boards hold.</summary>
         static HashSet<int> UsedElsewhere(int group) => Ui(() => new HashSet<int>(DriverOptionPageViewModel.ThisInstance.WhiteBoardBtnList
             .Where((b, i) => i != group).SelectMany(b => b.whiteBoard).SelectMany(Outputs)));
+
+        /// <summary>Empties every board that holds lights: quick create into it (which makes it the shown board), then the bottom bar reset.</summary>
+        static void ClearLights(DriverOptionPage page)
+        {
+            for (int group = 0; group < 4; group++)
+            {
+                int g = group;
+                if (!Ui(() => DriverOptionPageViewModel.ThisInstance.WhiteBoardBtnList[g].whiteBoard.Any(b => Outputs(b).Count > 0)))
+                    continue;
+                QuickCreatePopup popup = OpenQuickCreate(page);
+                UserTap(Choice(popup, 0, "Sensor"));
+                UserTap(Choice(popup, 1, "Presence"));
+                UserTap(Choice(popup, 2, "S.Colour Light"));
+                UserTap(Find<Button>(popup, b => b.Text == "Create"));
+                CompleteBoard board = Validate(g, -1);
+                UserTap(Find<BottomBarResetBtn>(page, b => true));
+                TapText(WaitForPopup<ValidationPopup>(), "\uf00c");
+                Assert.True(WaitFor(() => board.whiteBoard.Count == 0 && PopupNavigation.Instance.PopupStack.Count == 0));
+            }
+        }
+
+        /// <summary>A row of a list view as the platform builds it: the content of the list's row template, bound to the row's item.</summary>
+        static View Row(ListView list, object item) => Ui(() =>
+        {
+            var cell = (ViewCell)list.ItemTemplate.CreateContent();
+            cell.BindingContext = item;
+            cell.Parent = list;
+            return cell.View;
+        });
+
+        static string DriverLog => System.IO.File.ReadAllText(System.IO.Path.Combine(Environment.GetEnvironmentVariable("GARTENEX_DRIVER_LOGS"), "driver1.log"));
+
+        /// <summary>Driver 0's output levels from its DMX query.</summary>
+        static byte[] Levels()
+        {
+            using (var udp = new System.Net.Sockets.UdpClient())
+            {
+                udp.Client.ReceiveTimeout = 2000;
+                udp.Connect(J02MainPageTests.Ips[0], 6455);
+                udp.Send(System.Text.Encoding.ASCII.GetBytes("DMX"), 3);
+                var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                return Convert.FromHexString(System.Text.Encoding.ASCII.GetString(udp.Receive(ref from)));
+            }
+        }
 
         static bool Linked(CompleteBoard board, WhiteBoardBtn left, WhiteBoardBtn right)
             => Ui(() => board.connected.Any(c => c.leftBtn == left && c.rightBtn == right));
@@ -81,23 +125,26 @@ namespace garteNex.Tests
             Button create = Find<Button>(popup, b => b.Text == "Create");
             Button advanced = Find<Button>(popup, b => b.Text == "Advanced");
 
-            // Trial: a sensor with the wall-switch policy does not fit; the sensor is cleared and Create stays off.
-            UserTap(Choice(popup, 0, "Sensor"));
+            // Presence, single-colour lights and sensors fit together, in any order of choosing.
+            UserTap(Choice(popup, 1, "Presence"));
             UserTap(Choice(popup, 2, "S.Colour Light"));
             Assert.False(TakesTap(create));
-            UserTap(Choice(popup, 1, "Wall Switch"));
+            Assert.False(TakesTap(advanced));
+            UserTap(Choice(popup, 0, "Sensor"));
+            Assert.True(WaitFor(() => TakesTap(create) && TakesTap(advanced)));
+
+            // Trial: the wall-switch policy does not fit a sensor: the sensor is cleared and Create is off until
+            // a fitting choice is made again (choosing the sensor then clears the wall-switch policy).
             var vm = (QuickCreateViewModel)Ui(() => popup.BindingContext);
+            UserTap(Choice(popup, 1, "Wall Switch"));
             Assert.Null(Ui(() => vm.inputBtn));
             Assert.False(TakesTap(create));
             Assert.False(TakesTap(advanced));
-
-            // Sensors, presence, single-colour lights on group 1.
             UserTap(Choice(popup, 0, "Sensor"));
             Assert.Null(Ui(() => vm.policyBtn));
             Assert.False(TakesTap(create));
             UserTap(Choice(popup, 1, "Presence"));
-            Assert.True(WaitFor(() => !create.InputTransparent));
-            Assert.True(TakesTap(advanced));
+            Assert.True(WaitFor(() => TakesTap(create)));
             HashSet<int> used = UsedElsewhere(0);
             int[] free = Enumerable.Range(1, 12).Where(o => !used.Contains(o)).ToArray();
             UserTap(create);
@@ -130,15 +177,83 @@ namespace garteNex.Tests
 
             // Group 2: outputs held on group 1 are left out.
             popup = OpenQuickCreate(page);
+            UserTap(Choice(popup, 2, "S.Colour Light"));
+            // Single-colour lights offer every policy but the dynamic CCT and RGB cycle ones (greyed).
+            Assert.Equal(new[] { 1.0, 1.0, 1.0, 1.0, 0.9, 0.9 }, Ui(() => ((QuickCreateViewModel)popup.BindingContext).QCreateList[1].TypeButtons.Select(b => b.Opacity).ToArray()));
             UserTap(Choice(popup, 0, "Sensor"));
             UserTap(Choice(popup, 1, "Presence"));
-            UserTap(Choice(popup, 2, "S.Colour Light"));
             UserTap(Find<Button>(popup, b => b.Text == "Create"));
             used = UsedElsewhere(1);
             free = Enumerable.Range(1, 12).Where(o => !used.Contains(o)).ToArray();
             board = Validate(1, 8 + 1 + free.Length);
             Assert.Equal(free, Ui(() => board.whiteBoard.SelectMany(Outputs).ToArray()));
             Assert.Equal(2, Ui(() => DriverOptionPageViewModel.ThisInstance.WhiteBoardBtnList[0].whiteBoard.Count(b => b.deviceType == DeviceType.switchType)));
+        }
+
+        [Fact]
+        public void J21AdvancedQuickCreateWithIdentify()
+        {
+            DriverOptionPage page = OpenDriver0();
+            ClearLights(page);
+            QuickCreatePopup quick = OpenQuickCreate(page);
+            UserTap(Choice(quick, 0, "Sensor"));
+            UserTap(Choice(quick, 1, "Presence"));
+            UserTap(Choice(quick, 2, "S.Colour Light"));
+            UserTap(Find<Button>(quick, b => b.Text == "Advanced"));
+            AdvancedQuickCreatePopup popup = WaitForPopup<AdvancedQuickCreatePopup>();
+            var vm = (AdvancedQuickCreatePopupViewModel)Ui(() => popup.BindingContext);
+
+            // Three sensors: the second is sensor 5, the third sensor 7.
+            Picker sensorCount = Find<Picker>(popup, p => p.ItemsSource == vm.ListOfSensorNumbers);
+            ListView sensorList = Find<ListView>(popup, l => l.StyleId == "SensorListView");
+            Assert.True(Ui(() => ((View)sensorList.Parent.Parent).IsVisible));
+            Ui(() => sensorCount.SelectedIndex = 2);
+            object[] sensors = Ui(() => sensorList.ItemsSource.Cast<object>().ToArray());
+            Assert.Equal(3, sensors.Length);
+            View second = Row(sensorList, sensors[1]);
+            Ui(() => Descendants(second).OfType<Picker>().Single().SelectedItem = 5);
+            Ui(() => Descendants(Row(sensorList, sensors[2])).OfType<Picker>().Single().SelectedItem = 7);
+
+            // Tapping the second sensor's row identifies sensor 5 on the OCC hub, and turns it off after 5 s.
+            string occ = Environment.GetEnvironmentVariable("GARTENEX_DRIVER_UIDS").Split(',')[0].Remove(4, 2).Insert(4, "EC");
+            J02MainPageTests.TapGesture(second);
+            Assert.True(WaitFor(() => DriverLog.Contains("SET uid=" + occ + " sd=5 pid=0x1000 data=01"), 3), DriverLog);
+            Assert.DoesNotContain("sd=5 pid=0x1000 data=00", DriverLog);
+
+            // Two lights, on outputs 4 and 9; tapping the second's row flashes output 9 only.
+            Picker lightCount = Find<Picker>(popup, p => p.ItemsSource == vm.NumberOfAvailableChannels);
+            ListView lightList = Find<ListView>(popup, l => l.StyleId == "LightListView");
+            Ui(() => lightCount.SelectedIndex = 1);
+            object[] lights = Ui(() => lightList.ItemsSource.Cast<object>().ToArray());
+            Assert.Equal(2, lights.Length);
+            Ui(() => Descendants(Row(lightList, lights[0])).OfType<Picker>().Single().SelectedItem = 4);
+            View light = Row(lightList, lights[1]);
+            Ui(() => Descendants(light).OfType<Picker>().Single().SelectedItem = 9);
+            byte[] before = Levels();
+            J02MainPageTests.TapGesture(light);
+            var seen = new HashSet<byte>();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 1500)
+            {
+                byte[] now = Levels();
+                seen.Add(now[8]);
+                Assert.Equal(before.Where((v, i) => i != 8), now.Where((v, i) => i != 8));
+            }
+            // Full (100 %) and 10 % in turn.
+            Assert.True(seen.Max() >= 254 && seen.Contains(25), string.Join(",", seen));
+            Assert.True(WaitFor(() => DriverLog.Contains("SET uid=" + occ + " sd=5 pid=0x1000 data=00"), 6));
+
+            // Create on group 3: three sensors linked to the policy, linked to lights on outputs 4 and 9.
+            UserTap(Find<Button>(popup, b => b.Text == "Create"));
+            CompleteBoard board = Validate(2, 3 + 1 + 2);
+            WhiteBoardBtn[] items = Ui(() => board.whiteBoard.ToArray());
+            WhiteBoardBtn policy = items.Single(b => b.deviceType == DeviceType.presence);
+            WhiteBoardBtn[] sensorItems = items.Where(b => b.deviceType == DeviceType.occupancy).ToArray();
+            WhiteBoardBtn[] lightItems = items.Where(b => b.deviceType == DeviceType.singleColour).ToArray();
+            Assert.Equal(new[] { "1", "5", "7" }, sensorItems.Select(b => b.groupNo));
+            Assert.Equal(new[] { 4, 9 }, lightItems.SelectMany(Outputs));
+            Assert.All(sensorItems, b => Assert.True(Linked(board, b, policy)));
+            Assert.All(lightItems, b => Assert.True(Linked(board, policy, b)));
         }
     }
 }

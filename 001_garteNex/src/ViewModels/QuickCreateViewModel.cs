@@ -1383,7 +1383,7 @@ namespace garteNex.ViewModels
 
                         if (policyBtn != null)
                         {
-                            if (policyBtn.DeviceType == DeviceType.rgbCycle || policyBtn.DeviceType == DeviceType.cctDynamic)
+                            if (policyBtn.DeviceType != DeviceType.rgbCycle && policyBtn.DeviceType != DeviceType.cctDynamic)
                             {
                                 break;
                             }
@@ -1391,9 +1391,7 @@ namespace garteNex.ViewModels
                             {
                                 foreach (QCreateButton btn in QCreateList[1].TypeButtons)
                                 {
-                                    // Every button passes this test, because no type equals both
-                                    // values at once, so every policy is shown.
-                                    if (btn.DeviceType != DeviceType.cctDynamic || btn.DeviceType != DeviceType.rgbCycle)
+                                    if (btn.DeviceType != DeviceType.cctDynamic && btn.DeviceType != DeviceType.rgbCycle)
                                     {
                                         btn.ShowAvailable();
                                     }
@@ -1409,7 +1407,7 @@ namespace garteNex.ViewModels
                         {
                             foreach (QCreateButton btn in QCreateList[1].TypeButtons)
                             {
-                                if (btn.DeviceType != DeviceType.cctDynamic || btn.DeviceType != DeviceType.rgbCycle)
+                                if (btn.DeviceType != DeviceType.cctDynamic && btn.DeviceType != DeviceType.rgbCycle)
                                 {
                                     btn.ShowAvailable();
                                 }
