@@ -254,6 +254,45 @@ namespace garteNex.Tests
             Assert.Equal(new[] { 4, 9 }, lightItems.SelectMany(Outputs));
             Assert.All(sensorItems, b => Assert.True(Linked(board, b, policy)));
             Assert.All(lightItems, b => Assert.True(Linked(board, policy, b)));
+
+            // Two wall switches and one CCT light on outputs 5 (warm) and 6 (cold): its row flashes both.
+            quick = OpenQuickCreate(page);
+            UserTap(Choice(quick, 0, "Wall Switch"));
+            UserTap(Choice(quick, 1, "Wall Switch"));
+            UserTap(Choice(quick, 2, "CCT Light"));
+            UserTap(Find<Button>(quick, b => b.Text == "Advanced"));
+            popup = WaitForPopup<AdvancedQuickCreatePopup>();
+            vm = (AdvancedQuickCreatePopupViewModel)Ui(() => popup.BindingContext);
+            Ui(() => Find<Picker>(popup, p => p.ItemsSource == vm.ListOfSensorNumbers).SelectedIndex = 1);
+            sensorList = Find<ListView>(popup, l => l.StyleId == "SensorListView");
+            Assert.Equal(2, Ui(() => sensorList.ItemsSource.Cast<object>().Count()));
+            lightList = Find<ListView>(popup, l => l.StyleId == "LightListView");
+            light = Row(lightList, Ui(() => lightList.ItemsSource.Cast<object>().Single()));
+            Picker[] channels = Ui(() => Descendants(light).OfType<Picker>().ToArray());
+            Ui(() => { channels[0].SelectedItem = 5; channels[1].SelectedItem = 6; });
+            before = Levels();
+            J02MainPageTests.TapGesture(light);
+            var seenPairs = new HashSet<(byte, byte)>();
+            watch.Restart();
+            while (watch.ElapsedMilliseconds < 1500)
+            {
+                byte[] now = Levels();
+                seenPairs.Add((now[4], now[5]));
+                Assert.Equal(before.Where((v, i) => i != 4 && i != 5), now.Where((v, i) => i != 4 && i != 5));
+            }
+            Assert.Contains(((byte)100, (byte)100), seenPairs);
+            Assert.Contains(((byte)10, (byte)10), seenPairs);
+
+            UserTap(Find<Button>(popup, b => b.Text == "Create"));
+            board = Validate(3, 2 + 1 + 1);
+            items = Ui(() => board.whiteBoard.ToArray());
+            policy = items.Single(b => b.deviceType == DeviceType.wallSwitch);
+            WhiteBoardBtn[] switches = items.Where(b => b.deviceType == DeviceType.switchType).ToArray();
+            Assert.Equal(new[] { "1", "2" }, switches.Select(b => b.groupNo));
+            WhiteBoardBtn cct = items.Single(b => b.deviceType == DeviceType.cctColour);
+            Assert.Equal(new[] { 5, 6 }, Outputs(cct));
+            Assert.All(switches, b => Assert.True(Linked(board, b, policy)));
+            Assert.True(Linked(board, policy, cct));
         }
     }
 }
