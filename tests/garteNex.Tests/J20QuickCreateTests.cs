@@ -114,6 +114,22 @@ namespace garteNex.Tests
             }
         }
 
+        /// <summary>Taps a light row and reads the driver's levels for 1.5 s: the levels seen on the given outputs; no other output moves.</summary>
+        static HashSet<string> TapAndWatch(View row, params int[] outputs)
+        {
+            byte[] before = Levels();
+            J02MainPageTests.TapGesture(row);
+            var seen = new HashSet<string>();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 1500)
+            {
+                byte[] now = Levels();
+                seen.Add(string.Join(",", outputs.Select(o => now[o - 1])));
+                Assert.Equal(before.Where((v, i) => !outputs.Contains(i + 1)), now.Where((v, i) => !outputs.Contains(i + 1)));
+            }
+            return seen;
+        }
+
         static bool Linked(CompleteBoard board, WhiteBoardBtn left, WhiteBoardBtn right)
             => Ui(() => board.connected.Any(c => c.leftBtn == left && c.rightBtn == right));
 
@@ -216,9 +232,10 @@ namespace garteNex.Tests
 
             // Tapping the second sensor's row identifies sensor 5 on the OCC hub, and turns it off after 5 s.
             string occ = Environment.GetEnvironmentVariable("GARTENEX_DRIVER_UIDS").Split(',')[0].Remove(4, 2).Insert(4, "EC");
+            int mark = DriverLog.Length;
             J02MainPageTests.TapGesture(second);
-            Assert.True(WaitFor(() => DriverLog.Contains("SET uid=" + occ + " sd=5 pid=0x1000 data=01"), 3), DriverLog);
-            Assert.DoesNotContain("sd=5 pid=0x1000 data=00", DriverLog);
+            Assert.True(WaitFor(() => DriverLog.Substring(mark).Contains("SET uid=" + occ + " sd=5 pid=0x1000 data=01"), 3));
+            Assert.DoesNotContain("sd=5 pid=0x1000 data=00", DriverLog.Substring(mark));
 
             // Two lights, on outputs 4 and 9; tapping the second's row flashes output 9 only.
             Picker lightCount = Find<Picker>(popup, p => p.ItemsSource == vm.NumberOfAvailableChannels);
@@ -229,19 +246,10 @@ namespace garteNex.Tests
             Ui(() => Descendants(Row(lightList, lights[0])).OfType<Picker>().Single().SelectedItem = 4);
             View light = Row(lightList, lights[1]);
             Ui(() => Descendants(light).OfType<Picker>().Single().SelectedItem = 9);
-            byte[] before = Levels();
-            J02MainPageTests.TapGesture(light);
-            var seen = new HashSet<byte>();
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < 1500)
-            {
-                byte[] now = Levels();
-                seen.Add(now[8]);
-                Assert.Equal(before.Where((v, i) => i != 8), now.Where((v, i) => i != 8));
-            }
+            HashSet<string> seen = TapAndWatch(light, 9);
             // Full (100 %) and 10 % in turn.
-            Assert.True(seen.Max() >= 254 && seen.Contains(25), string.Join(",", seen));
-            Assert.True(WaitFor(() => DriverLog.Contains("SET uid=" + occ + " sd=5 pid=0x1000 data=00"), 6));
+            Assert.True(seen.Contains("25") && (seen.Contains("254") || seen.Contains("255")), string.Join(" ", seen));
+            Assert.True(WaitFor(() => DriverLog.Substring(mark).Contains("SET uid=" + occ + " sd=5 pid=0x1000 data=00"), 6));
 
             // Create on group 3: three sensors linked to the policy, linked to lights on outputs 4 and 9.
             UserTap(Find<Button>(popup, b => b.Text == "Create"));
@@ -270,18 +278,8 @@ namespace garteNex.Tests
             light = Row(lightList, Ui(() => lightList.ItemsSource.Cast<object>().Single()));
             Picker[] channels = Ui(() => Descendants(light).OfType<Picker>().ToArray());
             Ui(() => { channels[0].SelectedItem = 5; channels[1].SelectedItem = 6; });
-            before = Levels();
-            J02MainPageTests.TapGesture(light);
-            var seenPairs = new HashSet<(byte, byte)>();
-            watch.Restart();
-            while (watch.ElapsedMilliseconds < 1500)
-            {
-                byte[] now = Levels();
-                seenPairs.Add((now[4], now[5]));
-                Assert.Equal(before.Where((v, i) => i != 4 && i != 5), now.Where((v, i) => i != 4 && i != 5));
-            }
-            Assert.Contains(((byte)100, (byte)100), seenPairs);
-            Assert.Contains(((byte)10, (byte)10), seenPairs);
+            seen = TapAndWatch(light, 5, 6);
+            Assert.True(seen.Contains("100,100") && seen.Contains("10,10"), string.Join(" ", seen));
 
             UserTap(Find<Button>(popup, b => b.Text == "Create"));
             board = Validate(3, 2 + 1 + 1);
