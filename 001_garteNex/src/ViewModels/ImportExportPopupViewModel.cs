@@ -222,16 +222,16 @@ namespace garteNex.ViewModels
             }
             else
             {
-                // On a name clash the name is rebuilt from the picked path, not the adjusted name,
-                // with " (n)" appended. Starting at count 1, "a.db" becomes "idsDB-a(1).db", then
-                // "idsDB-a(2).db", until a free name turns up.
-                String Name = Path.GetFileNameWithoutExtension(file.FilePath);
-                String Extention = Path.GetExtension(file.FilePath);
-                var CompletePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "idsDB-"+Name + Extention);
+                // On a name clash the adjusted name gets "(n)" before its extension. Starting at
+                // count 1, "a.db" becomes "idsDB-a(1).db", then "idsDB-a(2).db", until a free name
+                // turns up.
+                String Name = Path.GetFileNameWithoutExtension(file.FileName);
+                String Extention = Path.GetExtension(file.FileName);
+                var CompletePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Name + Extention);
                 while (File.Exists(CompletePath))
                 {
                     String newName = String.Format("{0}({1})", Name, count++);
-                    CompletePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "idsDB-" + newName + Extention);
+                    CompletePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), newName + Extention);
                 }
 
                 using (var _ = File.Create(CompletePath))
