@@ -62,15 +62,15 @@ namespace garteNex.Managers
                         // Config packets are broken down only when some exist. Every other
                         // collection is passed through even when empty, which leaves NotCorrupt
                         // untouched.
-                        if (driverDatabase.TaskConfigs.Length > 0) PacketBreakdown(driverDatabase, driverDatabase.TaskConfigs);
-                        PacketBreakdown(driverDatabase, driverDatabase.TaskMaps);
-                        PacketBreakdown(driverDatabase, driverDatabase.TaskParams);
-                        PacketBreakdown(driverDatabase, driverDatabase.StaticCCTMaps);
-                        PacketBreakdown(driverDatabase, driverDatabase.StaticCCTParams);
-                        PacketBreakdown(driverDatabase, driverDatabase.DynamicCCTMaps);                        
-                        PacketBreakdown(driverDatabase, driverDatabase.DynamicCCTParams);                        
-                        PacketBreakdown(driverDatabase, driverDatabase.CycleMaps);
-                        PacketBreakdown(driverDatabase, driverDatabase.CycleParams);
+                        if (driverDatabase.TaskConfigs.Length > 0) PacketBreakdown(driverDatabase, driverDatabase.TaskConfigs, PacketType.taskConfig);
+                        PacketBreakdown(driverDatabase, driverDatabase.TaskMaps, PacketType.taskMap);
+                        PacketBreakdown(driverDatabase, driverDatabase.TaskParams, PacketType.taskParam);
+                        PacketBreakdown(driverDatabase, driverDatabase.StaticCCTMaps, PacketType.staticMap);
+                        PacketBreakdown(driverDatabase, driverDatabase.StaticCCTParams, PacketType.staticParam);
+                        PacketBreakdown(driverDatabase, driverDatabase.DynamicCCTMaps, PacketType.dynamicMap);                        
+                        PacketBreakdown(driverDatabase, driverDatabase.DynamicCCTParams, PacketType.dynamicParam);                        
+                        PacketBreakdown(driverDatabase, driverDatabase.CycleMaps, PacketType.cycleMap);
+                        PacketBreakdown(driverDatabase, driverDatabase.CycleParams, PacketType.cycleParam);
                     }
                 }
                 catch (Exception e)
@@ -113,7 +113,7 @@ namespace garteNex.Managers
         /// <summary>
         /// Breakdowns all packets related to a database
         /// </summary>
-        private void PacketBreakdown(PacketBreakdownModel database, PacketModel[] packets)
+        private void PacketBreakdown(PacketBreakdownModel database, PacketModel[] packets, PacketType packetType)
         {
             // NotCorrupt becomes true as soon as one packet in any collection has data. Packets
             // with null Data are skipped rather than broken down.
@@ -122,7 +122,7 @@ namespace garteNex.Managers
                 if (packet.Data != null)
                 {
                     database.NotCorrupt = true;
-                    packet.Breakdown(packet.packetType);
+                    packet.Breakdown(packetType);
                 }
             }
         }

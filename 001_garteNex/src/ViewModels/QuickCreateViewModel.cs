@@ -548,8 +548,8 @@ namespace garteNex.ViewModels
 
                         (output.properties as CctPropertiesModel).wIntPosition = finalAvailables[i * 2];
                         (output.properties as CctPropertiesModel).cIntPosition = finalAvailables[(i * 2) + 1];
-                        (output.properties as CctPropertiesModel).warmByte = 6 + (finalAvailables[i * 2] / 8);
-                        (output.properties as CctPropertiesModel).coldByte = finalAvailables[(i * 2) + 1] / 8;
+                        (output.properties as CctPropertiesModel).warmByte = 6 + ((finalAvailables[i * 2] - 1) / 8);
+                        (output.properties as CctPropertiesModel).coldByte = (finalAvailables[(i * 2) + 1] - 1) / 8;
                         (output.properties as CctPropertiesModel).WPosition = (byte)Math.Pow(2, ((Convert.ToInt32(output.groupNo) - 1) % 8));
                         (output.properties as CctPropertiesModel).CPosition = (byte)Math.Pow(2, ((Convert.ToInt32(output.groupNo2) - 1) % 8));
 
