@@ -345,7 +345,7 @@ namespace garteNex.ViewModels {
 			int i = 0;
 			foreach (CompleteBoard gr in WhiteBoardBtnList) {
 				if (gr.Selected) {
-					_GroupTitle = "- " + gr.Title;
+					GroupTitle = "- " + gr.Title;
 					// Group numbers run from 1 to 4, so this lookup finds gr itself. If two boards
 					// shared a group number, it would return the first.
 					var selectedGroup = WhiteBoardBtnList.Where (itm => itm.Group == gr.Group).FirstOrDefault ();
@@ -449,8 +449,8 @@ namespace garteNex.ViewModels {
 				return new Command (async (object sender) => {
 					WhiteBoardBtn whiteBoard = sender as WhiteBoardBtn;
 					// In unlink mode, a tap removes every link touching the button instead of
-					// opening its properties. The collection is replaced rather than edited in
-					// place.
+					// opening its properties. The links are removed from the board's own
+					// collection, which Send and Save read.
 					if (CanUnlink) {
 						List<ConnectedWhiteboardBtns> itemToDelete = new List<ConnectedWhiteboardBtns> ();
 						foreach (var itm in driverOptionPage._ConnectedButtons) {
@@ -458,7 +458,9 @@ namespace garteNex.ViewModels {
 								itemToDelete.Add (itm);
 							}
 						}
-						driverOptionPage._ConnectedButtons = new ObservableCollection<ConnectedWhiteboardBtns> (driverOptionPage._ConnectedButtons.Except (itemToDelete));
+						foreach (var itm in itemToDelete) {
+							driverOptionPage._ConnectedButtons.Remove (itm);
+						}
 						driverOptionPage.canvasView.InvalidateSurface ();
 					} else {
 						if (!delete_grant)

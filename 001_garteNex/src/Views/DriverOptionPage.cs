@@ -565,6 +565,7 @@ namespace garteNex.Views
 					break;
 				case GestureStatus.Completed:
 					// this section completes the drag of a side menu object into the canvas white board
+					ScrollActivity.InputTransparent = false;
 
 					(double actualX, double actualY) = MainPage.GetScreenCoordinates(panView);
 

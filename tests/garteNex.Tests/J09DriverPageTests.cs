@@ -1,0 +1,399 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using garteNex.Enums;
+using garteNex.Managers;
+using garteNex.UIObjects;
+using garteNex.ViewModels;
+using garteNex.Views;
+using Rg.Plugins.Popup.Services;
+using SkiaSharp;
+using SkiaSharp.Views.Forms;
+using Xamarin.Forms;
+using Xunit;
+using static garteNex.Tests.AppSession;
+
+namespace garteNex.Tests
+{
+    /// <summary>The driver page's jobs (J9-J13, J22-J27) against driver 0, "Hall Force".</summary>
+    public class J09DriverPageTests
+    {
+        /// <summary>A text query to driver 0's stand-in (UDP 6455), its answer.</summary>
+        static string Query(string text)
+        {
+            using (UdpClient udp = new UdpClient())
+            {
+                udp.Client.ReceiveTimeout = 3000;
+                byte[] data = Encoding.ASCII.GetBytes(text);
+                udp.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(J02MainPageTests.Ips[0]), 6455));
+                IPEndPoint from = null;
+                return Encoding.ASCII.GetString(udp.Receive(ref from));
+            }
+        }
+
+        static string Hex(string text) => Convert.ToHexString(Encoding.ASCII.GetBytes(text));
+
+        static string DriverLog => File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("GARTENEX_DRIVER_LOGS"), "driver1.log"));
+
+        /// <summary>Taps driver 0's card; returns the page and the progress popup shown when it opened.</summary>
+        static (DriverOptionPage, DriverInfoReceivePopup) Opening()
+        {
+            MainPage main = J02MainPageTests.Discovered();
+            Frame card = Find<Frame>(main, f => f.BindingContext == J02MainPageTests.Found(0) && f.GestureRecognizers.Count > 0);
+            return Ui(() =>
+            {
+                foreach (TapGestureRecognizer tap in card.GestureRecognizers.OfType<TapGestureRecognizer>())
+                    tap.Command.Execute(tap.CommandParameter);
+                return ((DriverOptionPage)main.Navigation.NavigationStack.Last(), PopupNavigation.Instance.PopupStack.OfType<DriverInfoReceivePopup>().LastOrDefault());
+            });
+        }
+
+        /// <summary>Driver 0's page, read and with the progress popup gone, its first group's board emptied.</summary>
+        static DriverOptionPage Open(bool clear = true)
+        {
+            DriverOptionPage page = Opening().Item1;
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0, 20));
+            if (clear && Ui(() => Vm(page).WhiteBoardBtns.Count) > 0)
+            {
+                Tap(Find<BottomBarResetBtn>(page, b => true));
+                TapText(WaitForPopup<ValidationPopup>(), "\uf00c");
+                Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+            }
+            return page;
+        }
+
+        static DriverOptionPageViewModel Vm(DriverOptionPage page) => Ui(() => (DriverOptionPageViewModel)page.BindingContext);
+
+        static List<ConnectedWhiteboardBtnsView> Links(DriverOptionPage page)
+            => Ui(() => DriverOptionPageViewModel.CurrentBoard.connected.Select(c => new ConnectedWhiteboardBtnsView(c.leftBtn.deviceTitle, c.rightBtn.deviceTitle)).ToList());
+
+        internal struct ConnectedWhiteboardBtnsView
+        {
+            public ConnectedWhiteboardBtnsView(string left, string right) { Left = left; Right = right; }
+            public string Left;
+            public string Right;
+            public override string ToString() => Left + "->" + Right;
+        }
+
+        static List<string> Board(DriverOptionPage page) => Ui(() => Vm(page).WhiteBoardBtns.Select(b => b.deviceTitle).ToList());
+
+        /// <summary>Whether a touch on the view reaches it: visible and not input-transparent, nor any parent cascading it.</summary>
+        static bool Reachable(VisualElement view)
+        {
+            return Ui(() =>
+            {
+                if (view.InputTransparent || !view.IsVisible)
+                    return false;
+                for (Element e = view.Parent; e != null; e = e.Parent)
+                    if (e is VisualElement v && (!v.IsVisible || (v.InputTransparent && (!(v is Layout l) || l.CascadeInputTransparent))))
+                        return false;
+                return true;
+            });
+        }
+
+        /// <summary>A finger drags the view by (dx, dy) through its pan gesture, if a touch reaches it.</summary>
+        static void Drag(View view, double dx, double dy)
+        {
+            if (!Reachable(view))
+                return;
+            Ui(() =>
+            {
+                foreach (IPanGestureController pan in view.GestureRecognizers.OfType<PanGestureRecognizer>())
+                {
+                    pan.SendPanStarted(view, 1);
+                    pan.SendPan(view, dx, dy, 1);
+                    pan.SendPanCompleted(view, 1);
+                }
+            });
+        }
+
+        static void TapView(View view)
+        {
+            Assert.True(Reachable(view), Ui(() => string.Join(" < ", Enumerable.Repeat<Element>(view, 1).Concat(Parents(view)).OfType<VisualElement>().Select(v => v.GetType().Name + (v.InputTransparent ? " IT" : "") + (v.IsVisible ? "" : " hidden")))));
+            Ui(() =>
+            {
+                foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                    tap.SendTapped(view);
+            });
+        }
+
+        static IEnumerable<Element> Parents(Element e)
+        {
+            for (e = e.Parent; e != null; e = e.Parent)
+                yield return e;
+        }
+
+        static StackLayout Section(DriverOptionPage page, string title)
+            => Find<StackLayout>(page, s => s.BindingContext is SideMenuObject o && o.title == title && s.GestureRecognizers.Count > 0);
+
+        static void Expand(DriverOptionPage page, string title)
+        {
+            SideMenuObject section = Ui(() => (SideMenuObject)Section(page, title).BindingContext);
+            if (Ui(() => section.rowHeight) == 0)
+                TapView(Section(page, title));
+            Assert.True(WaitFor(() => section.device.All(d => d.visibility)));
+        }
+
+        /// <summary>The draggable menu item of a device (the layer with the pan gesture).</summary>
+        static Grid MenuItem(DriverOptionPage page, DeviceType type)
+            => Find<Grid>(page, g => g.BindingContext is SideMenuDevice d && d.deviceType == type && g.GestureRecognizers.OfType<PanGestureRecognizer>().Any());
+
+        static View BoardItem(DriverOptionPage page, string title)
+            => Find<View>(page, v => v is garteNex.Models.WhiteBoardGrid && v.BindingContext is WhiteBoardBtn b && b.deviceTitle == title);
+
+        /// <summary>Drags a side menu device onto the board, x units right of the menu.</summary>
+        static void Place(DriverOptionPage page, DeviceType type, double x, double dy = 0)
+        {
+            Grid item = MenuItem(page, type);
+            Drag(item, x + Ui(() => item.Width), dy);
+        }
+
+        /// <summary>The board of the last tests: Presence and a single colour light, linked on placing.</summary>
+        static DriverOptionPage PresenceAndLight()
+        {
+            DriverOptionPage page = Open();
+            Expand(page, "Policies");
+            Expand(page, "Lights");
+            Place(page, DeviceType.presence, 300);
+            Place(page, DeviceType.singleColour, 700);
+            Assert.Equal(new[] { "Presence", "S.Colour Light" }, Board(page));
+            return page;
+        }
+
+        [Fact]
+        public void J09OpeningReadsTheDriver()
+        {
+            // Group 1 on the driver: on/off with the presence rule on output 1; group 2 named.
+            Query("SET 8503 0 00010000");
+            Query("SET 850B 0 01");
+            Query("SET 8528 0 " + Hex("Entrance"));
+            try
+            {
+                (DriverOptionPage page, DriverInfoReceivePopup popup) = Opening();
+                Assert.NotNull(popup);
+                var rows = Ui(() => ((DriverInfoReceivePopupViewModel)popup.BindingContext).ReceivedInfo.ToList());
+                Assert.Equal(9, rows.Count);
+                Assert.Contains(rows, r => r.ReceivedString == "...");
+                Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(popup), 20));
+                Assert.All(rows, r => Assert.Equal("Ok", r.ReceivedString));
+
+                DriverOptionPageViewModel vm = Vm(page);
+                Assert.True(WaitFor(() => Board(page).Count == 2), string.Join(",", Board(page)));
+                Assert.Equal(new[] { "Group 1", "Entrance", "Group 3", "Group 4" }, Ui(() => vm.WhiteBoardBtnList.Select(b => b.Title).ToArray()));
+                Assert.Equal(new[] { "S.Colour Light", "Presence" }, Board(page));
+                Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)).ToString());
+                Assert.NotNull(BoardItem(page, "Presence"));
+                Assert.NotNull(Find<Label>(page, l => l.FormattedText != null && string.Concat(l.FormattedText.Spans.Select(s => s.Text)).EndsWith("- Group 1")));
+            }
+            finally
+            {
+                Query("SET 8503 0 00000000");
+                Query("SET 850B 0 00");
+                Query("SET 8528 0 " + Hex("Group 2"));
+            }
+        }
+
+        [Fact]
+        public void J10SectionsExpandAndCollapse()
+        {
+            DriverOptionPage page = Open();
+            SideMenuObject controllers = Ui(() => (SideMenuObject)Section(page, "Controllers").BindingContext);
+            Assert.False(Reachable(MenuItem(page, DeviceType.occupancy)));
+            Expand(page, "Controllers");
+            Assert.True(Reachable(MenuItem(page, DeviceType.occupancy)));
+            Assert.Equal("\uf0de", Ui(() => ((FontImageSource)controllers.arrowHead).Glyph));
+            TapView(Section(page, "Controllers"));
+            Assert.True(WaitFor(() => controllers.rowHeight == 0 && controllers.device.All(d => !d.visibility)));
+            Assert.False(Reachable(MenuItem(page, DeviceType.occupancy)));
+        }
+
+        [Fact]
+        public void J11DragFromTheMenuOntoTheBoard()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)).ToString());
+            Assert.Equal(300, Ui(() => Vm(page).WhiteBoardBtns[0].transX), 0);
+            Assert.NotNull(BoardItem(page, "S.Colour Light"));
+
+            // Rules: a presence rule and a single colour light leave no room for RGB or a wall switch rule.
+            Grid rgb = MenuItem(page, DeviceType.rgbLight);
+            Assert.Equal(SideMenuState.Disabled, Ui(() => ((SideMenuDevice)rgb.BindingContext).StateInMenu));
+            Assert.Equal(SideMenuState.Disabled, Ui(() => ((SideMenuDevice)MenuItem(page, DeviceType.wallSwitch).BindingContext).StateInMenu));
+            Assert.Equal(SideMenuState.Enabled, Ui(() => ((SideMenuDevice)MenuItem(page, DeviceType.singleColour).BindingContext).StateInMenu));
+
+            // A greyed item does not move; one dropped back onto the menu adds nothing, and the page still takes touches.
+            Place(page, DeviceType.rgbLight, 700, 100);
+            Assert.True(Reachable(MenuItem(page, DeviceType.singleColour)));
+            Place(page, DeviceType.singleColour, -50, 100);
+            Assert.Equal(2, Board(page).Count);
+            Assert.True(Reachable(MenuItem(page, DeviceType.singleColour)));
+        }
+
+        [Fact]
+        public void J12DragADeviceOnTheBoard()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            View presence = BoardItem(page, "Presence");
+            WhiteBoardBtn button = Ui(() => (WhiteBoardBtn)presence.BindingContext);
+            (double x, double y) = Ui(() => (presence.TranslationX, presence.TranslationY));
+            Drag(presence, 120, 80);
+            Assert.Equal(x + 120, Ui(() => presence.TranslationX), 0);
+            Assert.Equal((x + 120, y + 80), Ui(() => (button.transX, button.transY)));
+            Assert.Equal(y + 80 + 25, Ui(() => button.touchPointRight.Center.Y), 0);
+        }
+
+        [Fact]
+        public void J13TapADeviceOpensItsProperties()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            TapView(BoardItem(page, "S.Colour Light"));
+            WaitForPopup<PropertiesPage>();
+        }
+
+        [Fact]
+        public void J22ResetClearsTheBoard()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            Tap(Find<BottomBarResetBtn>(page, b => true));
+            TapText(WaitForPopup<ValidationPopup>(), "\uf00d");
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+            Assert.Equal(2, Board(page).Count);
+
+            Tap(Find<BottomBarResetBtn>(page, b => true));
+            TapText(WaitForPopup<ValidationPopup>(), "\uf00c");
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+            Assert.Empty(Board(page));
+            Assert.Empty(Links(page));
+            Assert.Null(BoardItem(page, "Presence"));
+            Assert.Equal(SideMenuState.Enabled, Ui(() => ((SideMenuDevice)MenuItem(page, DeviceType.rgbLight).BindingContext).StateInMenu));
+        }
+
+        [Fact]
+        public void J23BackUndoesPlacementsAndLinks()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            BottomBarBackBtn back = Find<BottomBarBackBtn>(page, b => true);
+            Tap(back);
+            Assert.Equal(new[] { "Presence" }, Board(page));
+            Tap(back);
+            Assert.Empty(Links(page));
+            Tap(back);
+            Assert.Empty(Board(page));
+        }
+
+        static void Touch(DriverOptionPage page, SKTouchAction action, SKPoint at)
+            => Ui(() => page.canvasView.OnTouch(new SKTouchEventArgs(7, action, at, action != SKTouchAction.Released)));
+
+        [Fact]
+        public void J24ConnectDeleteAndUnlinkModes()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            Expand(page, "Controllers");
+            Place(page, DeviceType.occupancy, 20, 300);
+            Assert.Equal(2, Links(page).Count);
+
+            // Unlink: a tap on the light takes its link off the board that Send uses.
+            BottomBarUnlinkBtn unlink = Find<BottomBarUnlinkBtn>(page, b => true);
+            Tap(unlink);
+            TapView(BoardItem(page, "S.Colour Light"));
+            Assert.Equal(new[] { "Sensor->Presence" }, Links(page).Select(l => l.ToString()));
+            Assert.Equal(0, Ui(() => PopupNavigation.Instance.PopupStack.Count));
+            Tap(unlink);
+
+            // Connect: a finger drawn from the presence rule's right point to the light's left point links them.
+            Tap(Find<BottomBarConnectBtn>(page, b => true));
+            Assert.False(Reachable(MenuItem(page, DeviceType.occupancy)));
+            (SKPoint from, SKPoint to) = Ui(() => (Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "Presence").touchPointRight.Center,
+                Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "S.Colour Light").touchPointLeft.Center));
+            Touch(page, SKTouchAction.Pressed, from);
+            Touch(page, SKTouchAction.Moved, new SKPoint((from.X + to.X) / 2, (from.Y + to.Y) / 2));
+            Touch(page, SKTouchAction.Released, to);
+            Assert.Contains("Presence->S.Colour Light", Links(page).Select(l => l.ToString()));
+            Tap(Find<BottomBarConnectBtn>(page, b => true));
+
+            // Delete: a tap removes the device and its links.
+            BottomBarDeleteBtn delete = Find<BottomBarDeleteBtn>(page, b => true);
+            Tap(delete);
+            TapView(BoardItem(page, "Presence"));
+            Assert.Equal(new[] { "S.Colour Light", "Sensor" }, Board(page));
+            Assert.Empty(Links(page));
+            Assert.Equal(0, Ui(() => PopupNavigation.Instance.PopupStack.Count));
+            Tap(delete);
+        }
+
+        static GroupSelectPopup OpenGroups(DriverOptionPage page)
+        {
+            TapText(page, "Groups");
+            return WaitForPopup<GroupSelectPopup>();
+        }
+
+        /// <summary>The buttons of a group's row in the list, as the list shows them.</summary>
+        static Button[] GroupRow(GroupSelectPopup popup, int index)
+            => Ui(() =>
+            {
+                ListView list = Descendants(popup).OfType<ListView>().First();
+                ViewCell cell = (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
+                return Descendants(cell.View).OfType<Button>().Prepend(cell.View as Button).Where(b => b != null).ToArray();
+            });
+
+        static string HeaderTitle(DriverOptionPage page)
+            => Ui(() => Descendants(page).OfType<Label>().Where(l => l.FormattedText != null).Select(l => string.Concat(l.FormattedText.Spans.Select(s => s.Text))).First(t => t.StartsWith("briveDor")));
+
+        [Fact]
+        public void J25GroupsSwitchesTheBoard()
+        {
+            DriverOptionPage page = PresenceAndLight();
+            SideMenu first = Ui(() => Vm(page).CurrentSideMenu);
+            GroupSelectPopup groups = OpenGroups(page);
+            Tap(GroupRow(groups, 1)[0]);
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+            Assert.Empty(Board(page));
+            Assert.Null(BoardItem(page, "Presence"));
+            Assert.NotSame(first, Ui(() => Vm(page).CurrentSideMenu));
+            Assert.EndsWith("- Group 2", HeaderTitle(page));
+            Assert.Equal(SideMenuState.Enabled, Ui(() => ((SideMenuDevice)MenuItem(page, DeviceType.rgbLight).BindingContext).StateInMenu));
+
+            Tap(GroupRow(OpenGroups(page), 0)[0]);
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+            Assert.Equal(new[] { "Presence", "S.Colour Light" }, Board(page));
+            Assert.EndsWith("- Group 1", HeaderTitle(page));
+        }
+
+        [Fact]
+        public void J26RenameAGroupOnTheDriver()
+        {
+            DriverOptionPage page = Open();
+            try
+            {
+                Tap(GroupRow(OpenGroups(page), 2)[1]);
+                EditGroupPopup edit = WaitForPopup<EditGroupPopup>();
+                Ui(() => Descendants(edit).OfType<Entry>().First().Text = "Stairs");
+                TapText(edit, "Apply");
+                Assert.True(WaitFor(() => ArtNetManager.GetInstance().currentDriver.GroupNames[2] == "Stairs"));
+                Assert.Contains("pid=0x8529 data=" + Hex("Stairs"), DriverLog);
+                Assert.Equal("Stairs", Ui(() => Vm(page).WhiteBoardBtnList[2].Title));
+                Assert.Equal("Stairs", Ui(() => GroupRow(OpenGroups(page), 2)[0].Text));
+            }
+            finally
+            {
+                Query("SET 8529 0 " + Hex("Group 3"));
+            }
+        }
+
+        [Fact]
+        public void J27ArtOscLampWarnings()
+        {
+            DriverOptionPage page = Open();
+            Tap(Find<Button>(page, b => b.ImageSource is FontImageSource f && f.Glyph == "\uf071"));
+            DriverArtOscResponse warnings = WaitForPopup<DriverArtOscResponse>();
+            Assert.Equal(12, Ui(() => Descendants(warnings).OfType<Label>().Count(l => l.Text == "O/C")));
+            Assert.Equal("OK", Query("OSC dev 3 0 LAMP_STATE_S SHORT"));
+            Assert.True(WaitFor(() => Descendants(warnings).OfType<Label>().Any(l => l.Text != null && l.Text.Trim() == "SHORT")));
+            Assert.Equal(11, Ui(() => Descendants(warnings).OfType<Label>().Count(l => l.Text == "O/C")));
+        }
+    }
+}
