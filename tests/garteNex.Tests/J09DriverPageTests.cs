@@ -39,18 +39,24 @@ namespace garteNex.Tests
 
         static string DriverLog => File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("GARTENEX_DRIVER_LOGS"), "driver1.log"));
 
-        /// <summary>Taps driver 0's card; returns the page and the progress popup shown when it opened.</summary>
-        static (DriverOptionPage, DriverInfoReceivePopup) Opening()
+        /// <summary>Taps driver 0's card; returns the page, the progress popup shown when it opened and the popup's rows then.</summary>
+        static (DriverOptionPage, DriverInfoReceivePopup, string[]) Opening()
         {
             MainPage main = J02MainPageTests.Discovered();
+            // The search closes every popup when it completes.
+            Assert.True(WaitFor(() => ((MainPageViewModel)main.BindingContext).DriverSearchLabel == "Search Complete!"));
             Frame card = Find<Frame>(main, f => f.BindingContext == J02MainPageTests.Found(0) && f.GestureRecognizers.Count > 0);
             return Ui(() =>
             {
                 foreach (TapGestureRecognizer tap in card.GestureRecognizers.OfType<TapGestureRecognizer>())
                     tap.Command.Execute(tap.CommandParameter);
-                return ((DriverOptionPage)main.Navigation.NavigationStack.Last(), PopupNavigation.Instance.PopupStack.OfType<DriverInfoReceivePopup>().LastOrDefault());
+                DriverInfoReceivePopup popup = PopupNavigation.Instance.PopupStack.OfType<DriverInfoReceivePopup>().LastOrDefault();
+                return ((DriverOptionPage)main.Navigation.NavigationStack.Last(), popup, Rows(popup));
             });
         }
+
+        static string[] Rows(DriverInfoReceivePopup popup)
+            => ((DriverInfoReceivePopupViewModel)popup.BindingContext).ReceivedInfo.Select(r => r.Information + r.ReceivedString).ToArray();
 
         /// <summary>Driver 0's page, read and with the progress popup gone, its first group's board emptied.</summary>
         static DriverOptionPage Open(bool clear = true)
@@ -167,19 +173,20 @@ namespace garteNex.Tests
         [Fact]
         public void J09OpeningReadsTheDriver()
         {
-            // Group 1 on the driver: on/off with the presence rule on output 1; group 2 named.
+            // On the driver: group 1 on/off with the presence rule on output 1, group 2 with the absence
+            // rule on output 2, and group 2 named.
             Query("SET 8503 0 00010000");
             Query("SET 850B 0 01");
+            Query("SET 8504 0 00020000");
+            Query("SET 850C 0 02");
             Query("SET 8528 0 " + Hex("Entrance"));
             try
             {
-                (DriverOptionPage page, DriverInfoReceivePopup popup) = Opening();
-                Assert.NotNull(popup);
-                var rows = Ui(() => ((DriverInfoReceivePopupViewModel)popup.BindingContext).ReceivedInfo.ToList());
-                Assert.Equal(9, rows.Count);
-                Assert.Contains(rows, r => r.ReceivedString == "...");
+                (DriverOptionPage page, DriverInfoReceivePopup popup, string[] rows) = Opening();
+                Assert.Equal(9, rows.Length);
+                Assert.All(rows, r => Assert.EndsWith(": ...", r));
                 Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(popup), 20));
-                Assert.All(rows, r => Assert.Equal("Ok", r.ReceivedString));
+                Assert.All(Ui(() => Rows(popup)), r => Assert.EndsWith(": Ok", r));
 
                 DriverOptionPageViewModel vm = Vm(page);
                 Assert.True(WaitFor(() => Board(page).Count == 2), string.Join(",", Board(page)));
@@ -187,12 +194,17 @@ namespace garteNex.Tests
                 Assert.Equal(new[] { "S.Colour Light", "Presence" }, Board(page));
                 Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)).ToString());
                 Assert.NotNull(BoardItem(page, "Presence"));
-                Assert.NotNull(Find<Label>(page, l => l.FormattedText != null && string.Concat(l.FormattedText.Spans.Select(s => s.Text)).EndsWith("- Group 1")));
+                Assert.EndsWith("- Group 1", HeaderTitle(page));
+                CompleteBoard second = Ui(() => vm.WhiteBoardBtnList[1]);
+                Assert.Equal(new[] { "S.Colour Light", "Absence" }, Ui(() => second.whiteBoard.Select(b => b.deviceTitle).ToArray()));
+                Assert.Single(Ui(() => second.connected.ToList()));
             }
             finally
             {
                 Query("SET 8503 0 00000000");
                 Query("SET 850B 0 00");
+                Query("SET 8504 0 00000000");
+                Query("SET 850C 0 00");
                 Query("SET 8528 0 " + Hex("Group 2"));
             }
         }
