@@ -151,11 +151,14 @@ namespace garteNex.Tests
         static View BoardItem(DriverOptionPage page, string title)
             => Find<View>(page, v => v is garteNex.Models.WhiteBoardGrid && v.BindingContext is WhiteBoardBtn b && b.deviceTitle == title);
 
-        /// <summary>Drags a side menu device onto the board, x units right of the menu.</summary>
+        /// <summary>A finger takes a side menu device at its middle and lets it go at screen x (on the tablet's
+        /// 1280 wide screen), dy lower.</summary>
         static void Place(DriverOptionPage page, DeviceType type, double x, double dy = 0)
         {
+            Assert.InRange(x, 0, 1280);
             Grid item = MenuItem(page, type);
-            Drag(item, x + Ui(() => item.Width), dy);
+            double middle = Ui(() => MainPage.GetScreenCoordinates(item).Item1 + item.Width / 2);
+            Drag(item, x - middle, dy);
         }
 
         /// <summary>The board of the last tests: Presence and a single colour light, linked on placing.</summary>
@@ -164,8 +167,8 @@ namespace garteNex.Tests
             DriverOptionPage page = Open();
             Expand(page, "Policies");
             Expand(page, "Lights");
-            Place(page, DeviceType.presence, 300);
-            Place(page, DeviceType.singleColour, 700);
+            Place(page, DeviceType.presence, 500);
+            Place(page, DeviceType.singleColour, 1000);
             Assert.Equal(new[] { "Presence", "S.Colour Light" }, Board(page));
             return page;
         }
@@ -228,7 +231,8 @@ namespace garteNex.Tests
         {
             DriverOptionPage page = PresenceAndLight();
             Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)).ToString());
-            Assert.Equal(300, Ui(() => Vm(page).WhiteBoardBtns[0].transX), 0);
+            // The presence rule lands right of the side menu, left of where the finger let it go.
+            Assert.InRange(Ui(() => Vm(page).WhiteBoardBtns[0].transX), Ui(() => page.FindByName<View>("buttonHolder2").Bounds.Right), 500);
             Assert.NotNull(BoardItem(page, "S.Colour Light"));
 
             // Rules: a presence rule and a single colour light leave no room for RGB or a wall switch rule.
@@ -238,9 +242,9 @@ namespace garteNex.Tests
             Assert.Equal(SideMenuState.Enabled, Ui(() => ((SideMenuDevice)MenuItem(page, DeviceType.singleColour).BindingContext).StateInMenu));
 
             // A greyed item does not move; one dropped back onto the menu adds nothing, and the page still takes touches.
-            Place(page, DeviceType.rgbLight, 700, 100);
+            Place(page, DeviceType.rgbLight, 1000, 100);
             Assert.True(Reachable(MenuItem(page, DeviceType.singleColour)));
-            Place(page, DeviceType.singleColour, -50, 100);
+            Place(page, DeviceType.singleColour, 100, 100);
             Assert.Equal(2, Board(page).Count);
             Assert.True(Reachable(MenuItem(page, DeviceType.singleColour)));
         }
@@ -305,7 +309,7 @@ namespace garteNex.Tests
         {
             DriverOptionPage page = PresenceAndLight();
             Expand(page, "Controllers");
-            Place(page, DeviceType.occupancy, 20, 300);
+            Place(page, DeviceType.occupancy, 450, 300);
             Assert.Equal(2, Links(page).Count);
 
             // Unlink: a tap on the light takes its link off the board that Send uses.
