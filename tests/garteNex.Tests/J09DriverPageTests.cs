@@ -310,33 +310,36 @@ namespace garteNex.Tests
             DriverOptionPage page = PresenceAndLight();
             Expand(page, "Controllers");
             Place(page, DeviceType.occupancy, 450, 300);
-            Assert.Equal(2, Links(page).Count);
+            Place(page, DeviceType.dlh, 700, 450);
+            Assert.Equal(new[] { "Presence->S.Colour Light", "Sensor->Presence", "Day Light Harvesting->S.Colour Light" }, Links(page).Select(l => l.ToString()));
 
-            // Unlink: a tap on the light takes its link off the board that Send uses.
+            // Unlink: a tap on the sensor takes its link off the board that Send uses.
             BottomBarUnlinkBtn unlink = Find<BottomBarUnlinkBtn>(page, b => true);
             Tap(unlink);
-            TapView(BoardItem(page, "S.Colour Light"));
-            Assert.Equal(new[] { "Sensor->Presence" }, Links(page).Select(l => l.ToString()));
+            TapView(BoardItem(page, "Sensor"));
+            Assert.Equal(2, Links(page).Count);
+            Assert.DoesNotContain("Sensor->Presence", Links(page).Select(l => l.ToString()));
             Assert.Equal(0, Ui(() => PopupNavigation.Instance.PopupStack.Count));
             Tap(unlink);
 
-            // Connect: a finger drawn from the presence rule's right point to the light's left point links them.
+            // Connect: a finger drawn on the canvas from the sensor's right point to the presence rule's left
+            // point links them (with a daylight rule, which takes no link from a sensor, on the board).
             Tap(Find<BottomBarConnectBtn>(page, b => true));
             Assert.False(Reachable(MenuItem(page, DeviceType.occupancy)));
-            (SKPoint from, SKPoint to) = Ui(() => (Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "Presence").touchPointRight.Center,
-                Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "S.Colour Light").touchPointLeft.Center));
+            (SKPoint from, SKPoint to) = Ui(() => (Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "Sensor").touchPointRight.Center,
+                Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "Presence").touchPointLeft.Center));
             Touch(page, SKTouchAction.Pressed, from);
             Touch(page, SKTouchAction.Moved, new SKPoint((from.X + to.X) / 2, (from.Y + to.Y) / 2));
             Touch(page, SKTouchAction.Released, to);
-            Assert.Contains("Presence->S.Colour Light", Links(page).Select(l => l.ToString()));
+            Assert.Contains("Sensor->Presence", Links(page).Select(l => l.ToString()));
             Tap(Find<BottomBarConnectBtn>(page, b => true));
 
             // Delete: a tap removes the device and its links.
             BottomBarDeleteBtn delete = Find<BottomBarDeleteBtn>(page, b => true);
             Tap(delete);
             TapView(BoardItem(page, "Presence"));
-            Assert.Equal(new[] { "S.Colour Light", "Sensor" }, Board(page));
-            Assert.Empty(Links(page));
+            Assert.Equal(new[] { "S.Colour Light", "Sensor", "Day Light Harvesting" }, Board(page));
+            Assert.Equal(new[] { "Day Light Harvesting->S.Colour Light" }, Links(page).Select(l => l.ToString()));
             Assert.Equal(0, Ui(() => PopupNavigation.Instance.PopupStack.Count));
             Tap(delete);
         }

@@ -165,11 +165,10 @@ namespace garteNex.SkiaRendering
                                 // right handle and the target becomes leftBtn.
                                 switch (whiteBoard.deviceType)
                                 {
-                                    // Occupancy feeds presence, absence and daylight-harvest
-                                    // devices through their left handles.
+                                    // Occupancy feeds presence and absence devices through their
+                                    // left handles.
                                     case DeviceType.occupancy:
-                                        if (item.deviceType == DeviceType.presence || item.deviceType == DeviceType.absence
-                                            || item.deviceType == DeviceType.dlh)
+                                        if (item.deviceType == DeviceType.presence || item.deviceType == DeviceType.absence)
                                         {
                                             if (PointDifference(item.touchPointLeft.Center, location))
                                             {
