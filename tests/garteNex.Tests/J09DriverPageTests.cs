@@ -59,11 +59,11 @@ namespace garteNex.Tests
             => ((DriverInfoReceivePopupViewModel)popup.BindingContext).ReceivedInfo.Select(r => r.Information + r.ReceivedString).ToArray();
 
         /// <summary>Driver 0's page, read and with the progress popup gone, its first group's board emptied.</summary>
-        static DriverOptionPage Open(bool clear = true)
+        static DriverOptionPage Open()
         {
             DriverOptionPage page = Opening().Item1;
             Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0, 20));
-            if (clear && Ui(() => Vm(page).WhiteBoardBtns.Count) > 0)
+            if (Ui(() => Vm(page).WhiteBoardBtns.Count) > 0)
             {
                 Tap(Find<BottomBarResetBtn>(page, b => true));
                 TapText(WaitForPopup<ValidationPopup>(), "\uf00c");
@@ -74,16 +74,9 @@ namespace garteNex.Tests
 
         static DriverOptionPageViewModel Vm(DriverOptionPage page) => Ui(() => (DriverOptionPageViewModel)page.BindingContext);
 
-        static List<ConnectedWhiteboardBtnsView> Links(DriverOptionPage page)
-            => Ui(() => DriverOptionPageViewModel.CurrentBoard.connected.Select(c => new ConnectedWhiteboardBtnsView(c.leftBtn.deviceTitle, c.rightBtn.deviceTitle)).ToList());
-
-        internal struct ConnectedWhiteboardBtnsView
-        {
-            public ConnectedWhiteboardBtnsView(string left, string right) { Left = left; Right = right; }
-            public string Left;
-            public string Right;
-            public override string ToString() => Left + "->" + Right;
-        }
+        /// <summary>The links of the board shown, as Send reads them: "left->right".</summary>
+        static List<string> Links(DriverOptionPage page)
+            => Ui(() => DriverOptionPageViewModel.CurrentBoard.connected.Select(c => c.leftBtn.deviceTitle + "->" + c.rightBtn.deviceTitle).ToList());
 
         static List<string> Board(DriverOptionPage page) => Ui(() => Vm(page).WhiteBoardBtns.Select(b => b.deviceTitle).ToList());
 
@@ -119,18 +112,12 @@ namespace garteNex.Tests
 
         static void TapView(View view)
         {
-            Assert.True(Reachable(view), Ui(() => string.Join(" < ", Enumerable.Repeat<Element>(view, 1).Concat(Parents(view)).OfType<VisualElement>().Select(v => v.GetType().Name + (v.InputTransparent ? " IT" : "") + (v.IsVisible ? "" : " hidden")))));
+            Assert.True(Reachable(view));
             Ui(() =>
             {
                 foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
                     tap.SendTapped(view);
             });
-        }
-
-        static IEnumerable<Element> Parents(Element e)
-        {
-            for (e = e.Parent; e != null; e = e.Parent)
-                yield return e;
         }
 
         static StackLayout Section(DriverOptionPage page, string title)
@@ -195,7 +182,7 @@ namespace garteNex.Tests
                 Assert.True(WaitFor(() => Board(page).Count == 2), string.Join(",", Board(page)));
                 Assert.Equal(new[] { "Group 1", "Entrance", "Group 3", "Group 4" }, Ui(() => vm.WhiteBoardBtnList.Select(b => b.Title).ToArray()));
                 Assert.Equal(new[] { "S.Colour Light", "Presence" }, Board(page));
-                Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)).ToString());
+                Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)));
                 Assert.NotNull(BoardItem(page, "Presence"));
                 Assert.EndsWith("- Group 1", HeaderTitle(page));
                 CompleteBoard second = Ui(() => vm.WhiteBoardBtnList[1]);
@@ -230,7 +217,7 @@ namespace garteNex.Tests
         public void J11DragFromTheMenuOntoTheBoard()
         {
             DriverOptionPage page = PresenceAndLight();
-            Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)).ToString());
+            Assert.Equal("Presence->S.Colour Light", Assert.Single(Links(page)));
             // The presence rule lands right of the side menu, left of where the finger let it go.
             Assert.InRange(Ui(() => Vm(page).WhiteBoardBtns[0].transX), Ui(() => page.FindByName<View>("buttonHolder2").Bounds.Right), 500);
             Assert.NotNull(BoardItem(page, "S.Colour Light"));
@@ -311,14 +298,14 @@ namespace garteNex.Tests
             Expand(page, "Controllers");
             Place(page, DeviceType.occupancy, 450, 300);
             Place(page, DeviceType.dlh, 700, 450);
-            Assert.Equal(new[] { "Presence->S.Colour Light", "Sensor->Presence", "Day Light Harvesting->S.Colour Light" }, Links(page).Select(l => l.ToString()));
+            Assert.Equal(new[] { "Presence->S.Colour Light", "Sensor->Presence", "Day Light Harvesting->S.Colour Light" }, Links(page));
 
             // Unlink: a tap on the sensor takes its link off the board that Send uses.
             BottomBarUnlinkBtn unlink = Find<BottomBarUnlinkBtn>(page, b => true);
             Tap(unlink);
             TapView(BoardItem(page, "Sensor"));
             Assert.Equal(2, Links(page).Count);
-            Assert.DoesNotContain("Sensor->Presence", Links(page).Select(l => l.ToString()));
+            Assert.DoesNotContain("Sensor->Presence", Links(page));
             Assert.Equal(0, Ui(() => PopupNavigation.Instance.PopupStack.Count));
             Tap(unlink);
 
@@ -331,7 +318,7 @@ namespace garteNex.Tests
             Touch(page, SKTouchAction.Pressed, from);
             Touch(page, SKTouchAction.Moved, new SKPoint((from.X + to.X) / 2, (from.Y + to.Y) / 2));
             Touch(page, SKTouchAction.Released, to);
-            Assert.Contains("Sensor->Presence", Links(page).Select(l => l.ToString()));
+            Assert.Contains("Sensor->Presence", Links(page));
             Tap(Find<BottomBarConnectBtn>(page, b => true));
 
             // Delete: a tap removes the device and its links.
@@ -339,7 +326,7 @@ namespace garteNex.Tests
             Tap(delete);
             TapView(BoardItem(page, "Presence"));
             Assert.Equal(new[] { "S.Colour Light", "Sensor", "Day Light Harvesting" }, Board(page));
-            Assert.Equal(new[] { "Day Light Harvesting->S.Colour Light" }, Links(page).Select(l => l.ToString()));
+            Assert.Equal(new[] { "Day Light Harvesting->S.Colour Light" }, Links(page));
             Assert.Equal(0, Ui(() => PopupNavigation.Instance.PopupStack.Count));
             Tap(delete);
         }
@@ -356,7 +343,7 @@ namespace garteNex.Tests
             {
                 ListView list = Descendants(popup).OfType<ListView>().First();
                 ViewCell cell = (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
-                return Descendants(cell.View).OfType<Button>().Prepend(cell.View as Button).Where(b => b != null).ToArray();
+                return Descendants(cell.View).OfType<Button>().ToArray();
             });
 
         static string HeaderTitle(DriverOptionPage page)
