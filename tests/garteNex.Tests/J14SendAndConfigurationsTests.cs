@@ -158,6 +158,19 @@ namespace garteNex.Tests
         {
             DriverOptionPage page = OpenThor();
             string[] sent = QuickCreate(page, DeviceType.cctColour);
+            Send(page);
+            Assert.Contains("pid=0x8502 data=04", ThorLog());
+
+            page = OpenThor();
+            AssertBoards(sent);
+            // The boards rebuilt from the driver go back to it unchanged (cold outputs 8 and 16 included).
+            Send(page);
+            OpenThor();
+            AssertBoards(sent);
+        }
+
+        static void Send(DriverOptionPage page)
+        {
             Tap(BottomBar<BottomBarSendBtn>(page));
             SendingPopup sending = WaitForPopup<SendingPopup>();
             Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(sending), 45), "the sending popup stays open");
@@ -165,10 +178,6 @@ namespace garteNex.Tests
             Assert.Equal(new[] { 1, 2, 3, 4 }, rows.Select(r => r.groupNumber));
             Assert.Equal("cctStatic", rows[0].mode);
             Assert.All(rows, r => Assert.Equal("Received Received Received", r.configConfirmation + " " + r.paramConfirmation + " " + r.mapConfirmation));
-            Assert.Contains("pid=0x8502 data=04", ThorLog());
-
-            page = OpenThor();
-            AssertBoards(sent);
         }
 
         [Fact]

@@ -721,8 +721,8 @@ namespace garteNex.Managers
                         staticInformation.SetChInUse(out1.Channel1);
                         staticInformation.SetChInUse(out1.Channel2);
 
-                        ((CctPropertiesModel)out1.properties).warmByte = 6 + (((PacketDynamicCCTMap)map).WarmChannels[i] / 8);
-                        ((CctPropertiesModel)out1.properties).coldByte = (((PacketDynamicCCTMap)map).CoolChannels[i] / 8);
+                        ((CctPropertiesModel)out1.properties).warmByte = 6 + ((((PacketDynamicCCTMap)map).WarmChannels[i] - 1) / 8);
+                        ((CctPropertiesModel)out1.properties).coldByte = ((((PacketDynamicCCTMap)map).CoolChannels[i] - 1) / 8);
                         ((CctPropertiesModel)out1.properties).WPosition = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo) - 1) % 8);
                         ((CctPropertiesModel)out1.properties).CPosition = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo2) - 1) % 8);
 
@@ -776,8 +776,8 @@ namespace garteNex.Managers
                             staticInformation.SetChInUse(out1.Channel1);
                             staticInformation.SetChInUse(out1.Channel2);
 
-                            ((CctPropertiesModel)out1.properties).warmByte = 6 + (((PacketStaticCCTMap)map).WarmChannels[i] / 8);
-                            ((CctPropertiesModel)out1.properties).coldByte = (((PacketStaticCCTMap)map).CoolChannels[i] / 8);
+                            ((CctPropertiesModel)out1.properties).warmByte = 6 + ((((PacketStaticCCTMap)map).WarmChannels[i] - 1) / 8);
+                            ((CctPropertiesModel)out1.properties).coldByte = ((((PacketStaticCCTMap)map).CoolChannels[i] - 1) / 8);
                             ((CctPropertiesModel)out1.properties).WPosition = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo) - 1) % 8);
                             ((CctPropertiesModel)out1.properties).CPosition = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo2) - 1) % 8);
 

@@ -549,12 +549,10 @@ namespace garteNex.ViewModels
 
                         (output.properties as CctPropertiesModel).wIntPosition = LightChannels[i].SelectedChannel1;
                         (output.properties as CctPropertiesModel).cIntPosition = LightChannels[i].SelectedChannel2;
-                        // The warm byte is offset by 6 and the cold byte is not. Both divide the
-                        // raw 1-based channel by 8, while WPosition and CPosition subtract 1
-                        // before taking the remainder. For channel 8 that gives warm byte 7 with
-                        // bit 7, and cold byte 1 with bit 7.
-                        (output.properties as CctPropertiesModel).warmByte = 6 + (LightChannels[i].SelectedChannel1) / 8;
-                        (output.properties as CctPropertiesModel).coldByte = (LightChannels[i].SelectedChannel2) / 8;
+                        // The warm byte is offset by 6 and the cold byte is not. The 1-based
+                        // channel is packed eight per byte: channel 8 is bit 7 of the first byte.
+                        (output.properties as CctPropertiesModel).warmByte = 6 + (LightChannels[i].SelectedChannel1 - 1) / 8;
+                        (output.properties as CctPropertiesModel).coldByte = (LightChannels[i].SelectedChannel2 - 1) / 8;
                         // Bit positions come from the groupNo strings set above, so those strings
                         // must hold the numeric channels before this point.
                         (output.properties as CctPropertiesModel).WPosition = (byte)Math.Pow(2, (Convert.ToInt32(output.groupNo) - 1) % 8);
