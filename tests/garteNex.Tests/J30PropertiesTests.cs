@@ -87,6 +87,41 @@ namespace garteNex.Tests
             Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(props)));
         }
 
+        /// <summary>Taps the tappable frame beside the label with this text.</summary>
+        internal static void TapBeside(Element root, string label)
+        {
+            Label l = Find<Label>(root, x => x.Text == label);
+            Assert.NotNull(l);
+            J02MainPageTests.TapGesture(Ui(() => ((Layout<View>)l.Parent).Children.First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())));
+        }
+
+        /// <summary>Closes the message popup with its Ok and returns its text.</summary>
+        internal static string Message()
+        {
+            DisplayMessagePopup message = WaitForPopup<DisplayMessagePopup>();
+            string text = Ui(() => ((ViewModels.DisplayMessagePopupViewModel)message.BindingContext).Message);
+            TapText(message, "Ok");
+            Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(message)));
+            return text;
+        }
+
+        /// <summary>Picks these outputs in the channel grid (J35) and taps Ok.</summary>
+        internal static void PickChannels(params int[] channels)
+        {
+            ChannelSelectPopup select = WaitForPopup<ChannelSelectPopup>();
+            foreach (int channel in channels)
+                J02MainPageTests.TapGesture(Find<Frame>(select, f => f.BindingContext is ChannelDescr c && c.ChannelNo == channel && f.GestureRecognizers.Count > 0));
+            TapText(select, "Ok");
+            Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(select)));
+        }
+
+        /// <summary>The output's level as the driver stand-in holds it.</summary>
+        internal static int Level(int driver, int channel) => Convert.FromHexString(Query(driver, "DMX"))[channel - 1];
+
+        internal static string DriverLog(int driver) => System.IO.File.ReadAllText(System.IO.Path.Combine(Environment.GetEnvironmentVariable("GARTENEX_DRIVER_LOGS"), "driver" + (driver + 1) + ".log"));
+
+        static int Count(string text, string pattern) => System.Text.RegularExpressions.Regex.Matches(text, pattern).Count;
+
         internal static string Query(int driver, string text)
         {
             using UdpClient udp = new UdpClient();
@@ -131,6 +166,29 @@ namespace garteNex.Tests
             Assert.Equal("10", Read(EntryOf(props, "Treshold Level (%)")));
             Close(props, "Save");
             Assert.Equal(100, Ui(() => ((DayLightPropertiesModel)dlh.properties).dimUp));
+        }
+    
+        [Fact]
+        public void J32SingleLightIdentifyAndLevel()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn light = Place(page, "S.Colour Light", DropDownType.output);
+            PropertiesPage props = Open(page, light);
+            TapText(props, "Identify");
+            Assert.StartsWith("Invalid output channels", Message());
+
+            TapBeside(props, "Output Channel");
+            PickChannels(5);
+            Assert.NotNull(Find<Label>(props, l => l.Text == "5"));
+            int flashes = Count(DriverLog(0), "DMX ch=5 level=25\\b");
+            TapText(props, "Identify");
+            // 100 % and 10 % three times each, as DMX 254 and 25.
+            Assert.True(WaitFor(() => Count(DriverLog(0), "DMX ch=5 level=25\\b") >= flashes + 3, 5));
+            Assert.True(Count(DriverLog(0), "DMX ch=5 level=254") >= 3);
+
+            Ui(() => Find<Slider>(props, x => true).Value = 60);
+            Assert.True(WaitFor(() => Level(0, 5) == 153, 5), "level " + Level(0, 5));
+            Close(props, "Save");
         }
     }
 }
