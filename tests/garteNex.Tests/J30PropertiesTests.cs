@@ -190,5 +190,33 @@ namespace garteNex.Tests
             Assert.True(WaitFor(() => Level(0, 5) == 153, 5), "level " + Level(0, 5));
             Close(props, "Save");
         }
+    
+        static void Slide(Element root, int index, double value) => Ui(() => Descendants(root).OfType<Slider>().ElementAt(index).Value = value);
+
+        [Fact]
+        public void J33CctLightDrivesTwoOutputs()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn light = Place(page, "CCT Light", DropDownType.output);
+            PropertiesPage props = Open(page, light);
+            TapBeside(props, "Warm - Channel");
+            PickChannels(7, 8);
+            // Sliders: warm, cool, selected temperature, intensity. Selected 5000 K between 2700 K and 6500 K.
+            Slide(props, 3, 100);
+            Assert.True(WaitFor(() => Level(0, 7) == 101 && Level(0, 8) == 154, 5), Level(0, 7) + " " + Level(0, 8));
+            Slide(props, 2, 65);
+            Assert.True(WaitFor(() => Level(0, 7) == 0 && Level(0, 8) == 255, 5));
+            Slide(props, 0, 40);
+            Slide(props, 1, 60);
+            Slide(props, 2, 50);
+            Slide(props, 3, 50);
+            Assert.True(WaitFor(() => Level(0, 7) == 64 && Level(0, 8) == 63, 5), Level(0, 7) + " " + Level(0, 8));
+
+            TapText(props, "Set");
+            CCTValues range = Ui(() => ViewModels.DriverOptionPageViewModel.GetCurrentBoard().CCTValue);
+            Assert.Equal((40, 60, 50), (range.minTemp, range.maxTemp, range.selTemp));
+            Close(props, "Save");
+            Assert.Equal((7, 8), Ui(() => (((WhiteBoardOutput)light).Channel1, ((WhiteBoardOutput)light).Channel2)));
+        }
     }
 }
