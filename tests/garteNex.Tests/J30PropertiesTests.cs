@@ -90,7 +90,7 @@ namespace garteNex.Tests
         /// <summary>Taps the tappable frame beside the label with this text.</summary>
         internal static void TapBeside(Element root, string label)
         {
-            Label l = Find<Label>(root, x => x.Text == label);
+            Label l = Find<Label>(root, x => (x.Text ?? x.FormattedText?.ToString()) == label);
             Assert.NotNull(l);
             J02MainPageTests.TapGesture(Ui(() => ((Layout<View>)l.Parent).Children.First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())));
         }
@@ -217,6 +217,31 @@ namespace garteNex.Tests
             Assert.Equal((40, 60, 50), (range.minTemp, range.maxTemp, range.selTemp));
             Close(props, "Save");
             Assert.Equal((7, 8), Ui(() => (((WhiteBoardOutput)light).Channel1, ((WhiteBoardOutput)light).Channel2)));
+        }
+    
+        [Fact]
+        public void J34RgbLightWheelAndSliders()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn light = Place(page, "RGB Light", DropDownType.output);
+            PropertiesPage props = Open(page, light);
+            TapBeside(props, "Red");
+            PickChannels(1, 2, 3);
+            // The vertical sliders in VSContent: red, green, blue, intensity.
+            Assert.Equal(4, Ui(() => Descendants(props).OfType<VSContent>().Count()));
+            Slide(props, 3, 255);
+            Slide(props, 0, 200);
+            Slide(props, 1, 100);
+            Slide(props, 2, 50);
+            Assert.True(WaitFor(() => Level(0, 1) == 200 && Level(0, 2) == 100 && Level(0, 3) == 50, 5), Level(0, 1) + " " + Level(0, 2) + " " + Level(0, 3));
+
+            UIObjects.ColourWheel wheel = Find<UIObjects.ColourWheel>(props, w => true);
+            float size = Ui(() => (float)Math.Min(wheel.Width, wheel.Height));
+            Ui(() => wheel.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Pressed, new SkiaSharp.SKPoint(size * 0.8f, size * 0.5f), true)));
+            (int r, int g, int b) = Ui(() => (wheel.RedLevel, wheel.GreenLevel, wheel.BlueLevel));
+            Assert.NotEqual((200, 100, 50), (r, g, b));
+            Assert.True(WaitFor(() => Level(0, 1) == r && Level(0, 2) == g && Level(0, 3) == b, 5), r + " " + g + " " + b + " / " + Level(0, 1) + " " + Level(0, 2) + " " + Level(0, 3));
+            Close(props, "Save");
         }
     }
 }
