@@ -243,5 +243,34 @@ namespace garteNex.Tests
             Assert.True(WaitFor(() => Level(0, 1) == r && Level(0, 2) == g && Level(0, 3) == b, 5), r + " " + g + " " + b + " / " + Level(0, 1) + " " + Level(0, 2) + " " + Level(0, 3));
             Close(props, "Save");
         }
+    
+        static ChannelStatus Status(int channel) => Ui(() => StaticInformation.GetInstance2().LightOutputs.First(c => c.ChannelNo == channel).Status);
+
+        [Fact]
+        public void J35ChannelSelectAssignsOutputs()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardOutput single = (WhiteBoardOutput)Place(page, "S.Colour Light", DropDownType.output);
+            PropertiesPage props = Open(page, single);
+            TapBeside(props, "Output Channel");
+            PickChannels(4);
+            Close(props, "Save");
+            Assert.Equal(ChannelStatus.InUse, Status(4));
+
+            WhiteBoardOutput cct = (WhiteBoardOutput)Place(page, "CCT Light", DropDownType.output, 300, 30);
+            props = Open(page, cct);
+            // An output in use ignores the tap; Ok with one of two outputs picked changes nothing.
+            TapBeside(props, "Warm - Channel");
+            PickChannels(4, 9);
+            Assert.Equal((0, 0), Ui(() => (cct.Channel1, cct.Channel2)));
+            Assert.Equal(ChannelStatus.InUse, Status(4));
+
+            TapBeside(props, "Cool - Channel");
+            PickChannels(9, 10);
+            Assert.Equal((9, 10), Ui(() => (cct.Channel1, cct.Channel2)));
+            Assert.Equal((ChannelStatus.InUse, ChannelStatus.InUse), (Status(9), Status(10)));
+            Close(props, "Save");
+            Assert.Equal((4, "9", "10"), Ui(() => (single.Channel1, cct.groupNo, cct.groupNo2)));
+        }
     }
 }
