@@ -272,5 +272,78 @@ namespace garteNex.Tests
             Close(props, "Save");
             Assert.Equal((4, "9", "10"), Ui(() => (single.Channel1, cct.groupNo, cct.groupNo2)));
         }
+    
+        /// <summary>Taps a digit's arrow (up or down) in the current or voltage popup; digit 3 is the leftmost.</summary>
+        static void Arrow(Element popup, int digit, bool up)
+        {
+            Label arrow = Find<Label>(popup, l => l.BindingContext is ValueSetterUI v && v.digit == digit && l.Text == (up ? "\uf0de" : "\uf0dd"));
+            J02MainPageTests.TapGesture(arrow);
+        }
+
+        static string Digits(Element popup) => string.Concat(Ui(() => ((ViewModels.BaseViewModel)popup.BindingContext) is ViewModels.ChangeCurrentPopupViewModel c ? c.CurrentUiObject.Select(v => v.Value) : ((ViewModels.ChangeVoltagePopupViewModel)popup.BindingContext).CurrentUiObject.Select(v => v.Value)));
+
+        /// <summary>Set, then the warning's answer.</summary>
+        static void SetAndAnswer(Element popup, string answer)
+        {
+            TapText(popup, "Set");
+            WarningPopup warning = WaitForPopup<WarningPopup>();
+            TapText(warning, answer);
+            Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(warning)));
+        }
+
+        [Fact]
+        public void J36ChangeCurrentAndVoltage()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn light = Place(page, "S.Colour Light", DropDownType.output);
+            PropertiesPage props = Open(page, light);
+            TapBeside(props, "Output Channel");
+            PickChannels(6);
+            Assert.Equal("350 (mA)", Ui(() => Panel(props).ConstantValue));
+            int sets = Count(DriverLog(0), "pid=0x8170");
+
+            // Cancel at the warning sends nothing.
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Current")));
+            ChangeCurrentPopup current = WaitForPopup<ChangeCurrentPopup>();
+            Arrow(current, 2, true);
+            SetAndAnswer(current, "Cancel");
+            Assert.Equal("350 (mA)", Ui(() => Panel(props).ConstantValue));
+
+            // Up to 1350, the thousands digit stays at the driver's maximum (1500), then 1450.
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Current")));
+            current = WaitForPopup<ChangeCurrentPopup>();
+            Assert.Equal("0350", Digits(current));
+            Arrow(current, 3, true);
+            Arrow(current, 3, true);
+            Assert.Equal("1350", Digits(current));
+            Arrow(current, 2, true);
+            Assert.Equal("1450", Digits(current));
+            SetAndAnswer(current, "I'm sure!");
+            Assert.True(WaitFor(() => DriverLog(0).Contains("sd=6 pid=0x8170 data=05AA"), 5));
+            Assert.Equal(sets + 1, Count(DriverLog(0), "pid=0x8170"));
+            Assert.Equal("05AA", Query(0, "GET 8170 6"));
+            Close(props, "Save");
+            props = Open(page, light);
+            Assert.Equal("1450 (mA)", Ui(() => Panel(props).ConstantValue));
+            Close(props, "Cancel");
+
+            // The constant-voltage driver: all outputs at once, in tenths of a volt.
+            page = OpenDriver(1);
+            light = Place(page, "S.Colour Light", DropDownType.output);
+            props = Open(page, light);
+            Assert.Equal("24 (V)", Ui(() => Panel(props).ConstantValue));
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Voltage")));
+            ChangeVoltagePopup voltage = WaitForPopup<ChangeVoltagePopup>();
+            Assert.Equal("2400", Digits(voltage));
+            Arrow(voltage, 3, false);
+            Assert.Equal("1400", Digits(voltage));
+            SetAndAnswer(voltage, "I'm sure!");
+            Assert.True(WaitFor(() => DriverLog(1).Contains("pid=0x8173 data=008C"), 5));
+            Assert.Equal("14 (V)", Ui(() => Panel(props).ConstantValue));
+            Close(props, "Save");
+            props = Open(page, light);
+            Assert.Equal("14 (V)", Ui(() => Panel(props).ConstantValue));
+            Close(props, "Cancel");
+        }
     }
 }

@@ -2017,7 +2017,7 @@ namespace garteNex.Managers
                             }
                             else if (data.buffer[43] == 0x31)
                             {
-                                currentDriver.ConstantValues[0] = VoltageChangeAmount;
+                                currentDriver.ConstantValues[0] = VoltageChangeAmount / 10d;
                             }
                             break;
 

@@ -3452,10 +3452,9 @@ namespace garteNex.PropertiesPageViewModels
             this.artNetManager = ArtNetManager.GetInstance();
             if (this.artNetManager.currentDriver.driverType == DriverType.ConstantVoltage )
             {              
-                // ConstantValue is never empty here because the getter appends typeExtension. On
-                // first run, though, both parts are null, which makes it empty, so this sets the
-                // text "null".
-                if (!string.IsNullOrEmpty(ConstantValue))
+                // Shows the voltage read from the driver, or the text "null" while none has
+                // arrived.
+                if (this.artNetManager.currentDriver.ConstantValues != null)
                 {
                     this.ConstantValue = this.artNetManager.currentDriver.ConstantValues[0].ToString();
                 }else
