@@ -345,5 +345,31 @@ namespace garteNex.Tests
             Assert.Equal("14 (V)", Ui(() => Panel(props).ConstantValue));
             Close(props, "Cancel");
         }
+    
+        /// <summary>The hub UID of driver i as the driver stand-in prints it (OCC: byte 2 = EC, MPD: ED).</summary>
+        static string Hub(int driver, string family) => Environment.GetEnvironmentVariable("GARTENEX_DRIVER_UIDS").Split(',')[driver].Remove(4, 2).Insert(4, family);
+
+        [Fact]
+        public void J37SensorIdentifyAndFlashIdentify()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn sensor = Place(page, "Sensor", DropDownType.input);
+            PropertiesPage props = Open(page, sensor);
+            Type(EntryOf(props, "Sensor Number"), "3");
+            TapText(props, "Identify");
+            Assert.True(WaitFor(() => DriverLog(0).Contains("SET uid=" + Hub(0, "EC") + " sd=3 pid=0x1000 data=01"), 5));
+
+            // Flash-identify mode: the OCC hub reports sensor 8 of sub-device 5, which gets identified.
+            bool flashed = false;
+            Panel(props).PropertyChanged += (o, e) => flashed |= e.PropertyName == "FlashIdentified" && Panel(props).FlashIdentified;
+            TapText(props, "\uE900");
+            Assert.True(Ui(() => Panel(props).IdentifyOCC));
+            Assert.Equal("OK", Query(0, "OSC occ 5 8 SENSOR_F ON"));
+            Assert.True(WaitFor(() => Read(EntryOf(props, "Sensor Number")) == "5", 5));
+            Assert.True(WaitFor(() => DriverLog(0).Contains("SET uid=" + Hub(0, "EC") + " sd=5 pid=0x1000 data=01"), 5));
+            Assert.True(WaitFor(() => flashed, 5));
+            Close(props, "Save");
+            Assert.Equal(5, Ui(() => ((OCCPropertiesModel)sensor.properties).intPosition));
+        }
     }
 }
