@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using garteNex.Converters;
 using garteNex.Enums;
 using garteNex.Managers;
 using garteNex.Models;
@@ -370,6 +371,59 @@ namespace garteNex.Tests
             Assert.True(WaitFor(() => flashed, 5));
             Close(props, "Save");
             Assert.Equal(5, Ui(() => ((OCCPropertiesModel)sensor.properties).intPosition));
+        }
+    
+        /// <summary>Bottom bar Quick create: one device of each column, Create, Validate (J20).</summary>
+        internal static void QuickCreate(DriverOptionPage page, string input, string policy, string output)
+        {
+            Tap(Find<UIObjects.BottomQCreateBtn>(page, b => true));
+            QuickCreatePopup quick = WaitForPopup<QuickCreatePopup>();
+            // The popup's columns fill in after it appears.
+            System.Threading.Thread.Sleep(1000);
+            int column = 0;
+            foreach (string title in new[] { input, policy, output })
+            {
+                int c = column++;
+                Tap(Find<Button>(quick, b => b.BindingContext is QCreateButton q && q.ButtonTitle == title && ((ViewModels.QuickCreateViewModel)quick.BindingContext).QCreateList[c].TypeButtons.Contains(q)));
+            }
+            TapText(quick, "Create");
+            ValidateCreationPopup validate = WaitForPopup<ValidateCreationPopup>();
+            TapText(validate, "Validate");
+            Assert.True(WaitFor(() => TopPopup == null, 5), "top: " + TopPopup);
+        }
+
+        static Picker[] Rows(PropertiesPage props) => Ui(() => Descendants(props).OfType<Picker>().Where(p => p.BindingContext is MPDDev).ToArray());
+
+        [Fact]
+        public void J38WallSwitchButtonsAndIdentify()
+        {
+            DriverOptionPage page = OpenDriver(0);
+            QuickCreate(page, "Wall Switch", "Wall Switch", "S.Colour Light");
+            WhiteBoardBtn wallSwitch = Ui(() => Vm(page).WhiteBoardBtns.First(b => b.deviceType == DeviceType.switchType));
+            MPDPropertiesModel saved = (MPDPropertiesModel)wallSwitch.properties;
+            // One row per button, showing the actions the switch holds.
+            PropertiesPage props = Open(page, wallSwitch);
+            Assert.Equal(Enumerable.Range(0, 8).Select(i => Convertor.GetIndexFromActivation(saved.activationTypeBtns[i])), Rows(props).Select(p => Ui(() => p.SelectedIndex)));
+            Picker number = Find<Picker>(props, p => p.BindingContext is PropertiesPageViewModel);
+            Ui(() => number.SelectedIndex = 1);
+            Ui(() => Rows(props)[2].SelectedIndex = 4);
+
+            // Identify on: the MPD hub reports switch 2, button 3 (sensors 20 and 21).
+            bool marked = false;
+            MPDDev third = Ui(() => (MPDDev)Rows(props)[2].BindingContext);
+            third.PropertyChanged += (o, e) => marked |= e.PropertyName == "Identified" && third.Identified;
+            TapText(props, "Identify Off");
+            Assert.True(Ui(() => Panel(props).IdentifySwitch));
+            Assert.Equal("OK", Query(0, "OSC mpd 2 20 SENSOR_F ON"));
+            Assert.True(WaitFor(() => marked, 5));
+            Close(props, "Save");
+            Assert.Equal((1, 8, 10), Ui(() => (saved.intPosition, saved.buttonCount, saved.activationTypeBtns[2])));
+
+            props = Open(page, wallSwitch);
+            Assert.Equal(8, Rows(props).Length);
+            Assert.Equal(4, Ui(() => Rows(props)[2].SelectedIndex));
+            Assert.Equal(1, Ui(() => Find<Picker>(props, p => p.BindingContext is PropertiesPageViewModel).SelectedIndex));
+            Close(props, "Cancel");
         }
     }
 }

@@ -3647,9 +3647,9 @@ namespace garteNex.PropertiesPageViewModels
                     this.mpdNo_SwitchI = ((MPDPropertiesModel)this.whiteBoardBtn.properties).mpdGroup;
                     this.channelNo_SwitchI = ((MPDPropertiesModel)this.whiteBoardBtn.properties).intPosition;
                     // The stored buttonCount is one higher than the picker value, and SaveCommand
-                    // adds the one back. Setting this property also runs CreateNibbles through
-                    // OnPropertyChanged, before the loop below adds eight entries.
-                    this.mpdButtonCount_SwitchI = ((MPDPropertiesModel)this.whiteBoardBtn.properties).buttonCount - 1;
+                    // adds the one back. The field is set, not the property, so CreateNibbles does
+                    // not build rows before the loop below adds the eight entries.
+                    this.mpdButtonCount = ((MPDPropertiesModel)this.whiteBoardBtn.properties).buttonCount - 1;
                     for (int i = 0; i < 8; i++)
                     {
                         // Always adds eight button entries, so activationTypeBtns must hold at
