@@ -425,5 +425,43 @@ namespace garteNex.Tests
             Assert.Equal(1, Ui(() => Find<Picker>(props, p => p.BindingContext is PropertiesPageViewModel).SelectedIndex));
             Close(props, "Cancel");
         }
+    
+        /// <summary>Seconds from the clock panel's time to this time of day.</summary>
+        static double Off(PropertiesPage props, TimeSpan time) => Math.Abs((Ui(() => Find<TimePicker>(props, t => true).Time) - time).TotalSeconds);
+
+        static Picker DayPicker(PropertiesPage props) => Find<Picker>(props, p => p.Items.Contains("Sunday"));
+
+        [Fact]
+        public void J39ClockShowsAndSetsTheDriversTime()
+        {
+            TimeSpan driverTime = DateTime.Now.TimeOfDay.Add(TimeSpan.FromHours(3));
+            driverTime = new TimeSpan(driverTime.Hours % 24, driverTime.Minutes, driverTime.Seconds);
+            Assert.Equal("OK", Query(0, "SET 81F1 0 " + Convert.ToHexString(Encoding.ASCII.GetBytes(driverTime.ToString(@"hh\:mm\:ss")))));
+            Assert.Equal("OK", Query(0, "SET 81EE 0 03"));
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn clock = Place(page, "Clock", DropDownType.input);
+            PropertiesPage props = Open(page, clock);
+            Assert.True(Off(props, driverTime) < 5, "shown " + Ui(() => Find<TimePicker>(props, t => true).Time) + ", driver " + driverTime);
+            Assert.Equal(3, Ui(() => DayPicker(props).SelectedIndex));
+
+            TapText(props, "Device");
+            Assert.True(Off(props, DateTime.Now.TimeOfDay) < 3);
+            Ui(() => DayPicker(props).SelectedIndex = 5);
+            TapText(props, "Set");
+            Assert.True(WaitFor(() => DriverLog(0).Contains("pid=0x81EE data=05"), 5));
+            Assert.True(Count(DriverLog(0), "pid=0x81F1 data=") >= 1);
+            Assert.Equal("05", Query(0, "GET 81EE 0"));
+            TimeSpan set = TimeSpan.Parse(Encoding.ASCII.GetString(Convert.FromHexString(Query(0, "GET 81F1 0"))));
+            Assert.True(Math.Abs((set - DateTime.Now.TimeOfDay).TotalSeconds) < 5, "driver " + set);
+            if (Ui(() => PopupNavigation.Instance.PopupStack.Contains(props)))
+                Close(props, "Save");
+
+            // The next opening reads the new time and day.
+            page = OpenDriver(0);
+            props = Open(page, Place(page, "Clock", DropDownType.input));
+            Assert.True(Off(props, DateTime.Now.TimeOfDay) < 5);
+            Assert.Equal(5, Ui(() => DayPicker(props).SelectedIndex));
+            Close(props, "Cancel");
+        }
     }
 }
