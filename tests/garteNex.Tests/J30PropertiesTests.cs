@@ -8,6 +8,7 @@ using garteNex.Enums;
 using garteNex.Managers;
 using garteNex.Models;
 using garteNex.PropertiesPageViewModels;
+using garteNex.PropertiesViews;
 using garteNex.UIObjects;
 using garteNex.Views;
 using Rg.Plugins.Popup.Services;
@@ -39,6 +40,7 @@ namespace garteNex.Tests
         {
             Grid item = Find<Grid>(page, g => g.BindingContext is SideMenuDevice d && d.deviceTitle == title && d.type == kind && g.GestureRecognizers.OfType<PanGestureRecognizer>().Any());
             Assert.NotNull(item);
+            Assert.NotEqual(SideMenuState.Disabled, Ui(() => ((SideMenuDevice)item.BindingContext).StateInMenu));
             if (!Ui(() => item.IsVisible))
             {
                 J02MainPageTests.TapGesture(Find<View>(page, v => v.BindingContext is SideMenuObject o && o.downType == kind && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
@@ -69,12 +71,38 @@ namespace garteNex.Tests
 
         static PropertiesPageViewModel Panel(PropertiesPage props) => (PropertiesPageViewModel)Ui(() => props.BindingContext);
 
-        /// <summary>The entry in the row of the label with this text (the panels' grids of label, slider, entry).</summary>
-        internal static Entry EntryOf(Element root, string label)
+        /// <summary>The view of type T in the row of the nth label with this text (the panels' grids of label, entry, slider button).</summary>
+        internal static T Row<T>(Element root, string label, int nth = 0) where T : View
         {
-            Label l = Find<Label>(root, x => x.Text == label);
-            Assert.NotNull(l);
-            return Ui(() => ((Layout<View>)l.Parent).Children.OfType<Entry>().First(e => Grid.GetRow(e) == Grid.GetRow(l)));
+            return Ui(() =>
+            {
+                Label l = Descendants(root).OfType<Label>().Where(x => x.Text == label).ElementAt(nth);
+                return ((Layout<View>)l.Parent).Children.OfType<T>().First(e => Grid.GetRow(e) == Grid.GetRow(l));
+            });
+        }
+
+        internal static Entry EntryOf(Element root, string label, int nth = 0) => Row<Entry>(root, label, nth);
+
+        /// <summary>Taps the row's slider button and picks the value in the SliderPopup.</summary>
+        internal static void PickInSlider(Element root, string label, int value, int nth = 0)
+        {
+            Tap(Ui(() => Row<Button>(root, label, nth)));
+            SliderPopup popup = WaitForPopup<SliderPopup>();
+            Slider slider = Find<Slider>(popup, x => true);
+            Ui(() =>
+            {
+                slider.Value = value;
+                ((ISliderController)slider).SendDragCompleted();
+            });
+            Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(popup)));
+        }
+
+        /// <summary>Taps the page arrow ">" and waits until the next page has faded in.</summary>
+        static void NextPage(PropertiesPage props, View next)
+        {
+            TapText(props, ">");
+            Assert.True(WaitFor(() => next.IsEnabled && next.Opacity == 1, 5));
+            System.Threading.Thread.Sleep(100);
         }
 
         internal static void Type(Entry entry, string text) => Ui(() => entry.Text = text);
@@ -462,6 +490,76 @@ namespace garteNex.Tests
             Assert.True(Off(props, DateTime.Now.TimeOfDay) < 5);
             Assert.Equal(5, Ui(() => DayPicker(props).SelectedIndex));
             Close(props, "Cancel");
+        }
+    
+        [Fact]
+        public void J40PolicyPagesKeepTheirValues()
+        {
+            // Presence: an entry and the slider popups.
+            DriverOptionPage page = OpenDriver(0);
+            WhiteBoardBtn presence = Place(page, "Presence", DropDownType.policy);
+            PropertiesPage props = Open(page, presence);
+            Type(EntryOf(props, "Dim Level(%)"), "35");
+            PickInSlider(props, "Upper Level(%)", 90);
+            PickInSlider(props, "Dim level after...(minutes)", 20);
+            Assert.Equal("90", Read(EntryOf(props, "Upper Level(%)")));
+            Close(props, "Save");
+            PresencePropertiesModel pres = (PresencePropertiesModel)presence.properties;
+            Assert.Equal((90, 35, 20), Ui(() => ((int)pres.target, (int)pres.dimLvl, (int)pres.dimTime)));
+
+            // Wall switch policy: three pages.
+            page = OpenDriver(0);
+            WhiteBoardBtn wallSwitch = Place(page, "Wall Switch", DropDownType.policy);
+            props = Open(page, wallSwitch);
+            Models.PropertiesPageNoModel[] pages = Ui(() => Descendants(props).OfType<Models.PropertiesPageNoModel>().ToArray());
+            Type(EntryOf(pages[0], "Lower Level(%)"), "15");
+            NextPage(props, pages[1]);
+            Type(EntryOf(pages[1], "Upper Level 3(%)"), "33");
+            NextPage(props, pages[2]);
+            PickInSlider(pages[2], "Step Size (%)", 25, 1);
+            Assert.Equal("25", Read(EntryOf(pages[2], "Step Size (%)", 1)));
+            Close(props, "Save");
+            WSwitchPropertiesModel ws = (WSwitchPropertiesModel)wallSwitch.properties;
+            Assert.Equal((15, 33, 25), Ui(() => ((int)ws.switched_Lower, (int)ws.go2_Target3, (int)ws.stepDDown_Step)));
+
+            // Real-time clock policy: two pages.
+            page = OpenDriver(0);
+            WhiteBoardBtn rtc = Place(page, "Real Time Clock", DropDownType.policy);
+            props = Open(page, rtc);
+            pages = Ui(() => Descendants(props).OfType<Models.PropertiesPageNoModel>().ToArray());
+            PickInSlider(pages[0], "Hour", 6);
+            Type(EntryOf(pages[0], "Minute", 1), "45");
+            NextPage(props, pages[1]);
+            Ui(() => Row<Switch>(pages[1], "Sunday").IsToggled = true);
+            Close(props, "Save");
+            props = Open(page, rtc);
+            pages = Ui(() => Descendants(props).OfType<Models.PropertiesPageNoModel>().ToArray());
+            Assert.Equal(("6", "45"), (Read(EntryOf(pages[0], "Hour")), Read(EntryOf(pages[0], "Minute", 1))));
+            Assert.True(Ui(() => Row<Switch>(pages[1], "Sunday").IsToggled));
+            Close(props, "Cancel");
+
+            // Cycle RGB: the phase time through its slider popup.
+            page = OpenDriver(0);
+            WhiteBoardBtn cycle = Place(page, "Cycle RGB", DropDownType.policy);
+            props = Open(page, cycle);
+            PickInSlider(props, "Phase time(seconds)", 120);
+            Close(props, "Save");
+            Assert.Equal(120, Ui(() => (int)((CycleRGBPropertiesModel)cycle.properties).PhaseTime));
+
+            // Dynamic CCT: pick 09:00 on the curve's canvas, then set its temperature and intensity.
+            page = OpenDriver(0);
+            WhiteBoardBtn dcct = Place(page, "Dynamic CCT", DropDownType.policy);
+            props = Open(page, dcct);
+            SkiaSharp.Views.Forms.SKCanvasView time = Find<SkiaSharp.Views.Forms.SKCanvasView>(props, c => c.EnableTouchEvents);
+            (float w, float h) = Ui(() => ((float)time.Width, (float)time.Height));
+            Ui(() => time.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(1, SkiaSharp.Views.Forms.SKTouchAction.Pressed, new SkiaSharp.SKPoint((int)w / 26 * 10, h - 30), true)));
+            Slider[] sliders = Ui(() => Descendants(props).OfType<Slider>().ToArray());
+            Assert.Equal((36, 80), Ui(() => ((int)sliders[0].Value, (int)sliders[1].Value)));
+            Ui(() => sliders[0].Value = 45);
+            Ui(() => sliders[1].Value = 60);
+            Close(props, "Save");
+            DCCTConfiguration nine = Ui(() => ((DCCTPropertiesModel)dcct.properties).dCCTs[9]);
+            Assert.Equal((9, 45, 60), (nine.time.Hour, nine.temperature, nine.intensity));
         }
     }
 }
