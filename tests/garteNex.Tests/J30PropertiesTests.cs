@@ -279,29 +279,39 @@ namespace garteNex.Tests
         public void J35ChannelSelectAssignsOutputs()
         {
             DriverOptionPage page = OpenDriver(0);
-            WhiteBoardOutput single = (WhiteBoardOutput)Place(page, "S.Colour Light", DropDownType.output);
-            PropertiesPage props = Open(page, single);
+            WhiteBoardOutput first = (WhiteBoardOutput)Place(page, "S.Colour Light", DropDownType.output);
+            PropertiesPage props = Open(page, first);
             TapBeside(props, "Output Channel");
             PickChannels(4);
             Close(props, "Save");
             Assert.Equal(ChannelStatus.InUse, Status(4));
 
-            WhiteBoardOutput cct = (WhiteBoardOutput)Place(page, "CCT Light", DropDownType.output, 300, 30);
-            props = Open(page, cct);
-            // An output in use ignores the tap; Ok with one of two outputs picked changes nothing.
-            TapBeside(props, "Warm - Channel");
-            PickChannels(4, 9);
-            Assert.Equal((0, 0), Ui(() => (cct.Channel1, cct.Channel2)));
-            Assert.Equal(ChannelStatus.InUse, Status(4));
+            // An output in use elsewhere ignores the tap.
+            WhiteBoardOutput second = (WhiteBoardOutput)Place(page, "S.Colour Light", DropDownType.output, 300, 30);
+            props = Open(page, second);
+            TapBeside(props, "Output Channel");
+            PickChannels(4);
+            Assert.Equal((4, 0), Ui(() => (first.Channel1, second.Channel1)));
+            TapBeside(props, "Output Channel");
+            PickChannels(5);
+            Close(props, "Save");
+            Assert.Equal((5, ChannelStatus.InUse, ChannelStatus.InUse), (Ui(() => second.Channel1), Status(4), Status(5)));
 
+            // A CCT light needs two outputs: Ok with one picked changes nothing.
+            page = OpenDriver(0);
+            WhiteBoardOutput cct = (WhiteBoardOutput)Place(page, "CCT Light", DropDownType.output);
+            props = Open(page, cct);
+            TapBeside(props, "Warm - Channel");
+            PickChannels(9);
+            Assert.Equal((0, 0), Ui(() => (cct.Channel1, cct.Channel2)));
             TapBeside(props, "Cool - Channel");
             PickChannels(9, 10);
             Assert.Equal((9, 10), Ui(() => (cct.Channel1, cct.Channel2)));
             Assert.Equal((ChannelStatus.InUse, ChannelStatus.InUse), (Status(9), Status(10)));
             Close(props, "Save");
-            Assert.Equal((4, "9", "10"), Ui(() => (single.Channel1, cct.groupNo, cct.groupNo2)));
+            Assert.Equal(("9", "10"), Ui(() => (cct.groupNo, cct.groupNo2)));
         }
-    
+
         /// <summary>Taps a digit's arrow (up or down) in the current or voltage popup; digit 3 is the leftmost.</summary>
         static void Arrow(Element popup, int digit, bool up)
         {
