@@ -417,7 +417,7 @@ namespace garteNex.Tests
             Tap(Find<UIObjects.BottomQCreateBtn>(page, b => true));
             QuickCreatePopup quick = WaitForPopup<QuickCreatePopup>();
             // The popup's columns fill in after it appears.
-            System.Threading.Thread.Sleep(1000);
+            Assert.True(WaitFor(() => Descendants(quick).OfType<Button>().Count(b => b.BindingContext is QCreateButton && b.Width > 0) == 12, 5));
             int column = 0;
             foreach (string title in new[] { input, policy, output })
             {
@@ -437,6 +437,7 @@ namespace garteNex.Tests
         {
             DriverOptionPage page = OpenDriver(0);
             QuickCreate(page, "Wall Switch", "Wall Switch", "S.Colour Light");
+            Assert.True(WaitFor(() => Vm(page).WhiteBoardBtns.Any(b => b.deviceType == DeviceType.switchType)));
             WhiteBoardBtn wallSwitch = Ui(() => Vm(page).WhiteBoardBtns.First(b => b.deviceType == DeviceType.switchType));
             MPDPropertiesModel saved = (MPDPropertiesModel)wallSwitch.properties;
             // One row per button, showing the actions the switch holds.
