@@ -44,7 +44,7 @@ namespace garteNex.Tests
             if (!Ui(() => item.IsVisible))
             {
                 J02MainPageTests.TapGesture(Find<View>(page, v => v.BindingContext is SideMenuObject o && o.downType == kind && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
-                Assert.True(WaitFor(() => item.IsVisible && item.Width > 0), Ui(() => item.IsVisible + " " + item.Bounds + " " + ((SideMenuDevice)item.BindingContext).visibility + " " + Vm(page).CurrentSideMenu.First(o => o.downType == kind).rowHeight));
+                Assert.True(WaitFor(() => item.IsVisible && item.Width > 0));
             }
             int before = Ui(() => Vm(page).WhiteBoardBtns.Count);
             Ui(() =>
@@ -196,7 +196,7 @@ namespace garteNex.Tests
             Close(props, "Save");
             Assert.Equal(100, Ui(() => ((DayLightPropertiesModel)dlh.properties).dimUp));
         }
-    
+
         [Fact]
         public void J32SingleLightIdentifyAndLevel()
         {
@@ -219,7 +219,7 @@ namespace garteNex.Tests
             Assert.True(WaitFor(() => Level(0, 5) == 153, 5), "level " + Level(0, 5));
             Close(props, "Save");
         }
-    
+
         static void Slide(Element root, int index, double value) => Ui(() => Descendants(root).OfType<Slider>().ElementAt(index).Value = value);
 
         [Fact]
@@ -247,7 +247,7 @@ namespace garteNex.Tests
             Close(props, "Save");
             Assert.Equal((7, 8), Ui(() => (((WhiteBoardOutput)light).Channel1, ((WhiteBoardOutput)light).Channel2)));
         }
-    
+
         [Fact]
         public void J34RgbLightWheelAndSliders()
         {
@@ -272,7 +272,7 @@ namespace garteNex.Tests
             Assert.True(WaitFor(() => Level(0, 1) == r && Level(0, 2) == g && Level(0, 3) == b, 5), r + " " + g + " " + b + " / " + Level(0, 1) + " " + Level(0, 2) + " " + Level(0, 3));
             Close(props, "Save");
         }
-    
+
         static ChannelStatus Status(int channel) => Ui(() => StaticInformation.GetInstance2().LightOutputs.First(c => c.ChannelNo == channel).Status);
 
         [Fact]
@@ -384,7 +384,7 @@ namespace garteNex.Tests
             Assert.Equal("14 (V)", Ui(() => Panel(props).ConstantValue));
             Close(props, "Cancel");
         }
-    
+
         /// <summary>The hub UID of driver i as the driver stand-in prints it (OCC: byte 2 = EC, MPD: ED).</summary>
         static string Hub(int driver, string family) => Environment.GetEnvironmentVariable("GARTENEX_DRIVER_UIDS").Split(',')[driver].Remove(4, 2).Insert(4, family);
 
@@ -410,7 +410,7 @@ namespace garteNex.Tests
             Close(props, "Save");
             Assert.Equal(5, Ui(() => ((OCCPropertiesModel)sensor.properties).intPosition));
         }
-    
+
         /// <summary>Bottom bar Quick create: one device of each column, Create, Validate (J20).</summary>
         internal static void QuickCreate(DriverOptionPage page, string input, string policy, string output)
         {
@@ -464,7 +464,7 @@ namespace garteNex.Tests
             Assert.Equal(1, Ui(() => Find<Picker>(props, p => p.BindingContext is PropertiesPageViewModel).SelectedIndex));
             Close(props, "Cancel");
         }
-    
+
         /// <summary>Seconds from the clock panel's time to this time of day.</summary>
         static double Off(PropertiesPage props, TimeSpan time) => Math.Abs((Ui(() => Find<TimePicker>(props, t => true).Time) - time).TotalSeconds);
 
@@ -492,6 +492,7 @@ namespace garteNex.Tests
             Assert.Equal("05", Query(0, "GET 81EE 0"));
             TimeSpan set = TimeSpan.Parse(Encoding.ASCII.GetString(Convert.FromHexString(Query(0, "GET 81F1 0"))));
             Assert.True(Math.Abs((set - DateTime.Now.TimeOfDay).TotalSeconds) < 5, "driver " + set);
+            // The driver's reply to SET 0x81F1 also reaches the driver page's progress check, which may close the panel.
             if (Ui(() => PopupNavigation.Instance.PopupStack.Contains(props)))
                 Close(props, "Save");
 
@@ -502,7 +503,7 @@ namespace garteNex.Tests
             Assert.Equal(5, Ui(() => DayPicker(props).SelectedIndex));
             Close(props, "Cancel");
         }
-    
+
         [Fact]
         public void J40PolicyPagesKeepTheirValues()
         {
