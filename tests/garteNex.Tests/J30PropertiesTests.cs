@@ -519,6 +519,25 @@ namespace garteNex.Tests
             PresencePropertiesModel pres = (PresencePropertiesModel)presence.properties;
             Assert.Equal((90, 35, 20), Ui(() => ((int)pres.target, (int)pres.dimLvl, (int)pres.dimTime)));
 
+            // Absence: the side menu has none; the driver's group 1 configuration (0x8503, absence bit) puts one on the board.
+            Assert.Equal("OK", Query(0, "SET 8503 0 00020000"));
+            try
+            {
+                page = OpenDriver(0);
+            }
+            finally
+            {
+                Assert.Equal("OK", Query(0, "SET 8503 0 00000000"));
+            }
+            WhiteBoardBtn absence = Ui(() => Vm(page).WhiteBoardBtns.First(b => b.deviceType == DeviceType.absence));
+            props = Open(page, absence);
+            Type(EntryOf(props, "Lower level (%)"), "12");
+            PickInSlider(props, "Dim Level (%)", 45);
+            Close(props, "Save");
+            props = Open(page, absence);
+            Assert.Equal(("12", "45"), (Read(EntryOf(props, "Lower level (%)")), Read(EntryOf(props, "Dim Level (%)"))));
+            Close(props, "Cancel");
+
             // Wall switch policy: three pages.
             page = OpenDriver(0);
             WhiteBoardBtn wallSwitch = Place(page, "Wall Switch", DropDownType.policy);
