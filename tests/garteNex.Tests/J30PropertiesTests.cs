@@ -43,8 +43,11 @@ namespace garteNex.Tests
             Assert.NotEqual(SideMenuState.Disabled, Ui(() => ((SideMenuDevice)item.BindingContext).StateInMenu));
             if (!Ui(() => item.IsVisible))
             {
-                J02MainPageTests.TapGesture(Find<View>(page, v => v.BindingContext is SideMenuObject o && o.downType == kind && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()));
-                Assert.True(WaitFor(() => item.IsVisible && item.Width > 0));
+                View header = Find<View>(page, v => v.BindingContext is SideMenuObject o && o.downType == kind && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+                J02MainPageTests.TapGesture(header);
+                // The section opens in small steps until every item shows.
+                Assert.True(WaitFor(() => ((SideMenuObject)header.BindingContext).device.All(d => d.visibility) && item.IsVisible && item.Width > 0));
+                System.Threading.Thread.Sleep(100);
             }
             int before = Ui(() => Vm(page).WhiteBoardBtns.Count);
             Ui(() =>
@@ -56,7 +59,7 @@ namespace garteNex.Tests
                     pan.SendPan(item, x * step / 10, y * step / 10, 1);
                 pan.SendPanCompleted(item, 1);
             });
-            Assert.True(WaitFor(() => Vm(page).WhiteBoardBtns.Count == before + 1));
+            Assert.True(WaitFor(() => Vm(page).WhiteBoardBtns.Count == before + 1), Ui(() => "DIAG w=" + item.Width + " tx=" + item.TranslationX + " before=" + before + " now=" + Vm(page).WhiteBoardBtns.Count + " boards=" + string.Join("/", Vm(page).WhiteBoardBtnList.Select(b => b.whiteBoard.Count + (b.whiteBoard == Vm(page).WhiteBoardBtns ? "*" : ""))) + " top=" + TopPopup + " vis=" + item.IsVisible));
             return Ui(() => Vm(page).WhiteBoardBtns.Last());
         }
 
@@ -206,6 +209,9 @@ namespace garteNex.Tests
             TapText(props, "Identify");
             Assert.StartsWith("Invalid output channels", Message());
 
+            // The message's Ok closes every popup: open the light again.
+            Assert.True(WaitFor(() => TopPopup == null, 5));
+            props = Open(page, light);
             TapBeside(props, "Output Channel");
             PickChannels(5);
             Assert.NotNull(Find<Label>(props, l => l.Text == "5"));
