@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -498,9 +499,10 @@ namespace garteNex.Tests
             Assert.Equal("05", Query(0, "GET 81EE 0"));
             TimeSpan set = TimeSpan.Parse(Encoding.ASCII.GetString(Convert.FromHexString(Query(0, "GET 81F1 0"))));
             Assert.True(Math.Abs((set - DateTime.Now.TimeOfDay).TotalSeconds) < 5, "driver " + set);
-            // The driver's reply to SET 0x81F1 also reaches the driver page's progress check, which may close the panel.
-            if (Ui(() => PopupNavigation.Instance.PopupStack.Contains(props)))
-                Close(props, "Save");
+            // The driver's confirmation leaves the panel open.
+            Thread.Sleep(500);
+            Assert.True(Ui(() => PopupNavigation.Instance.PopupStack.Contains(props)));
+            Close(props, "Save");
 
             // The next opening reads the new time and day.
             page = OpenDriver(0);

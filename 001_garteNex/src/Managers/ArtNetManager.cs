@@ -2046,6 +2046,8 @@ namespace garteNex.Managers
                             }
                             break;
                         case 0x81F1:
+                            // Only a reply to GET carries the clock; a SET confirmation has none.
+                            if (data.buffer[43] != 0x21) break;
 
                             byte[] timeByte = new byte[] { data.buffer[47], data.buffer[48], data.buffer[49], data.buffer[50], data.buffer[51], data.buffer[52], data.buffer[53], data.buffer[54] };
 
