@@ -1,9 +1,9 @@
 using System;
-using System.Threading;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using garteNex.Converters;
 using garteNex.Enums;
 using garteNex.Managers;
@@ -373,8 +373,12 @@ namespace garteNex.Tests
             Assert.Equal("1450 (mA)", Ui(() => Panel(props).ConstantValue));
             Close(props, "Cancel");
 
-            // The constant-voltage driver: all outputs at once, in tenths of a volt.
+            // The constant-voltage driver: all outputs at once, in tenths of a volt. Its first board is
+            // emptied first, as what was sent to it before may hold every output.
             page = OpenDriver(1);
+            Tap(Find<BottomBarResetBtn>(page, b => true));
+            TapText(WaitForPopup<ValidationPopup>(), "\uf00c");
+            Assert.True(WaitFor(() => TopPopup == null && Vm(page).WhiteBoardBtns.Count == 0));
             light = Place(page, "S.Colour Light", DropDownType.output);
             props = Open(page, light);
             Assert.Equal("24 (V)", Ui(() => Panel(props).ConstantValue));
