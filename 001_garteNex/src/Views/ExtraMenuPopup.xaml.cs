@@ -19,7 +19,7 @@ namespace garteNex.Views
         }
         protected override bool OnBackgroundClicked()
         {
-            // Clears the main screen's flag so it knows the menu is gone; returning true lets the
+            // Clears the header's menu flag so it knows the menu is gone; returning true lets the
             // popup library close this page.
             AppViewModel.isExtraMenu = false;
             return true;
