@@ -211,6 +211,17 @@ namespace garteNex.Tests
             TapView(Section(page, "Controllers"));
             Assert.True(WaitFor(() => controllers.rowHeight == 0 && controllers.device.All(d => !d.visibility)));
             Assert.False(Reachable(MenuItem(page, DeviceType.occupancy)));
+
+            // Taps during the animation are ignored: the section ends open, and it still closes on a tap.
+            SideMenuObject policies = Ui(() => (SideMenuObject)Section(page, "Policies").BindingContext);
+            for (int tap = 0; tap < 3; tap++)
+            {
+                TapView(Section(page, "Policies"));
+                System.Threading.Thread.Sleep(40);
+            }
+            Assert.True(WaitFor(() => policies.device.All(d => d.visibility)));
+            TapView(Section(page, "Policies"));
+            Assert.True(WaitFor(() => policies.rowHeight == 0 && policies.device.All(d => !d.visibility)));
         }
 
         [Fact]
@@ -338,7 +349,7 @@ namespace garteNex.Tests
         }
 
         /// <summary>The buttons of a group's row in the list, as the list shows them.</summary>
-        static Button[] GroupRow(GroupSelectPopup popup, int index)
+        internal static Button[] GroupRow(GroupSelectPopup popup, int index)
             => Ui(() =>
             {
                 ListView list = Descendants(popup).OfType<ListView>().First();

@@ -157,16 +157,37 @@ namespace garteNex.Tests
         public void J14SendIsReadBackFromTheDriver()
         {
             DriverOptionPage page = OpenThor();
+            // Group 3 gets presence and a light whose output is picked in its properties popup (12: byte 1, bit 3).
+            Group(page, 2);
+            J30PropertiesTests.Place(page, "Presence", DropDownType.policy);
+            PropertiesPage props = J30PropertiesTests.Open(page, J30PropertiesTests.Place(page, "S.Colour Light", DropDownType.output, 600));
+            J30PropertiesTests.TapBeside(props, "Output Channel");
+            J30PropertiesTests.PickChannels(12);
+            J30PropertiesTests.Close(props, "Save");
+            Group(page, 0);
             string[] sent = QuickCreate(page, DeviceType.cctColour);
+            Assert.Equal("3: Presence , S.Colour Light 12 / Presence >S.Colour Light 12", sent[2]);
             Send(page);
             Assert.Contains("pid=0x8502 data=04", ThorLog());
 
             page = OpenThor();
             AssertBoards(sent);
-            // The boards rebuilt from the driver go back to it unchanged (cold outputs 8 and 16 included).
+            // The boards rebuilt from the driver go back to it unchanged (cold output 8 included).
             Send(page);
             OpenThor();
             AssertBoards(sent);
+        }
+
+        static void Group(DriverOptionPage page, int index)
+        {
+            // A late reply of the page's reading can still close a popup just after it opens: the tap is repeated then.
+            for (int tries = 0; !(TopPopup is GroupSelectPopup) && tries < 3; tries++)
+            {
+                TapText(page, "Groups");
+                WaitFor(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is GroupSelectPopup, 2);
+            }
+            Tap(J09DriverPageTests.GroupRow((GroupSelectPopup)TopPopup, index)[0]);
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
         }
 
         static void Send(DriverOptionPage page)

@@ -371,6 +371,11 @@ namespace garteNex.Tests
             Close(props, "Save");
             props = Open(page, light);
             Assert.Equal("1450 (mA)", Ui(() => Panel(props).ConstantValue));
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Current")));
+            current = WaitForPopup<ChangeCurrentPopup>();
+            Assert.Equal("1450", Digits(current));
+            TapText(current, "Cancel");
+            Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(current)));
             Close(props, "Cancel");
 
             // The constant-voltage driver: all outputs at once, in tenths of a volt. Its first board is
@@ -387,12 +392,17 @@ namespace garteNex.Tests
             Assert.Equal("2400", Digits(voltage));
             Arrow(voltage, 3, false);
             Assert.Equal("1400", Digits(voltage));
+            // The volts digit steps one volt each way.
+            Arrow(voltage, 2, true);
+            Arrow(voltage, 2, true);
+            Arrow(voltage, 2, false);
+            Assert.Equal("1500", Digits(voltage));
             SetAndAnswer(voltage, "I'm sure!");
-            Assert.True(WaitFor(() => DriverLog(1).Contains("pid=0x8173 data=008C"), 5));
-            Assert.Equal("14 (V)", Ui(() => Panel(props).ConstantValue));
+            Assert.True(WaitFor(() => DriverLog(1).Contains("pid=0x8173 data=0096"), 5));
+            Assert.Equal("15 (V)", Ui(() => Panel(props).ConstantValue));
             Close(props, "Save");
             props = Open(page, light);
-            Assert.Equal("14 (V)", Ui(() => Panel(props).ConstantValue));
+            Assert.Equal("15 (V)", Ui(() => Panel(props).ConstantValue));
             Close(props, "Cancel");
         }
 

@@ -3936,29 +3936,27 @@ namespace garteNex.PropertiesPageViewModels
                     switch (
                     this.whiteBoardDeviceType )
                     {
-                        // The channel is split into a byte index and a bit inside that byte.
-                        // Channel 13 gives byte 1, bit 5 and mask 32.
+                        // The 1-based channel is split into a byte index and a bit inside that byte.
                         case DeviceType.singleColour:
                                               
-                            ((SLightPropertiesModel)this.whiteBoardBtn.properties).byteIndex = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1 / 8;
-                            ((SLightPropertiesModel)this.whiteBoardBtn.properties).intPosition = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1 % 8;
-                            ((SLightPropertiesModel)this.whiteBoardBtn.properties).position = (byte)Math.Pow(2, ((WhiteBoardOutput)this.whiteBoardBtn).Channel1 % 8);
+                            ((SLightPropertiesModel)this.whiteBoardBtn.properties).byteIndex = (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) / 8;
+                            ((SLightPropertiesModel)this.whiteBoardBtn.properties).intPosition = (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) % 8;
+                            ((SLightPropertiesModel)this.whiteBoardBtn.properties).position = (byte)Math.Pow(2, (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) % 8);
                             this.whiteBoardBtn.groupNo = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1.ToString();
                             StaticInformation.GetInstance().SetChInUse(((WhiteBoardOutput)this.whiteBoardBtn).Channel1);
                             break;
-                        // Warm byte indexes are offset by 6, while cold ones are not. The int
-                        // positions are the channel plus one.
+                        // Warm byte indexes are offset by 6, while cold ones are not.
                         case DeviceType.cctColour:
                             this.whiteBoardBtn.groupNo = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1.ToString();
                             StaticInformation.GetInstance().SetChInUse(((WhiteBoardOutput)this.whiteBoardBtn).Channel1);
                             this.whiteBoardBtn.groupNo2 = ((WhiteBoardOutput)this.whiteBoardBtn).Channel2.ToString();
                             StaticInformation.GetInstance().SetChInUse(((WhiteBoardOutput)this.whiteBoardBtn).Channel2);
-                            ((CctPropertiesModel)this.whiteBoardBtn.properties).warmByte = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1 / 8 + 6;
-                            ((CctPropertiesModel)this.whiteBoardBtn.properties).coldByte = ((WhiteBoardOutput)this.whiteBoardBtn).Channel2 / 8;
-                            ((CctPropertiesModel)this.whiteBoardBtn.properties).wIntPosition = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1 + 1;
-                            ((CctPropertiesModel)this.whiteBoardBtn.properties).cIntPosition = ((WhiteBoardOutput)this.whiteBoardBtn).Channel2 + 1;
-                            ((CctPropertiesModel)this.whiteBoardBtn.properties).WPosition = (byte)Math.Pow(2, ((WhiteBoardOutput)this.whiteBoardBtn).Channel1 % 8);
-                            ((CctPropertiesModel)this.whiteBoardBtn.properties).CPosition = (byte)Math.Pow(2, ((WhiteBoardOutput)this.whiteBoardBtn).Channel2 % 8);
+                            ((CctPropertiesModel)this.whiteBoardBtn.properties).warmByte = (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) / 8 + 6;
+                            ((CctPropertiesModel)this.whiteBoardBtn.properties).coldByte = (((WhiteBoardOutput)this.whiteBoardBtn).Channel2 - 1) / 8;
+                            ((CctPropertiesModel)this.whiteBoardBtn.properties).wIntPosition = ((WhiteBoardOutput)this.whiteBoardBtn).Channel1;
+                            ((CctPropertiesModel)this.whiteBoardBtn.properties).cIntPosition = ((WhiteBoardOutput)this.whiteBoardBtn).Channel2;
+                            ((CctPropertiesModel)this.whiteBoardBtn.properties).WPosition = (byte)Math.Pow(2, (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) % 8);
+                            ((CctPropertiesModel)this.whiteBoardBtn.properties).CPosition = (byte)Math.Pow(2, (((WhiteBoardOutput)this.whiteBoardBtn).Channel2 - 1) % 8);
                             ((CctPropertiesModel)this.whiteBoardBtn.properties).sTemperature = this.selTemp;
                             ((CctPropertiesModel)this.whiteBoardBtn.properties).wTemperature = this.wTemp;
                             ((CctPropertiesModel)this.whiteBoardBtn.properties).cTemperature = this.cTemp;
@@ -4084,8 +4082,8 @@ namespace garteNex.PropertiesPageViewModels
                             ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).GChannel = ((WhiteBoardOutput)this.whiteBoardBtn).Channel2;
                             ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).BChannel = ((WhiteBoardOutput)this.whiteBoardBtn).Channel3;
                             ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).RBytePosition = (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) / 8;
-                            ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).GBytePosition = (((WhiteBoardOutput)this.whiteBoardBtn).Channel2 - 2) / 8 + 6;
-                            ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).BBytePosition = ((WhiteBoardOutput)this.whiteBoardBtn).Channel3 / 8 + 12;
+                            ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).GBytePosition = (((WhiteBoardOutput)this.whiteBoardBtn).Channel2 - 1) / 8 + 6;
+                            ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).BBytePosition = (((WhiteBoardOutput)this.whiteBoardBtn).Channel3 - 1) / 8 + 12;
                             ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).RChannelByte = (int)Math.Pow(2, (((WhiteBoardOutput)this.whiteBoardBtn).Channel1 - 1) % 8);
                             ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).GChannelByte = (int)Math.Pow(2, (((WhiteBoardOutput)this.whiteBoardBtn).Channel2 - 1) % 8);
                             ((RGBLightPropertiesModel)this.whiteBoardBtn.properties).BChannelByte = (int)Math.Pow(2, (((WhiteBoardOutput)this.whiteBoardBtn).Channel3 - 1) % 8);

@@ -39,9 +39,9 @@ namespace garteNex.ViewModels
             MinValue = artNetManager.currentDriver.MinConstantValue;
             // Keeps digits and dots, so "350mA" becomes "350".
             string result = Regex.Replace(ConstantValue, "[^0-9.]", "");
-            // Prepends zeros until the length reaches 5, not 4. "350" becomes "00350", so the
-            // digits read 0,0,3,5. A dot that survives stays inside the string.
-            for (int i = 4; i >= result.Length; i--)
+            // Prepends zeros until the length reaches 4. "350" becomes "0350", so the digits read
+            // 0,3,5,0. A dot that survives stays inside the string.
+            while (result.Length < 4)
             {
                 result = "0" + result;
             }

@@ -106,10 +106,10 @@ namespace garteNex.ViewModels
             ValueSetterUI v2 = CurrentUiObject[1];
             ValueSetterUI v3 = CurrentUiObject[2];
 
-            // The joined first three digits plus zero are checked against MaxValue/10 and
-            // MinValue. For example, 2,4,5 give 2450, checked against 2400/10 = 240.
-            if (Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString() + "0") <= MaxValue / 10 &&
-                Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString() + "0") >= MinValue)
+            // The joined first three digits, in tenths of a volt, are checked against MaxValue/10
+            // and MinValue. For example, 2,4,5 give 245, checked against 2400/10 = 240.
+            if (Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString()) <= MaxValue / 10 &&
+                Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString()) >= MinValue)
             {
                 return true;
             }
@@ -120,8 +120,8 @@ namespace garteNex.ViewModels
             ValueSetterUI v1 = CurrentUiObject[0];
             ValueSetterUI v2 = CurrentUiObject[1];
             ValueSetterUI v3 = CurrentUiObject[2];
-            if (Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString() + "0") <= MaxValue / 10 &&
-                Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString() + "0") >= MinValue)
+            if (Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString()) <= MaxValue / 10 &&
+                Convert.ToInt32(v1.Value.ToString() + v2.Value.ToString() + v3.Value.ToString()) >= MinValue)
             {
                 return true;
             }

@@ -427,8 +427,8 @@ namespace garteNex.ViewModels {
 								}
 								sideMenuObj.arrowHead = arrowUp;
 							}
+							changeTriggered = false;
 						}
-						changeTriggered = false;
 					} else if (GroupMenuVisible) {
 						sideMenuObj.arrowHead = arrowRight;
 						GroupMenuVisible = false;
