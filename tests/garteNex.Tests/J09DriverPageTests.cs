@@ -342,9 +342,14 @@ namespace garteNex.Tests
             Tap(delete);
         }
 
-        static GroupSelectPopup OpenGroups(DriverOptionPage page)
+        internal static GroupSelectPopup OpenGroups(DriverOptionPage page)
         {
-            TapText(page, "Groups");
+            // A late reply of the page's reading can still close a popup just after it opens: the tap is repeated then.
+            for (int tries = 0; !(TopPopup is GroupSelectPopup) && tries < 3; tries++)
+            {
+                TapText(page, "Groups");
+                WaitFor(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is GroupSelectPopup, 2);
+            }
             return WaitForPopup<GroupSelectPopup>();
         }
 

@@ -180,13 +180,7 @@ namespace garteNex.Tests
 
         static void Group(DriverOptionPage page, int index)
         {
-            // A late reply of the page's reading can still close a popup just after it opens: the tap is repeated then.
-            for (int tries = 0; !(TopPopup is GroupSelectPopup) && tries < 3; tries++)
-            {
-                TapText(page, "Groups");
-                WaitFor(() => PopupNavigation.Instance.PopupStack.LastOrDefault() is GroupSelectPopup, 2);
-            }
-            Tap(J09DriverPageTests.GroupRow((GroupSelectPopup)TopPopup, index)[0]);
+            Tap(J09DriverPageTests.GroupRow(J09DriverPageTests.OpenGroups(page), index)[0]);
             Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
         }
 
