@@ -164,6 +164,14 @@ namespace garteNex.Tests
             J30PropertiesTests.TapBeside(props, "Output Channel");
             J30PropertiesTests.PickChannels(12);
             J30PropertiesTests.Close(props, "Save");
+            // Group 4 gets Cycle RGB and an RGB light on 8, 9, 10 (red: byte 0, bit 8); quick create
+            // below counts only single-colour and CCT outputs as taken, so group 1 also uses them.
+            Group(page, 3);
+            J30PropertiesTests.Place(page, "Cycle RGB", DropDownType.policy);
+            props = J30PropertiesTests.Open(page, J30PropertiesTests.Place(page, "RGB Light", DropDownType.output, 600));
+            J30PropertiesTests.TapBeside(props, "Red");
+            J30PropertiesTests.PickChannels(8, 9, 10);
+            J30PropertiesTests.Close(props, "Save");
             Group(page, 0);
             string[] sent = QuickCreate(page, DeviceType.cctColour);
             Assert.Equal("3: Presence , S.Colour Light 12 / Presence >S.Colour Light 12", sent[2]);
@@ -171,11 +179,13 @@ namespace garteNex.Tests
             Assert.Contains("pid=0x8502 data=04", ThorLog());
 
             page = OpenThor();
-            AssertBoards(sent);
+            // Group 4 is rebuilt in the fixed cycle layout, with the light still on 8.
+            Assert.True(WaitFor(() => Boards().Take(3).SequenceEqual(sent.Take(3)) && Boards()[3].Contains("RGB Light 8/9")), string.Join("\n", Boards()));
+            string[] rebuilt = Boards();
             // The boards rebuilt from the driver go back to it unchanged (cold output 8 included).
             Send(page);
             OpenThor();
-            AssertBoards(sent);
+            AssertBoards(rebuilt);
         }
 
         static void Group(DriverOptionPage page, int index)

@@ -340,6 +340,7 @@ namespace garteNex.Tests
         [Fact]
         public void J36ChangeCurrentAndVoltage()
         {
+            Assert.Equal("OK", Query(0, "SET 8170 7 03A2"));
             DriverOptionPage page = OpenDriver(0);
             WhiteBoardBtn light = Place(page, "S.Colour Light", DropDownType.output);
             PropertiesPage props = Open(page, light);
@@ -376,6 +377,19 @@ namespace garteNex.Tests
             Assert.Equal("1450", Digits(current));
             TapText(current, "Cancel");
             Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(current)));
+            Close(props, "Cancel");
+
+            // At 930 mA (output 7) the tens digit's down step is refused: the digit goes to 0, and Set sends 900.
+            props = Open(page, Place(page, "S.Colour Light", DropDownType.output, 300, 30));
+            TapBeside(props, "Output Channel");
+            PickChannels(7);
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Current")));
+            current = WaitForPopup<ChangeCurrentPopup>();
+            Assert.Equal("0930", Digits(current));
+            Arrow(current, 1, false);
+            Assert.Equal("0900", Digits(current));
+            SetAndAnswer(current, "I'm sure!");
+            Assert.True(WaitFor(() => DriverLog(0).Contains("sd=7 pid=0x8170 data=0384"), 5));
             Close(props, "Cancel");
 
             // The constant-voltage driver: all outputs at once, in tenths of a volt. Its first board is

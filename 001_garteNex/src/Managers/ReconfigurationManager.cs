@@ -877,9 +877,9 @@ namespace garteNex.Managers
                         ((RGBLightPropertiesModel)out1.properties).RChannelByte = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo) - 1) % 8);
                         ((RGBLightPropertiesModel)out1.properties).GChannelByte = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo2) - 1) % 8);
                         ((RGBLightPropertiesModel)out1.properties).BChannelByte = (byte)Math.Pow(2, (Convert.ToInt32(out1.groupNo3) - 1) % 8);
-                        ((RGBLightPropertiesModel)out1.properties).RBytePosition = (byte)((((RGBLightPropertiesModel)out1.properties).RChannel) / 8);
-                        ((RGBLightPropertiesModel)out1.properties).GBytePosition = (byte)((((RGBLightPropertiesModel)out1.properties).GChannel) / 8 + 6);
-                        ((RGBLightPropertiesModel)out1.properties).BBytePosition = (byte)((((RGBLightPropertiesModel)out1.properties).BChannel) / 8 + 12);
+                        ((RGBLightPropertiesModel)out1.properties).RBytePosition = (byte)((((RGBLightPropertiesModel)out1.properties).RChannel - 1) / 8);
+                        ((RGBLightPropertiesModel)out1.properties).GBytePosition = (byte)((((RGBLightPropertiesModel)out1.properties).GChannel - 1) / 8 + 6);
+                        ((RGBLightPropertiesModel)out1.properties).BBytePosition = (byte)((((RGBLightPropertiesModel)out1.properties).BChannel - 1) / 8 + 12);
                         out1.confirmationClr = Color.Green;
 
                         MainThread.BeginInvokeOnMainThread(() =>

@@ -265,10 +265,9 @@ namespace garteNex.ViewModels
                                 }
                                 else
                                 {
-                                    // The result can be negative, because only values above 9 are
-                                    // replaced by the digit's MinValue.
+                                    // A negative result is replaced by the digit's MinValue.
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 1000 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
@@ -286,7 +285,7 @@ namespace garteNex.ViewModels
                                 else
                                 {
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 100 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
@@ -304,7 +303,7 @@ namespace garteNex.ViewModels
                                 else
                                 {
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 10 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
@@ -322,7 +321,7 @@ namespace garteNex.ViewModels
                                 else
                                 {
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 1 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;

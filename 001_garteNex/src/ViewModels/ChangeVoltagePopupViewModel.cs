@@ -248,10 +248,9 @@ namespace garteNex.ViewModels
                                 }
                                 else
                                 {
-                                    // The result can be negative, because only values above 9 are
-                                    // replaced by the digit's MinValue.
+                                    // A negative result is replaced by the digit's MinValue.
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 1000 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
@@ -269,7 +268,7 @@ namespace garteNex.ViewModels
                                 else
                                 {
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 100 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
@@ -287,7 +286,7 @@ namespace garteNex.ViewModels
                                 else
                                 {
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 10 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
@@ -305,7 +304,7 @@ namespace garteNex.ViewModels
                                 else
                                 {
                                     int calc = (int)((value.MinValue - 1) + ((value.Value - 1) * 1 - MinValue));
-                                    value.Value = (calc <= 9) ? calc : value.MinValue;
+                                    value.Value = (calc >= 0) ? calc : value.MinValue;
                                 }
                             }
                             break;
