@@ -268,10 +268,24 @@ namespace garteNex.Tests
             WaitForPopup<PropertiesPage>();
         }
 
+        /// <summary>Gives the light this output in its properties (J35) and saves.</summary>
+        static void Output(DriverOptionPage page, WhiteBoardBtn light, int output)
+        {
+            PropertiesPage props = J30PropertiesTests.Open(page, light);
+            J30PropertiesTests.TapBeside(props, "Output Channel");
+            J30PropertiesTests.PickChannels(output);
+            J30PropertiesTests.Close(props, "Save");
+        }
+
         [Fact]
         public void J22ResetClearsTheBoard()
         {
             DriverOptionPage page = PresenceAndLight();
+            // Group 1's light takes output 5, a light in group 2 output 6.
+            Output(page, Ui(() => Vm(page).WhiteBoardBtns[1]), 5);
+            J14SendAndConfigurationsTests.Group(page, 1);
+            Output(page, J30PropertiesTests.Place(page, "S.Colour Light", DropDownType.output), 6);
+            J14SendAndConfigurationsTests.Group(page, 0);
             Tap(Find<BottomBarResetBtn>(page, b => true));
             TapText(WaitForPopup<ValidationPopup>(), "\uf00d");
             Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
@@ -284,6 +298,12 @@ namespace garteNex.Tests
             Assert.Empty(Links(page));
             Assert.Null(BoardItem(page, "Presence"));
             Assert.Equal(SideMenuState.Enabled, Ui(() => ((SideMenuDevice)MenuItem(page, DeviceType.rgbLight).BindingContext).StateInMenu));
+
+            // The cleared light's output goes back to the pool; group 2's light keeps its own.
+            Assert.Equal(ChannelStatus.InUse, J30PropertiesTests.Status(6));
+            WhiteBoardOutput light = (WhiteBoardOutput)J30PropertiesTests.Place(page, "S.Colour Light", DropDownType.output);
+            Output(page, light, 5);
+            Assert.Equal(5, Ui(() => light.Channel1));
         }
 
         [Fact]

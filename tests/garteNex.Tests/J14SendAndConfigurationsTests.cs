@@ -188,7 +188,7 @@ namespace garteNex.Tests
             AssertBoards(rebuilt);
         }
 
-        static void Group(DriverOptionPage page, int index)
+        internal static void Group(DriverOptionPage page, int index)
         {
             Tap(J09DriverPageTests.GroupRow(J09DriverPageTests.OpenGroups(page), index)[0]);
             Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));

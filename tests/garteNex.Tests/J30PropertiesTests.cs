@@ -280,7 +280,7 @@ namespace garteNex.Tests
             Close(props, "Save");
         }
 
-        static ChannelStatus Status(int channel) => Ui(() => StaticInformation.GetInstance2().LightOutputs.First(c => c.ChannelNo == channel).Status);
+        internal static ChannelStatus Status(int channel) => Ui(() => StaticInformation.GetInstance2().LightOutputs.First(c => c.ChannelNo == channel).Status);
 
         [Fact]
         public void J35ChannelSelectAssignsOutputs()

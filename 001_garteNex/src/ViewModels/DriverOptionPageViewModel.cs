@@ -315,8 +315,23 @@ namespace garteNex.ViewModels {
 			CheckSideMenuRules ();
 		}
 
+		/// <summary>
+		/// Gives back to the pool every output that no light on any of the four boards holds, by
+		/// device type as the delete path does: one for singleColour, two for cctColour, three for rgbLight.
+		/// </summary>
 		private static void ResetRules ()
 		{
+			List<int> held = new List<int> ();
+			foreach (CompleteBoard board in ThisInstance.WhiteBoardBtnList) {
+				foreach (WhiteBoardOutput light in board.whiteBoard.OfType<WhiteBoardOutput> ()) {
+					held.AddRange (new [] { light.Channel1, light.Channel2, light.Channel3 }.Take (light.deviceType == DeviceType.rgbLight ? 3 : light.deviceType == DeviceType.cctColour ? 2 : 1));
+				}
+			}
+			foreach (ChannelDescr output in StaticInformation.GetInstance2 ().LightOutputs) {
+				if (!held.Contains (output.ChannelNo)) {
+					StaticInformation.GetInstance2 ().SetAvailable (output.ChannelNo);
+				}
+			}
 		}
 
 		public void ChangeTitle (string name)
