@@ -42,7 +42,7 @@ namespace garteNex.Models
                 for (int j = 0; j < 8; j++)
                 {
                     if (Converters.Convertor.Bit2Int_Channel(Data[i + 12], j))
-                        OCCSubs.Add((i * 8) + j);
+                        OCCSubs.Add((i * 8) + (j + 1));
                 }
             }
 
