@@ -103,7 +103,7 @@ namespace garteNex.Models
             AbsenceBaselineLvl = (int)Math.Ceiling(Data[7] / 2.55);
             AbsenceTransitionTime = Data[8];
             AbsenceTimeToDim = Data[9];
-            AbsenceDimLvl = Data[10];
+            AbsenceDimLvl = (int)Math.Ceiling(Data[10] / 2.55);
             AbsenceTimeToBase = Data[11];
             PresenceOverride = Data[12];
             AbsenceOverride = Data[13];
@@ -130,7 +130,7 @@ namespace garteNex.Models
             MPDGoToLvlTransitionTime = Data[30];
             MPDGoToLvlOverrideTargetLvl = (int)Math.Ceiling(Data[31] / 2.55);
             MPDGoToLvlOverrideTransitionTime = Data[32];
-            MPDGoToLvlOverrideOverrideTime = (int)Math.Ceiling(Data[33] / 2.55);
+            MPDGoToLvlOverrideOverrideTime = Data[33];
             MPDGoToLvlTimerTargetLvl = (int)Math.Ceiling(Data[34] / 2.55);
             MPDGoToLvlTimerBaselineLvl = (int)Math.Ceiling(Data[35] / 2.55);
             MPDGoToLvlTimerTransitionTime = Data[36];
