@@ -11,30 +11,25 @@ namespace garteNex.Models
     public class WhiteBoardGrid : Grid
     {
         //anchor position
-        private double _fX = default;
-        private double _fY = default;
-
         public double fX
         {
             set
             {
                 // Setting the current value returns early, so no PropertyChanged is raised for a
                 // value that did not change.
-                if (_fX == value) return;
-                _fX = value;
-                OnPropertyChanged();
+                if (fX == value) return;
+                SetValue(fXProperty, value);
             }
-            get { return _fX; }
+            get { return (double)GetValue(fXProperty); }
         }
         public double fY
         {
             set
             {
-                if (_fY == value) return;
-                _fY = value;
-                OnPropertyChanged();
+                if (fY == value) return;
+                SetValue(fYProperty, value);
             }
-            get { return _fY; }
+            get { return (double)GetValue(fYProperty); }
         }
 
         public static readonly BindableProperty fXProperty = BindableProperty.Create(nameof(fX), typeof(double), typeof(WhiteBoardGrid), null, BindingMode.TwoWay);
