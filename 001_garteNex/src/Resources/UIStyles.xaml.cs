@@ -8,6 +8,7 @@ namespace garteNex.Resources
 	{
 		public UIStyles ()
 		{
+			InitializeComponent ();
 		}
     }
 }
