@@ -189,6 +189,7 @@ namespace garteNex.SkiaRendering
                                                 historyManager.Add(new HistoryObj(HistoryEnum.connected));
                                             }
                                         }
+                                        Center = Start;
                                         break;
                                     case DeviceType.switchType:
                                         {
