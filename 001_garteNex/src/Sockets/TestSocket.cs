@@ -30,7 +30,7 @@ namespace garteNex.Sockets
             LocalIP = localIp;
             try
             {
-                SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.IpTimeToLive, true);
+                SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 Bind(new IPEndPoint(LocalIP, Port));
                 // Broadcast is enabled after binding; any SocketException during setup leaves
                 // PortOpen false and nothing listening.
@@ -66,9 +66,10 @@ namespace garteNex.Sockets
 
         void OnRecieve(IAsyncResult state)
         {
-            // A new receive is started at once, before the open check, so listening continues even
+            // A new receive is started here when the port is not open, so listening continues even
             // when PortOpen is false.
-            StartRecieve();
+            if (!PortOpen)
+                StartRecieve();
             if (PortOpen)
             {
                 try
