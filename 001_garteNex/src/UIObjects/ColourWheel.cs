@@ -20,8 +20,6 @@ namespace garteNex.UIObjects
         public static readonly BindableProperty BlueLevelProperty =
             BindableProperty.Create("BlueLevel", typeof(int), typeof(ColourWheel), null, BindingMode.TwoWay);
 
-        int width;
-        int height;
         SKBitmap bitmap;
 
         public int RedLevel
@@ -93,13 +91,13 @@ namespace garteNex.UIObjects
                     {
                         try
                         {
-                            // Only coordinates inside the last painted surface are looked up;
-                            // width and height are set in PaintSurface.
-                            if (args.Location.X <= width)
+                            // Only coordinates inside the wheel bitmap are looked up; the bitmap
+                            // is created in PaintSurface.
+                            if (Convert.ToInt32(args.Location.X) < bitmap.Width)
                             {
 
 
-                                if (args.Location.Y <= height)
+                                if (Convert.ToInt32(args.Location.Y) < bitmap.Height)
                                 {
                                     if (args.Location.X >= 0)
                                     {
@@ -139,11 +137,11 @@ namespace garteNex.UIObjects
                 case SKTouchAction.Pressed:
                     try
                     {
-                        if (args.Location.X <= width)
+                        if (Convert.ToInt32(args.Location.X) < bitmap.Width)
                         {
 
 
-                            if (args.Location.Y <= height)
+                            if (Convert.ToInt32(args.Location.Y) < bitmap.Height)
                             {
                                 if (args.Location.X >= 0)
                                 {
@@ -182,10 +180,6 @@ namespace garteNex.UIObjects
         {
             SKImageInfo paintedSurfaceInfo = args.Info;
             SKCanvas canvas = args.Surface.Canvas;
-
-            // These are stored for the touch bounds check and are updated on every repaint.
-            width = paintedSurfaceInfo.Width;
-            height = paintedSurfaceInfo.Height;
 
             canvas.Clear();
             // Creation of the Paint object for the stroke
