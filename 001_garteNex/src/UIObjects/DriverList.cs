@@ -15,7 +15,11 @@ namespace garteNex.UIObjects
 
 
 
-        public event PropertyChangedEventHandler PropertyChanged;
+        public new event PropertyChangedEventHandler PropertyChanged
+        {
+            add { base.PropertyChanged += value; }
+            remove { base.PropertyChanged -= value; }
+        }
 
         public static DriverList GetDriverUIs()
         {
@@ -36,11 +40,7 @@ namespace garteNex.UIObjects
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            PropertyChangedEventHandler handler = PropertyChanged;
-            if (handler != null)
-            {
-                handler(this, new PropertyChangedEventArgs(propertyName));
-            }
+            base.OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
         }
     }
 }
