@@ -215,11 +215,11 @@ namespace garteNex.UIObjects
                                                                    Center
                                  };
 
-            // All three children are added with no row or column set, so they share the grid's
-            // first cell.
-            layout.Children.Add(_nameView);
-            layout.Children.Add(_driverImg);
-            layout.Children.Add(_ipAddressView);
+            // The three children are placed in rows 0 to 2 of the first column, so they stack
+            // top to bottom.
+            layout.Children.Add(_nameView, 0, 0);
+            layout.Children.Add(_driverImg, 0, 1);
+            layout.Children.Add(_ipAddressView, 0, 2);
         }
 
         //////////////////////////////////////////////
