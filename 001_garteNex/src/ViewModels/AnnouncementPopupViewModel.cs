@@ -33,7 +33,7 @@ namespace garteNex.ViewModels
             // The continuation runs after four seconds on a thread-pool thread, not the UI thread.
             await Task.Delay(TimeSpan.FromSeconds(4)).ContinueWith(async antecedent =>
             {
-                if (!closed) { await PopupNavigation.Instance.PopAsync(true); }                
+                if (!closed) { closed = true; await PopupNavigation.Instance.PopAsync(true); }                
             });
         }
 
