@@ -16,9 +16,9 @@ namespace garteNex.ViewModels
 
         protected override void Invoke(VisualElement element)
         {
-            int screenheight = (int)DeviceDisplay.MainDisplayInfo.Height;
-            int screenwidth = (int)DeviceDisplay.MainDisplayInfo.Width;
-            // Multiplying before dividing keeps integer precision, e.g. a 1080 px wide display
+            int screenheight = (int)(DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density);
+            int screenwidth = (int)(DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density);
+            // Multiplying before dividing keeps integer precision, e.g. a 1080 unit wide display
             // gives 1080*75/100 = 810.
             element.WidthRequest = ((screenwidth*75)/100);
             element.HeightRequest = (screenheight*75)/100;
