@@ -148,6 +148,10 @@ namespace garteNex.ViewModels
                                     clickedChen.Status = ChannelStatus.Selected;
                                     CurrentBtn1 = clickedChen;
                                     CurrentBtn1.BackgroundClr = Color.Orange;
+                                    if (CurrentBtn2 != null && CurrentBtn2.ChannelNo == clickedChen.ChannelNo)
+                                    {
+                                        CurrentBtn2 = null;
+                                    }
                                 }
                                 else
                                 {
@@ -337,6 +341,11 @@ namespace garteNex.ViewModels
                                 StaticInformation.GetInstance().SetChInUse(CurrentBtn1.ChannelNo);
                                 StaticInformation.GetInstance().SetChInUse(CurrentBtn2.ChannelNo);
                             }
+                            else
+                            {
+                                StaticInformation.GetInstance().SetChInUse(Light.Channel1);
+                                StaticInformation.GetInstance().SetChInUse(Light.Channel2);
+                            }
                             break;
                         case DeviceType.rgbLight:
                             if (CurrentBtn1 != null && CurrentBtn2 != null && CurrentBtn3 != null)
@@ -355,6 +364,12 @@ namespace garteNex.ViewModels
                                 StaticInformation.GetInstance().SetChInUse(CurrentBtn1.ChannelNo);
                                 StaticInformation.GetInstance().SetChInUse(CurrentBtn2.ChannelNo);
                                 StaticInformation.GetInstance().SetChInUse(CurrentBtn3.ChannelNo);
+                            }
+                            else
+                            {
+                                StaticInformation.GetInstance().SetChInUse(Light.Channel1);
+                                StaticInformation.GetInstance().SetChInUse(Light.Channel2);
+                                StaticInformation.GetInstance().SetChInUse(Light.Channel3);
                             }
                             break;
                     }
