@@ -496,9 +496,11 @@ namespace garteNex.ViewModels {
 							HistoryEnum id = historyManager.Last ().thisObj;
 							if (id == HistoryEnum.connected) {
 								var connected = DriverOptionPage.GetConnectedWhiteboardBtns ();
-								connected.RemoveAt (connected.Count - 1);
+								if (connected.Count > 0)
+									connected.RemoveAt (connected.Count - 1);
 							} else if (id == HistoryEnum.board) {
-								WhiteBoardBtns.RemoveAt (WhiteBoardBtns.Count - 1);
+								if (WhiteBoardBtns.Count > 0)
+									WhiteBoardBtns.RemoveAt (WhiteBoardBtns.Count - 1);
 							}
 							historyManager.RemoveAt (historyManager.Count - 1);
 						}
@@ -534,8 +536,8 @@ namespace garteNex.ViewModels {
 						}
 						conglomerate.CCTValues = item.CCTValue;
 						conglomerate.groupNo = item.Group;
-						// boardConglomerates is never cleared here, so each send adds four more
-						// bundles on top of those from earlier sends.
+						// SendingPopup empties boardConglomerates once its packets are out, so
+						// each send starts from an empty list.
 						boardConglomerates.Add (conglomerate);
 					}
 					SendPopup (boardConglomerates);
