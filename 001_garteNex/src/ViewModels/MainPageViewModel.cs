@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Runtime.CompilerServices;
@@ -184,8 +185,8 @@ namespace garteNex.ViewModels
                         case DriverType.ConstantCurrent:
                             // The firmware version is compared as a decimal number, so "7.3"
                             // counts as 7.30 and passes, while a non-numeric string throws. The
-                            // parse follows the current culture.
-                            if (Convert.ToDouble(driver.FirmwareVersion) < 7.28)
+                            // parse uses the invariant culture.
+                            if (Convert.ToDouble(driver.FirmwareVersion, CultureInfo.InvariantCulture) < 7.28)
                             {
                                 await PopupNavigation.Instance.PushAsync(new DisplayMessagePopup("Error!", "The driver's firmware needs to be upgraded before using briveDor Smart. Your current version (" + driver.FirmwareVersion + ") is lower than the required 7.28, or newer.", true));
                                 return;
@@ -194,7 +195,7 @@ namespace garteNex.ViewModels
                             break;
 
                         case DriverType.ConstantVoltage:
-                            if (Convert.ToDouble(driver.FirmwareVersion) < 6.28)
+                            if (Convert.ToDouble(driver.FirmwareVersion, CultureInfo.InvariantCulture) < 6.28)
                             {
                                 await PopupNavigation.Instance.PushAsync(new DisplayMessagePopup("Error!", "The driver's firmware needs to be upgraded before using briveDor Smart. Your current version (" + driver.FirmwareVersion + ") is lower than the required 6.28, or newer.", true));
                                 return;
