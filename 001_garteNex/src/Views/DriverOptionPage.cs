@@ -135,6 +135,14 @@ namespace garteNex.Views
 			// The socket opened through SetArtOsc is disposed whenever the page leaves the screen,
 			// not only when the page is destroyed.
 			driverOptionPageViewModel.artOscSocket.Dispose();
+			ConnectedButtons.CollectionChanged -= ConnectedButtons_CollectionChanged;
+		}
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			ConnectedButtons.CollectionChanged -= ConnectedButtons_CollectionChanged;
+			ConnectedButtons.CollectionChanged += ConnectedButtons_CollectionChanged;
+			baseCanvasView.InvalidateSurface();
 		}
 		protected override void OnApplyTemplate()
 		{
