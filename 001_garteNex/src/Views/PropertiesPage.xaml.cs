@@ -122,7 +122,10 @@ namespace garteNex.Views
 
             // Column 1 is the centre cell, between the auto-width arrow columns added by
             // CreateTwoPageMenu. Row 1 holds the button bar.
-            propertyLayout.Children.Add(scsv, 1, 0);
+            if (wsPage1 == null && whiteboardBtn.deviceType != DeviceType.cctDynamic)
+            {
+                propertyLayout.Children.Add(scsv, 1, 0);
+            }
             propertyLayout.Children.Add(new PropertyPageButtons(), 1, 1);
         }
         /// <summary>
@@ -247,8 +250,8 @@ namespace garteNex.Views
 
         private async void beforePage()
         {
-            // currentPage is reassigned only after both fades finish, so PageNo still refers to
-            // the page being left. On page 1 there is nothing before it, so the switch does
+            // currentPage is reassigned after the fade-out, before the arrows are re-enabled, so
+            // PageNo refers to the page showing. On page 1 there is nothing before it, so the switch does
             // nothing.
             switch (currentPage.PageNo)
             {
@@ -271,12 +274,12 @@ namespace garteNex.Views
                         // re-enabled in between, before the new page is fully opaque.
                         await wsPage2.FadeTo(0, 300, Easing.Linear);
 
+                        currentPage = wsPage1;
+
                         leftButton.IsEnabled = false;
                         rightButton.IsEnabled = true;
 
                         await wsPage1.FadeTo(1, 1100, Easing.Linear);
-
-                        currentPage = wsPage1;
                     }
                     break;
                 case 3:
@@ -296,13 +299,12 @@ namespace garteNex.Views
 
                             await wsPage3.FadeTo(0, 300, Easing.Linear);
 
+                            currentPage = wsPage2;
 
                             leftButton.IsEnabled = true;
                             rightButton.IsEnabled = true;
 
                             await wsPage2.FadeTo(1, 1100, Easing.Linear);
-
-                            currentPage = wsPage2;
                         }
                     }
                     break;
@@ -328,6 +330,7 @@ namespace garteNex.Views
 
                         await wsPage1.FadeTo(0, 300, Easing.Linear);
 
+                        currentPage = wsPage2;
 
                         leftButton.IsEnabled = true;
                         // The right arrow stays usable on page 2 only when a third page exists.
@@ -342,8 +345,6 @@ namespace garteNex.Views
                         }
 
                         await wsPage2.FadeTo(1, 1100, Easing.Linear);
-
-                        currentPage = wsPage2;
                     }
                     break;
                 case 2:
@@ -361,14 +362,14 @@ namespace garteNex.Views
 
                             await wsPage2.FadeTo(0, 300, Easing.Linear);
 
+                            currentPage = wsPage3;
+
                             leftButton.IsEnabled = true;
                             // Page 3 is the last page, so only the left arrow is re-enabled.
                             rightButton.IsEnabled = false;
 
 
                             await wsPage3.FadeTo(1, 1100, Easing.Linear);
-
-                            currentPage = wsPage3;
                         }
                     }
                     break;
