@@ -121,8 +121,10 @@ namespace garteNex.Droid
 
             // Only min and max colours are refreshed here; centre colour and its flag keep the
             // values from the last element change.
-            _maxColor = slider.MaxColor.ToAndroid();
-            _minColor = slider.MinColor.ToAndroid();
+            MaxColor = slider.MaxColor;
+            MinColor = slider.MinColor;
+            _maxColor = MaxColor.ToAndroid();
+            _minColor = MinColor.ToAndroid();
 
             // Without a measured size the drawables would get zero radius and size, so rebuilding
             // waits for OnMeasure.
