@@ -13,7 +13,7 @@ namespace garteNex.Converters
         public object Convert(object value, Type targetType,
             object parameter, CultureInfo culture)
         {
-            bool visible = System.Convert.ToDouble(value) >= 7.28 ? true : false;
+            bool visible = System.Convert.ToDouble(value, CultureInfo.InvariantCulture) >= 7.28 ? true : false;
             return visible;
         }
 
