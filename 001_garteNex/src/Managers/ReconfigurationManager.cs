@@ -1008,12 +1008,12 @@ namespace garteNex.Managers
                             ((PresencePropertiesModel)button.properties).transition = (byte)((PacketTaskParam)param).PresenceTransitionTime;
                             break;
                         case DeviceType.absence:
-                            ((AbsencePropertiesModel)button.properties).target = (byte)((PacketTaskParam)param).PresenceTargetLvl;
-                            ((AbsencePropertiesModel)button.properties).baseline = (byte)((PacketTaskParam)param).PresenceBaselineLvl;
-                            ((AbsencePropertiesModel)button.properties).baseTime = (byte)((PacketTaskParam)param).PresenceTimeToBase;
-                            ((AbsencePropertiesModel)button.properties).dimLvl = (byte)((PacketTaskParam)param).PresenceDimLvl;
-                            ((AbsencePropertiesModel)button.properties).dimTime = (byte)((PacketTaskParam)param).PresenceTimeToDim;
-                            ((AbsencePropertiesModel)button.properties).transition = (byte)((PacketTaskParam)param).PresenceTransitionTime;
+                            ((AbsencePropertiesModel)button.properties).target = (byte)((PacketTaskParam)param).AbsenceTargetLvl;
+                            ((AbsencePropertiesModel)button.properties).baseline = (byte)((PacketTaskParam)param).AbsenceBaselineLvl;
+                            ((AbsencePropertiesModel)button.properties).baseTime = (byte)((PacketTaskParam)param).AbsenceTimeToBase;
+                            ((AbsencePropertiesModel)button.properties).dimLvl = (byte)((PacketTaskParam)param).AbsenceDimLvl;
+                            ((AbsencePropertiesModel)button.properties).dimTime = (byte)((PacketTaskParam)param).AbsenceTimeToDim;
+                            ((AbsencePropertiesModel)button.properties).transition = (byte)((PacketTaskParam)param).AbsenceTransitionTime;
                             break;
                         // The task param stores the target lux as separate low and high bytes,
                         // kept together in a two-byte array in low, high order.
@@ -1084,12 +1084,12 @@ namespace garteNex.Managers
                             ((PresencePropertiesModel)button.properties).transition = (byte)((PacketStaticCCTParam)param).PresenceTransitionTime;
                             break;
                         case DeviceType.absence:
-                            ((AbsencePropertiesModel)button.properties).target = (byte)((PacketStaticCCTParam)param).PresenceTargetLvl;
-                            ((AbsencePropertiesModel)button.properties).baseline = (byte)((PacketStaticCCTParam)param).PresenceBaselineLvl;
-                            ((AbsencePropertiesModel)button.properties).baseTime = (byte)((PacketStaticCCTParam)param).PresenceTimeToBase;
-                            ((AbsencePropertiesModel)button.properties).dimLvl = (byte)((PacketStaticCCTParam)param).PresenceDimLvl;
-                            ((AbsencePropertiesModel)button.properties).dimTime = (byte)((PacketStaticCCTParam)param).PresenceTimeToDim;
-                            ((AbsencePropertiesModel)button.properties).transition = (byte)((PacketStaticCCTParam)param).PresenceTransitionTime;
+                            ((AbsencePropertiesModel)button.properties).target = (byte)((PacketStaticCCTParam)param).AbsenceTargetLvl;
+                            ((AbsencePropertiesModel)button.properties).baseline = (byte)((PacketStaticCCTParam)param).AbsenceBaselineLvl;
+                            ((AbsencePropertiesModel)button.properties).baseTime = (byte)((PacketStaticCCTParam)param).AbsenceTimeToBase;
+                            ((AbsencePropertiesModel)button.properties).dimLvl = (byte)((PacketStaticCCTParam)param).AbsenceDimLvl;
+                            ((AbsencePropertiesModel)button.properties).dimTime = (byte)((PacketStaticCCTParam)param).AbsenceTimeToDim;
+                            ((AbsencePropertiesModel)button.properties).transition = (byte)((PacketStaticCCTParam)param).AbsenceTransitionTime;
                             break;
                         // The static param has a single lux value, which goes only into
                         // targetLuxH.
