@@ -164,11 +164,12 @@ namespace garteNex.Tests
         public void J09OpeningReadsTheDriver()
         {
             // On the driver: group 1 on/off with the presence rule on output 1, group 2 with the absence
-            // rule on output 2, and group 2 named.
+            // rule on output 2 and its own levels and times (task parameters 6-11), and group 2 named.
             Query("SET 8503 0 00010000");
             Query("SET 850B 0 01");
             Query("SET 8504 0 00020000");
             Query("SET 850C 0 02");
+            Query("SET 8508 0 000000000000FF33050A7F14");
             Query("SET 8528 0 " + Hex("Entrance"));
             try
             {
@@ -188,6 +189,8 @@ namespace garteNex.Tests
                 CompleteBoard second = Ui(() => vm.WhiteBoardBtnList[1]);
                 Assert.Equal(new[] { "S.Colour Light", "Absence" }, Ui(() => second.whiteBoard.Select(b => b.deviceTitle).ToArray()));
                 Assert.Single(Ui(() => second.connected.ToList()));
+                Models.AbsencePropertiesModel absence = Ui(() => (Models.AbsencePropertiesModel)second.whiteBoard[1].properties);
+                Assert.Equal((100, 20, 5, 10, 50, 20), Ui(() => ((int)absence.target, (int)absence.baseline, (int)absence.transition, (int)absence.dimTime, (int)absence.dimLvl, (int)absence.baseTime)));
             }
             finally
             {
@@ -195,6 +198,7 @@ namespace garteNex.Tests
                 Query("SET 850B 0 00");
                 Query("SET 8504 0 00000000");
                 Query("SET 850C 0 00");
+                Query("SET 8508 0 00");
                 Query("SET 8528 0 " + Hex("Group 2"));
             }
         }

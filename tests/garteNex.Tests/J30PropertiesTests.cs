@@ -317,6 +317,12 @@ namespace garteNex.Tests
             Assert.Equal((ChannelStatus.InUse, ChannelStatus.InUse), (Status(9), Status(10)));
             Close(props, "Save");
             Assert.Equal(("9", "10"), Ui(() => (cct.groupNo, cct.groupNo2)));
+            // Ok with one new output picked keeps the light's two outputs in use.
+            props = Open(page, cct);
+            TapBeside(props, "Warm - Channel");
+            PickChannels(11);
+            Assert.Equal((9, 10, ChannelStatus.InUse, ChannelStatus.InUse), (Ui(() => cct.Channel1), Ui(() => cct.Channel2), Status(9), Status(10)));
+            Close(props, "Cancel");
         }
 
         /// <summary>Taps a digit's arrow (up or down) in the current or voltage popup; digit 3 is the leftmost.</summary>
