@@ -153,7 +153,7 @@ namespace garteNex.Views
             sensorHeaderGrid.Children.Add(sensorHeaderStack);
             SensorListView.Header = sensorHeaderGrid;
 
-            var sensorTemplateLoader = new j { root = this };
+            var sensorTemplateLoader = new SensorTemplateLoader { root = this };
             var sensorItemTemplate = new DataTemplate(sensorTemplateLoader.LoadDataTemplate);
             sensorTemplateLoader.parentValues = new object[] { sensorItemTemplate, SensorListView, sensorGrid, sensorFrame, mainGrid, this };
             SensorListView.ItemTemplate = sensorItemTemplate;
@@ -236,7 +236,7 @@ namespace garteNex.Views
             rgbTrigger.Setters.Add(rgbHeaderSetter);
 
             var rgbTemplateSetter = new Setter { Property = ListView.ItemTemplateProperty };
-            var rgbTemplateLoader = new k { root = this };
+            var rgbTemplateLoader = new RgbTemplateLoader { root = this };
             var rgbItemTemplate = new DataTemplate(rgbTemplateLoader.LoadDataTemplate);
             rgbTemplateLoader.parentValues = new object[] { rgbItemTemplate, rgbTemplateSetter, rgbTrigger, LightListView, lightGrid, lightFrame, mainGrid, this };
             rgbTemplateSetter.Value = rgbItemTemplate;
@@ -265,7 +265,7 @@ namespace garteNex.Views
             whiteColdTrigger.Setters.Add(whiteColdHeaderSetter);
 
             var whiteColdTemplateSetter = new Setter { Property = ListView.ItemTemplateProperty };
-            var whiteColdTemplateLoader = new l { root = this };
+            var whiteColdTemplateLoader = new WhiteColdTemplateLoader { root = this };
             var whiteColdItemTemplate = new DataTemplate(whiteColdTemplateLoader.LoadDataTemplate);
             whiteColdTemplateLoader.parentValues = new object[] { whiteColdItemTemplate, whiteColdTemplateSetter, whiteColdTrigger, LightListView, lightGrid, lightFrame, mainGrid, this };
             whiteColdTemplateSetter.Value = whiteColdItemTemplate;
@@ -293,7 +293,7 @@ namespace garteNex.Views
             singleChannelTrigger.Setters.Add(singleChannelHeaderSetter);
 
             var singleChannelTemplateSetter = new Setter { Property = ListView.ItemTemplateProperty };
-            var singleChannelTemplateLoader = new m { root = this };
+            var singleChannelTemplateLoader = new SingleChannelTemplateLoader { root = this };
             var singleChannelItemTemplate = new DataTemplate(singleChannelTemplateLoader.LoadDataTemplate);
             singleChannelTemplateLoader.parentValues = new object[] { singleChannelItemTemplate, singleChannelTemplateSetter, singleChannelTrigger, LightListView, lightGrid, lightFrame, mainGrid, this };
             singleChannelTemplateSetter.Value = singleChannelItemTemplate;
@@ -317,7 +317,7 @@ namespace garteNex.Views
             Grid.SetRow(lightListOverview, 1);
             Grid.SetColumn(lightListOverview, 1);
             lightListOverview.SetBinding(ListView.ItemsSourceProperty, new Binding("ListViewLightList"));
-            var lightListTemplateLoader = new n { root = this };
+            var lightListTemplateLoader = new LightListTemplateLoader { root = this };
             var lightListItemTemplate = new DataTemplate(lightListTemplateLoader.LoadDataTemplate);
             lightListTemplateLoader.parentValues = new object[] { lightListItemTemplate, lightListOverview, lightGrid, lightFrame, mainGrid, this };
             lightListOverview.ItemTemplate = lightListItemTemplate;

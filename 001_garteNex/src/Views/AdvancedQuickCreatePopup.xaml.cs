@@ -38,10 +38,10 @@ namespace garteNex.Views
             internal object LoadDataTemplate() => load(root);
         }
 
-        private class j : TemplateLoader { public j() { load = p => p.CreateSensorItemTemplate().CreateContent(); } }
-        private class k : TemplateLoader { public k() { load = p => p.LampListViewCell(); } }
-        private class l : TemplateLoader { public l() { load = p => p.CreateTwoChannelLightTemplate().CreateContent(); } }
-        private class m : TemplateLoader { public m() { load = p => p.CreateLightTemplate().CreateContent(); } }
-        private class n : TemplateLoader { public n() { load = p => CreateChannelTemplate().CreateContent(); } }
+        private class SensorTemplateLoader : TemplateLoader { public SensorTemplateLoader() { load = p => p.CreateSensorItemTemplate().CreateContent(); } }
+        private class RgbTemplateLoader : TemplateLoader { public RgbTemplateLoader() { load = p => p.LampListViewCell(); } }
+        private class WhiteColdTemplateLoader : TemplateLoader { public WhiteColdTemplateLoader() { load = p => p.CreateTwoChannelLightTemplate().CreateContent(); } }
+        private class SingleChannelTemplateLoader : TemplateLoader { public SingleChannelTemplateLoader() { load = p => p.CreateLightTemplate().CreateContent(); } }
+        private class LightListTemplateLoader : TemplateLoader { public LightListTemplateLoader() { load = p => CreateChannelTemplate().CreateContent(); } }
     }
 }
