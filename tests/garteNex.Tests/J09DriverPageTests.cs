@@ -19,7 +19,7 @@ using static garteNex.Tests.AppSession;
 
 namespace garteNex.Tests
 {
-    /// <summary>The driver page's jobs (J9-J13, J22-J27) against driver 0, "Hall Force".</summary>
+    /// <summary>The driver page's jobs against driver 0, "Hall Force".</summary>
     public class J09DriverPageTests
     {
         /// <summary>A text query to driver 0's stand-in (UDP 6455), its answer.</summary>
@@ -272,7 +272,7 @@ namespace garteNex.Tests
             WaitForPopup<PropertiesPage>();
         }
 
-        /// <summary>Gives the light this output in its properties (J35) and saves.</summary>
+        /// <summary>Gives the light this output in its properties and saves.</summary>
         static void Output(DriverOptionPage page, WhiteBoardBtn light, int output)
         {
             PropertiesPage props = J30PropertiesTests.Open(page, light);

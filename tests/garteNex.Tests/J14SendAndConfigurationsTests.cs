@@ -17,7 +17,7 @@ using static garteNex.Tests.AppSession;
 namespace garteNex.Tests
 {
     /// <summary>
-    /// J14-J19 on driver 1 ("Stage Thor"): sending the whiteboard, and the saved configurations of
+    /// On driver 1 ("Stage Thor"): sending the whiteboard, and the saved configurations of
     /// the bottom bar's Import/Export popup. Each test has its own local data folder.
     /// </summary>
     public class J14SendAndConfigurationsTests : IDisposable
@@ -47,7 +47,7 @@ namespace garteNex.Tests
 
         static DriverOptionPageViewModel Vm => Ui(() => DriverOptionPageViewModel.ThisInstance);
 
-        /// <summary>Opens driver 1's page from its card and waits until the driver's state has been read (J9).</summary>
+        /// <summary>Opens driver 1's page from its card and waits until the driver's state has been read.</summary>
         static DriverOptionPage OpenThor()
         {
             MainPage main = J02MainPageTests.Discovered();

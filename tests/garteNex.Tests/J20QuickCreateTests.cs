@@ -14,7 +14,7 @@ using static garteNex.Tests.AppSession;
 
 namespace garteNex.Tests
 {
-    /// <summary>Quick create (J20) and advanced quick create (J21) on driver 0 "Hall Force" (12 outputs, 8 OCC sensors, 2 switches).</summary>
+    /// <summary>Quick create and advanced quick create on driver 0 "Hall Force" (12 outputs, 8 OCC sensors, 2 switches).</summary>
     public class J20QuickCreateTests
     {
         /// <summary>Driver 0's page, its state read (the progress popup closed).</summary>

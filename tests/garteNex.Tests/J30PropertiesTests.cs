@@ -19,10 +19,10 @@ using static garteNex.Tests.AppSession;
 
 namespace garteNex.Tests
 {
-    /// <summary>The properties popups of the whiteboard's devices (J13, J30-J40), against the driver stand-ins.</summary>
+    /// <summary>The properties popups of the whiteboard's devices, against the driver stand-ins.</summary>
     public class J30PropertiesTests
     {
-        /// <summary>The driver page of driver i, read from the driver (J9), its progress popup closed.</summary>
+        /// <summary>The driver page of driver i, read from the driver, its progress popup closed.</summary>
         internal static DriverOptionPage OpenDriver(int i)
         {
             MainPage page = J02MainPageTests.Discovered();
@@ -64,7 +64,7 @@ namespace garteNex.Tests
             return Ui(() => Vm(page).WhiteBoardBtns.Last());
         }
 
-        /// <summary>Taps the device on the board (J13) and returns its properties popup.</summary>
+        /// <summary>Taps the device on the board and returns its properties popup.</summary>
         internal static PropertiesPage Open(DriverOptionPage page, WhiteBoardBtn device)
         {
             View view = Find<View>(page, v => v.BindingContext == device && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
@@ -138,7 +138,7 @@ namespace garteNex.Tests
             return text;
         }
 
-        /// <summary>Picks these outputs in the channel grid (J35) and taps Ok.</summary>
+        /// <summary>Picks these outputs in the channel grid and taps Ok.</summary>
         internal static void PickChannels(params int[] channels)
         {
             ChannelSelectPopup select = WaitForPopup<ChannelSelectPopup>();
@@ -452,7 +452,7 @@ namespace garteNex.Tests
             Assert.Equal(5, Ui(() => ((OCCPropertiesModel)sensor.properties).intPosition));
         }
 
-        /// <summary>Bottom bar Quick create: one device of each column, Create, Validate (J20).</summary>
+        /// <summary>Bottom bar Quick create: one device of each column, Create, Validate.</summary>
         internal static void QuickCreate(DriverOptionPage page, string input, string policy, string output)
         {
             Tap(Find<UIObjects.BottomQCreateBtn>(page, b => true));
