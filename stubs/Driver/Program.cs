@@ -446,7 +446,8 @@ namespace Driver
             int count = outputs;
             if (target.SequenceEqual(occUid))
             {
-                count = 8;
+                // A test may set the hub's sensor count: SET 0060 0 <count> occ.
+                count = store.TryGetValue(Key(occUid, 0, 0x0060), out byte[] set) ? set[0] : 8;
             }
             else if (target.SequenceEqual(mpdUid))
             {

@@ -354,6 +354,16 @@ namespace garteNex.Tests
             Touch(page, SKTouchAction.Moved, new SKPoint((from.X + to.X) / 2, (from.Y + to.Y) / 2));
             Touch(page, SKTouchAction.Released, to);
             Assert.Contains("Sensor->Presence", Links(page));
+            // From a light's left point: the presence rule's right point takes a link, the sensor's does not.
+            SKPoint lamp = Ui(() => Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "S.Colour Light").touchPointLeft.Center);
+            foreach (SKPoint target in new[] { Ui(() => Vm(page).WhiteBoardBtns.First(b => b.deviceTitle == "Presence").touchPointRight.Center), from })
+            {
+                Touch(page, SKTouchAction.Pressed, lamp);
+                Touch(page, SKTouchAction.Moved, new SKPoint((lamp.X + target.X) / 2, (lamp.Y + target.Y) / 2));
+                Touch(page, SKTouchAction.Released, target);
+            }
+            Assert.Equal(2, Links(page).Count(l => l == "Presence->S.Colour Light"));
+            Assert.DoesNotContain("Sensor->S.Colour Light", Links(page));
             Tap(Find<BottomBarConnectBtn>(page, b => true));
 
             // Delete: a tap removes the device and its links.

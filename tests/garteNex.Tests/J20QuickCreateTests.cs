@@ -18,13 +18,13 @@ namespace garteNex.Tests
     public class J20QuickCreateTests
     {
         /// <summary>Driver 0's page, its state read (the progress popup closed).</summary>
-        static DriverOptionPage OpenDriver0()
+        static DriverOptionPage OpenDriver0(int sensors = 8)
         {
             MainPage page = J02MainPageTests.Discovered();
             J02MainPageTests.TapGesture(Find<Frame>(page, f => f.BindingContext == J02MainPageTests.Found(0) && f.GestureRecognizers.Count > 0));
             Assert.True(WaitFor(() => page.Navigation.NavigationStack.LastOrDefault() is DriverOptionPage));
             Driver driver = J02MainPageTests.Found(0);
-            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0 && driver.occPH.devCount == 8
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0 && driver.occPH.devCount == sensors
                 && driver.mpdPH.devCount == 2 && driver.lightDMXAddresses?.Length == 12, 20));
             // A user waits until the progress popup has come and gone.
             System.Threading.Thread.Sleep(1000);
@@ -204,6 +204,52 @@ namespace garteNex.Tests
             board = Validate(1, 8 + 1 + free.Length);
             Assert.Equal(free, Ui(() => board.whiteBoard.SelectMany(Outputs).ToArray()));
             Assert.Equal(2, Ui(() => DriverOptionPageViewModel.ThisInstance.WhiteBoardBtnList[0].whiteBoard.Count(b => b.deviceType == DeviceType.switchType)));
+
+            // An RGB light keeps a cycle input chosen before it, and clears a policy that does not fit it.
+            popup = OpenQuickCreate(page);
+            vm = (QuickCreateViewModel)Ui(() => popup.BindingContext);
+            UserTap(Choice(popup, 0, "Cycle"));
+            UserTap(Choice(popup, 1, "Dynamic CCT"));
+            UserTap(Choice(popup, 2, "RGB Light N/A"));
+            Assert.Equal((DeviceType?)DeviceType.cycleInput, Ui(() => vm.inputBtn?.DeviceType));
+            Assert.Null(Ui(() => vm.policyBtn));
+            UserTap(Choice(popup, 2, "RGB Light N/A"));
+            Assert.Equal((DeviceType?)DeviceType.cycleInput, Ui(() => vm.inputBtn?.DeviceType));
+            TapText(popup, "Cancel");
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+
+            // With every output held by a light, the advanced panel opens with no light to place.
+            Assert.Equal(12, UsedElsewhere(-1).Count);
+            popup = OpenQuickCreate(page);
+            UserTap(Choice(popup, 0, "Sensor"));
+            UserTap(Choice(popup, 1, "Presence"));
+            UserTap(Choice(popup, 2, "S.Colour Light"));
+            UserTap(Find<Button>(popup, b => b.Text == "Advanced"));
+            AdvancedQuickCreatePopup panel = WaitForPopup<AdvancedQuickCreatePopup>();
+            Assert.Empty(Ui(() => ((AdvancedQuickCreatePopupViewModel)panel.BindingContext).LightChannels));
+            TapText(panel, "Close");
+            Assert.True(WaitFor(() => TopPopup == popup));
+            TapText(popup, "Cancel");
+            Assert.True(WaitFor(() => PopupNavigation.Instance.PopupStack.Count == 0));
+
+            // A hub with ten sensors: sensors 9 and 10 take bits 0 and 1 of the second sensor byte.
+            Assert.Equal("OK", J30PropertiesTests.Query(0, "SET 0060 0 0A occ"));
+            try
+            {
+                popup = OpenQuickCreate(OpenDriver0(10));
+                UserTap(Choice(popup, 0, "Sensor"));
+                UserTap(Choice(popup, 1, "Presence"));
+                UserTap(Choice(popup, 2, "S.Colour Light"));
+                UserTap(Find<Button>(popup, b => b.Text == "Create"));
+                board = Validate(2, -1);
+                Assert.True(WaitFor(() => board.whiteBoard.Count(b => b.deviceType == DeviceType.occupancy) == 10));
+                OCCPropertiesModel[] occ = Ui(() => board.whiteBoard.Where(b => b.deviceType == DeviceType.occupancy).Select(b => (OCCPropertiesModel)b.properties).ToArray());
+                Assert.Equal(new[] { (6, 128), (7, 1), (7, 2) }, occ.Skip(7).Select(o => ((int)o.byteIndex, (int)o.position)));
+            }
+            finally
+            {
+                J30PropertiesTests.Query(0, "SET 0060 0 08 occ");
+            }
         }
 
         [Fact]

@@ -277,6 +277,17 @@ namespace garteNex.Tests
             (int r, int g, int b) = Ui(() => (wheel.RedLevel, wheel.GreenLevel, wheel.BlueLevel));
             Assert.NotEqual((200, 100, 50), (r, g, b));
             Assert.True(WaitFor(() => Level(0, 1) == r && Level(0, 2) == g && Level(0, 3) == b, 5), r + " " + g + " " + b + " / " + Level(0, 1) + " " + Level(0, 2) + " " + Level(0, 3));
+            // The intensity scales all three levels: 153 of 255.
+            Slide(props, 3, 153);
+            Assert.True(WaitFor(() => Level(0, 1) == r * 153 / 255 && Level(0, 2) == g * 153 / 255 && Level(0, 3) == b * 153 / 255, 5), Level(0, 1) + " " + Level(0, 2) + " " + Level(0, 3));
+
+            // A new current goes to each of the light's three outputs.
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Current")));
+            ChangeCurrentPopup current = WaitForPopup<ChangeCurrentPopup>();
+            Arrow(current, 2, true);
+            string data = int.Parse(Digits(current)).ToString("X4");
+            SetAndAnswer(current, "I'm sure!");
+            Assert.True(WaitFor(() => new[] { 1, 2, 3 }.All(o => DriverLog(0).Contains("sd=" + o + " pid=0x8170 data=" + data)), 5), data);
             Close(props, "Save");
         }
 
@@ -396,6 +407,20 @@ namespace garteNex.Tests
             Assert.Equal("0900", Digits(current));
             SetAndAnswer(current, "I'm sure!");
             Assert.True(WaitFor(() => DriverLog(0).Contains("sd=7 pid=0x8170 data=0384"), 5));
+
+            // A digit at 9 stays at 9 when the total would still fit: the hundreds at 0900, the tens at 0190.
+            J02MainPageTests.TapGesture(Find<Frame>(props, f => f.GestureRecognizers.Count > 0 && Descendants(f).OfType<Label>().Any(l => l.Text == "Current")));
+            current = WaitForPopup<ChangeCurrentPopup>();
+            Assert.Equal("0900", Digits(current));
+            Arrow(current, 2, true);
+            Assert.Equal("0900", Digits(current));
+            for (int step = 0; step < 8; step++)
+                Arrow(current, 2, false);
+            for (int step = 0; step < 10; step++)
+                Arrow(current, 1, true);
+            Assert.Equal("0190", Digits(current));
+            TapText(current, "Cancel");
+            Assert.True(WaitFor(() => !PopupNavigation.Instance.PopupStack.Contains(current)));
             Close(props, "Cancel");
 
             // The constant-voltage driver: all outputs at once, in tenths of a volt. Its first board is
@@ -515,7 +540,7 @@ namespace garteNex.Tests
         public void J39ClockShowsAndSetsTheDriversTime()
         {
             TimeSpan driverTime = DateTime.Now.TimeOfDay.Add(TimeSpan.FromHours(3));
-            driverTime = new TimeSpan(driverTime.Hours % 24, driverTime.Minutes, driverTime.Seconds);
+            driverTime = new TimeSpan(driverTime.Hours % 24, driverTime.Minutes, 55);
             Assert.Equal("OK", Query(0, "SET 81F1 0 " + Convert.ToHexString(Encoding.ASCII.GetBytes(driverTime.ToString(@"hh\:mm\:ss")))));
             Assert.Equal("OK", Query(0, "SET 81EE 0 03"));
             DriverOptionPage page = OpenDriver(0);
@@ -523,6 +548,19 @@ namespace garteNex.Tests
             PropertiesPage props = Open(page, clock);
             Assert.True(Off(props, driverTime) < 5, "shown " + Ui(() => Find<TimePicker>(props, t => true).Time) + ", driver " + driverTime);
             Assert.Equal(3, Ui(() => DayPicker(props).SelectedIndex));
+            // Over the minute the clock goes on a second at a time: no second shows for two.
+            TimePicker picker = Find<TimePicker>(props, t => true);
+            var changes = new System.Collections.Generic.List<(TimeSpan Time, long At)>();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 7000)
+            {
+                TimeSpan now = Ui(() => picker.Time);
+                if (changes.Count == 0 || changes[^1].Time != now)
+                    changes.Add((now, watch.ElapsedMilliseconds));
+                Thread.Sleep(50);
+            }
+            Assert.Contains(changes, c => c.Time.Seconds == 1);
+            Assert.True(Enumerable.Range(2, changes.Count - 2).All(k => changes[k].At - changes[k - 1].At < 1500), string.Join(" ", changes));
 
             TapText(props, "Device");
             Assert.True(Off(props, DateTime.Now.TimeOfDay) < 3);

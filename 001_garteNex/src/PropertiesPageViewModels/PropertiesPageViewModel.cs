@@ -3404,8 +3404,7 @@ namespace garteNex.PropertiesPageViewModels
 
         public PropertiesPageViewModel(string deviceTitle, WhiteBoardBtn whiteboardBtn)
         {
-            // Starts RGBIntensity at 1 so the divisor in RGBIntensityChanged is 255 rather than
-            // zero.
+            // Starts RGBIntensity at 1, the intensity slider's minimum.
             rgbIntensity = 1;
 
             rLevel = 1;
@@ -4006,6 +4005,7 @@ namespace garteNex.PropertiesPageViewModels
                             // BitConverter.ToInt16.
                             byte[] lux = BitConverter.GetBytes(this.targetLuxL_DLH);
                             ((DayLightPropertiesModel)this.whiteBoardBtn.properties).targetLuxL = new byte[] { lux[0], lux[1] };
+                            ((DayLightPropertiesModel)this.whiteBoardBtn.properties).targetLuxH = (byte)this.targetLuxH_DLH;
                             ((DayLightPropertiesModel)this.whiteBoardBtn.properties).dimUp = (byte)this.dimUp_DLH;
                             ((DayLightPropertiesModel)this.whiteBoardBtn.properties).dimDown = (byte)this.dimDown_DLH;
                             ((DayLightPropertiesModel)this.whiteBoardBtn.properties).treshold = (byte)this.treshold_DLH;
@@ -4360,12 +4360,12 @@ namespace garteNex.PropertiesPageViewModels
 
         private bool UpdateTimeOnTimer()
         {
-            // The counter is wrapped only at 61, so a tick can pass 60 seconds, which TimeSpan
-            // rolls over into the next minute. Hour and minutes are refreshed from driverClock
+            // A tick can pass 60 seconds, which TimeSpan rolls over into the next minute, so the
+            // tick after it goes on from second 1. Hour and minutes are refreshed from driverClock
             // through its setter.
             if (this.seconds == 61)
             {
-                this.seconds = 0;
+                this.seconds = 1;
             }
 
             // The post-increment builds the TimeSpan from the current seconds and then advances
@@ -4408,12 +4408,11 @@ namespace garteNex.PropertiesPageViewModels
         /// </summary>
         private void RGBIntensityChanged()
         {
-            // Scales each colour level by RGBIntensity using integer division. With RGBIntensity
-            // 51, 255 / 51 = 5, so a red level of 200 sends 40. Any intensity above 255 makes the
-            // divisor zero and throws DivideByZeroException, and so does an intensity of zero.
-            int red = this.RedLevel / (255 / this.RGBIntensity);
-            int green = this.GreenLevel / (255 / this.RGBIntensity);
-            int blue =  this.BlueLevel / (255 / this.RGBIntensity);
+            // Scales each colour level by RGBIntensity out of 255. With RGBIntensity 51, a red
+            // level of 200 sends 200 * 51 / 255 = 40.
+            int red = this.RedLevel * this.RGBIntensity / 255;
+            int green = this.GreenLevel * this.RGBIntensity / 255;
+            int blue =  this.BlueLevel * this.RGBIntensity / 255;
 
             this.artNetManager.ChangeRGBLight(red, ((WhiteBoardOutput)this.whiteBoardBtn).Channel1, green, ((WhiteBoardOutput)this.whiteBoardBtn).Channel2, blue, ((WhiteBoardOutput)this.whiteBoardBtn).Channel3);
         }
@@ -4427,7 +4426,11 @@ namespace garteNex.PropertiesPageViewModels
         {
             // Maps the selected temperature to a 0..255 warm share between wTemp and cTemp. With
             // wTemp 27, cTemp 65 and selTemp 50, (50 - 27) * 255 / 38 = 154, which leaves 101 for
-            // the cold share. If cTemp equals wTemp the division throws.
+            // the cold share. A range of one temperature has no share to send.
+            if (this.cTemp == this.wTemp)
+            {
+                return;
+            }
             int sliderValue = (this.selTemp - this.wTemp) * 255 / (this.cTemp - this.wTemp);
             int sliderValue2 = 255 - sliderValue;
 

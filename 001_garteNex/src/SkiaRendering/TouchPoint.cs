@@ -204,10 +204,10 @@ namespace garteNex.SkiaRendering
                                             Center = Start;
                                         }
                                         break;
-                                    // Lights only receive. The sensor or switch is stored as
+                                    // Lights only receive. The policy feeding them is stored as
                                     // leftBtn and is matched on its right handle.
                                     case DeviceType.singleColour:
-                                        if (item.deviceType == DeviceType.occupancy || item.deviceType == DeviceType.absence
+                                        if (item.deviceType == DeviceType.presence || item.deviceType == DeviceType.absence
                                             || item.deviceType == DeviceType.dlh || item.deviceType == DeviceType.wallSwitch)
                                         {
                                             if (PointDifference(item.touchPointRight.Center, location))
@@ -219,7 +219,7 @@ namespace garteNex.SkiaRendering
                                         Center = Start;
                                         break;
                                     case DeviceType.cctColour:
-                                        if (item.deviceType == DeviceType.occupancy || item.deviceType == DeviceType.dlh
+                                        if (item.deviceType == DeviceType.presence || item.deviceType == DeviceType.dlh
                                             || item.deviceType == DeviceType.absence || item.deviceType == DeviceType.wallSwitch
                                             || item.deviceType == DeviceType.cctDynamic)
                                         {

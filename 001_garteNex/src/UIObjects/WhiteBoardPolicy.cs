@@ -24,15 +24,14 @@ namespace garteNex.UIObjects
                 FontFamily = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"]
             };
             touchPointLeft = new TouchPoint((float)transX, (float)transY + 20);
+            touchPointRight = new TouchPoint((float)transX + 175, (float)transY + 20);
 
             // Setting touchPointY here runs the override, which moves both points to the standard
-            // offsets; touchPointRight is still null then and gets its own position only below.
+            // offsets.
             touchPointX = touchPointLeft.Center.X;
             touchPointY = touchPointLeft.Center.Y;
 
             groupVis = true;
-
-            touchPointRight = new TouchPoint((float)transX + 175, (float)transY + 20);
 
         }
 

@@ -706,15 +706,16 @@ namespace garteNex.ViewModels
             }
 
             // Setting the index to 0 is a no-op when it is already 0, so the first light is added
-            // explicitly below. This throws when no channel is free.
+            // explicitly below, when a channel is free.
             LightSelectedIndex = 0;
-            LightChannels.Add(new LightChannel
-            {
-                LightNo = 1,
-                SelectedChannel1 = AvailableChannels[0],
-                SelectedChannel2 = AvailableChannels[0],
-                SelectedChannel3 = AvailableChannels[0],
-            });
+            if (AvailableChannels.Count > 0)
+                LightChannels.Add(new LightChannel
+                {
+                    LightNo = 1,
+                    SelectedChannel1 = AvailableChannels[0],
+                    SelectedChannel2 = AvailableChannels[0],
+                    SelectedChannel3 = AvailableChannels[0],
+                });
 
             // Builds one row per possible channel, marking it used when it is not in
             // AvailableChannels.

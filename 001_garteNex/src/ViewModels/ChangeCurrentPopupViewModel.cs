@@ -91,7 +91,7 @@ namespace garteNex.ViewModels
                 label = label + (item.Value.ToString());
             }
             int number = Convert.ToInt32(label);
-            // Only single and CCT lights are sent. For CCT the same value goes to both channels.
+            // For CCT and RGB lights the same value goes to each of their channels.
             if (lightType == DeviceType.singleColour)
             {
                 artNetManager.ChangeConstantValue(DriverType.ConstantCurrent, (ushort)Channel1, number);
@@ -101,6 +101,12 @@ namespace garteNex.ViewModels
             {
                 artNetManager.ChangeConstantValue(DriverType.ConstantCurrent, (ushort)Channel1, number);
                 artNetManager.ChangeConstantValue(DriverType.ConstantCurrent, (ushort)Channel2, number);
+            }
+            else if (lightType == DeviceType.rgbLight)
+            {
+                artNetManager.ChangeConstantValue(DriverType.ConstantCurrent, (ushort)Channel1, number);
+                artNetManager.ChangeConstantValue(DriverType.ConstantCurrent, (ushort)Channel2, number);
+                artNetManager.ChangeConstantValue(DriverType.ConstantCurrent, (ushort)Channel3, number);
             }
             // Writes back the plain number without a unit, which the next Initialize will parse.
             propertiesPageViewModel.ConstantValue = number.ToString();
@@ -205,7 +211,7 @@ namespace garteNex.ViewModels
                         case 2:
                             if (MaxValue >= (value.Value + 1) * 100)
                             {
-                                value.Value += 1;
+                                value.Value = Math.Min(value.Value + 1, 9);
                                 if (!CheckIfMax(value.digit))
                                 {
                                     value.Value = value.MaxValue - 1;
@@ -220,7 +226,7 @@ namespace garteNex.ViewModels
                         case 1:
                             if (MaxValue >= (value.Value + 1) * 10)
                             {
-                                value.Value += 1;
+                                value.Value = Math.Min(value.Value + 1, 9);
                                 if (!CheckIfMax(value.digit))
                                 {
                                     value.Value = value.MaxValue - 1;

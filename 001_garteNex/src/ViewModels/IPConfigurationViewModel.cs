@@ -70,10 +70,7 @@ namespace garteNex.ViewModels
                                             {
                                                 if (!(IPAddress.Parse(SubNetIPString) is null))
                                                 {
-                                                    // The subnet value goes through the same setter as
-                                                    // the local address, so it is written after, and
-                                                    // over, the local one.
-                                                    iPConfiguration.setLocalIP(SubNetIPString);
+                                                    iPConfiguration.setLocalSubNet(SubNetIPString);
                                                 }
                                             }
                                             catch (Exception e)

@@ -193,11 +193,10 @@ namespace garteNex.ViewModels
                     // Set group number and position
                     button.groupNo = (index + 1).ToString();
                     (button.properties as OCCPropertiesModel).intPosition = index;
-                    // Sensors 0-8 are given byte 6 with bit 2^index. From sensor 9 on they are
-                    // given byte 7 with bit 2^(index-8), so index 9 gives 2 and index 10 gives 4.
-                    // Bit 1 of byte 7 is never used. The byte cast wraps to 0 once index-8 reaches
-                    // 8 (index 16).
-                    if (index < 9)
+                    // Sensors 0-7 are given byte 6 with bit 2^index. From sensor 8 on they are
+                    // given byte 7 with bit 2^(index-8), so index 8 gives 1 and index 9 gives 2.
+                    // The byte cast wraps to 0 once index-8 reaches 8 (index 16).
+                    if (index < 8)
                     {
                         (button.properties as OCCPropertiesModel).byteIndex = 6;
                         (button.properties as OCCPropertiesModel).position = (byte)Math.Pow(2, index);
@@ -1687,9 +1686,7 @@ namespace garteNex.ViewModels
                                     {
                                         btn.Invalidate();
                                     }
-                                    // This sets inputBtn to null on every pass of the loop, so the
-                                    // input choice is cleared even when it is a cycle input.
-                                    inputBtn = null;
+                                    policyBtn = null;
                                 }
                             }
                         }
@@ -1705,7 +1702,6 @@ namespace garteNex.ViewModels
                                 {
                                     btn.Invalidate();
                                 }
-                                inputBtn = null;
                             }
                         }
                     }
