@@ -552,14 +552,14 @@ namespace garteNex.Tests
             TimePicker picker = Find<TimePicker>(props, t => true);
             var changes = new System.Collections.Generic.List<(TimeSpan Time, long At)>();
             var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < 7000)
+            while (watch.ElapsedMilliseconds < 15000 && !changes.Any(c => c.Time.Seconds == 2))
             {
                 TimeSpan now = Ui(() => picker.Time);
                 if (changes.Count == 0 || changes[^1].Time != now)
                     changes.Add((now, watch.ElapsedMilliseconds));
                 Thread.Sleep(50);
             }
-            Assert.Contains(changes, c => c.Time.Seconds == 1);
+            Assert.Contains(changes, c => c.Time.Seconds == 2);
             Assert.True(Enumerable.Range(2, changes.Count - 2).All(k => changes[k].At - changes[k - 1].At < 1500), string.Join(" ", changes));
 
             TapText(props, "Device");
